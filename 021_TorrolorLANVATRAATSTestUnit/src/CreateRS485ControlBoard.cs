@@ -1,0 +1,15 @@
+using Torrolor.LANVATRA.ATS.Factory;
+using Torrolor.LANVATRA.ATS.Model;
+namespace Torrolor.LANVATRA.ATS.TestUnit
+{
+    /// <summary>
+    /// Factory for the control-board RS485 step; each call returns a fresh instance.
+    /// </summary>
+    public class CreateRS485ControlBoard : IRS485Factory
+    {
+        public IRS485 CreateRS485()
+        {
+            return new RS485ControlBoard();
+        }
+    }
+}

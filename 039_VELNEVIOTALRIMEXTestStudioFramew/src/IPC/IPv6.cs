@@ -1,0 +1,14 @@
+namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC
+{
+    /// <summary>
+    /// Same shape as IPv4 but without PPPoE. AddressNum is not tied to AddressList.
+    /// </summary>
+    public class IPv6
+    {
+        public IPV6AddressCFG[] AddressList { set; get; }
+
+        public int AddressNum { set; get; }
+
+        public int IPGetType { set; get; }
+    }
+}
