@@ -21,49 +21,49 @@ namespace Torrolor.LANVATRA.ATS.Common
         {
             string strBuffer = string.Empty;
             //single wait
-            if (-1 != deviceCommunicationInput.UUTCmdPort.SendAndReceive("\r", "ment", ref strBuffer, new TimeSpan(0, 0, 3), new TimeSpan(0), "warm backup")) { }
+            if (-1 != deviceCommunicationInput.UUTCmdPort.SendAndReceive("\r", "ment", out strBuffer, new TimeSpan(0, 0, 3), new TimeSpan(0), "warm backup")) { }
             else
             {
                 //login
                 deviceCommunicationInput.UUTCmdPort.SendCmd("\r\r", new TimeSpan(0));
                 // This tries the "oot" prompt first, so an already logged-in shell skips the login
                 // branch. Only if that fails does it wait for a login prompt.
-                if (0 == deviceCommunicationInput.UUTCmdPort.WaitReply("oot", ref strBuffer, new TimeSpan(0, 0, 5)))
+                if (0 == deviceCommunicationInput.UUTCmdPort.WaitReply("oot", out strBuffer, new TimeSpan(0, 0, 5)))
                 {
                     //get to and test the equipment
                     deviceCommunicationInput.UUTCmdPort.SendCmd("_hide box\r", new TimeSpan(0));
                     // The boot into the equipment test can take up to 2 min 40 s. The alternatives
                     // accept the OK keyword in upper or lower case, with or without the EQUIPMENT
                     // prefix.
-                    if (-1 == deviceCommunicationInput.UUTCmdPort.WaitReply("EQUIPMENT_TEST_OK|_TEST_OK|equipment_test_ok|_test_ok", ref strBuffer, new TimeSpan(0, 2, 40)))
+                    if (-1 == deviceCommunicationInput.UUTCmdPort.WaitReply("EQUIPMENT_TEST_OK|_TEST_OK|equipment_test_ok|_test_ok", out strBuffer, new TimeSpan(0, 2, 40)))
                     {
-                        platformInput.SaveSubItem("Item", 1, "Get testUnit mode test:Find keyword(TEST_OK) error", "FAIL");
+                        platformInput.SaveSubItem("Item", 1, "Get testUnit mode test:Find keyword(TEST_OK) error", "FAIL", 1);
                         return false;
                     }
                     //redirect to "ment" mode
-                    if (-1 == deviceCommunicationInput.UUTCmdPort.SendAndReceive("\r", "ment", ref strBuffer, new TimeSpan(0, 0, 5), new TimeSpan(0), "warm backup"))
+                    if (-1 == deviceCommunicationInput.UUTCmdPort.SendAndReceive("\r", "ment", out strBuffer, new TimeSpan(0, 0, 5), new TimeSpan(0), "warm backup"))
                     {
-                        platformInput.SaveSubItem("Item", 1, "Get testUnit mode test:From 'ment' mode Fail", "FAIL");
+                        platformInput.SaveSubItem("Item", 1, "Get testUnit mode test:From 'ment' mode Fail", "FAIL", 1);
                         return false;
                     }
                 }
-                else if (0 == deviceCommunicationInput.UUTCmdPort.WaitReply("login:", ref strBuffer, new TimeSpan(0, 0, 5)))
+                else if (0 == deviceCommunicationInput.UUTCmdPort.WaitReply("login:", out strBuffer, new TimeSpan(0, 0, 5)))
                 {
                     // The results of these two exchanges are not checked. A failed login shows up
                     // only when the TEST_OK wait below times out.
-                    deviceCommunicationInput.UUTCmdPort.SendAndReceive("root\r", "word:", ref strBuffer, new TimeSpan(0, 0, 5), new TimeSpan(0), "warm backup");
-                    deviceCommunicationInput.UUTCmdPort.SendAndReceive("torrolor\r", "oot", ref strBuffer, new TimeSpan(0, 0, 5), new TimeSpan(0), "warm backup");
+                    deviceCommunicationInput.UUTCmdPort.SendAndReceive("root\r", "word:", out strBuffer, new TimeSpan(0, 0, 5), new TimeSpan(0), "warm backup");
+                    deviceCommunicationInput.UUTCmdPort.SendAndReceive("torrolor\r", "oot", out strBuffer, new TimeSpan(0, 0, 5), new TimeSpan(0), "warm backup");
                     //get to and test the equipment
                     deviceCommunicationInput.UUTCmdPort.SendCmd("_hide box\r", new TimeSpan(0));
-                    if (-1 == deviceCommunicationInput.UUTCmdPort.WaitReply("EQUIPMENT_TEST_OK|_TEST_OK|equipment_test_ok|_test_ok", ref strBuffer, new TimeSpan(0, 2, 40)))
+                    if (-1 == deviceCommunicationInput.UUTCmdPort.WaitReply("EQUIPMENT_TEST_OK|_TEST_OK|equipment_test_ok|_test_ok", out strBuffer, new TimeSpan(0, 2, 40)))
                     {
-                        platformInput.SaveSubItem("Item", 1, "Get testUnit mode test:Find keyword(TEST_OK) error", "FAIL");
+                        platformInput.SaveSubItem("Item", 1, "Get testUnit mode test:Find keyword(TEST_OK) error", "FAIL", 1);
                         return false;
                     }
                     //redirect to "ment" mode
-                    if (-1 == deviceCommunicationInput.UUTCmdPort.SendAndReceive("\r", "ment", ref strBuffer, new TimeSpan(0, 0, 5), new TimeSpan(0), "warm backup"))
+                    if (-1 == deviceCommunicationInput.UUTCmdPort.SendAndReceive("\r", "ment", out strBuffer, new TimeSpan(0, 0, 5), new TimeSpan(0), "warm backup"))
                     {
-                        platformInput.SaveSubItem("Item", 1, "Get testUnit mode test:From 'ment' mode Fail", "FAIL");
+                        platformInput.SaveSubItem("Item", 1, "Get testUnit mode test:From 'ment' mode Fail", "FAIL", 1);
                         return false;
                     }
                 }
@@ -116,9 +116,9 @@ namespace Torrolor.LANVATRA.ATS.Common
             //发送测试命令获取返回值
             string strBuffer = string.Empty;
             // The reply is read until "$$" appears. nTimeOut is in seconds.
-            if (-1 == cmdPort.SendAndReceive(strCmd, @"\$\$", ref strBuffer, new TimeSpan(0, 0, nTimeOut), new TimeSpan(0), "warm backup"))
+            if (-1 == cmdPort.SendAndReceive(strCmd, @"\$\$", out strBuffer, new TimeSpan(0, 0, nTimeOut), new TimeSpan(0), "warm backup"))
             {
-                platformInput.SaveSubItem("Item", 1, strItemNameForSave + ":No Response", "FAIL");
+                platformInput.SaveSubItem("Item", 1, strItemNameForSave + ":No Response", "FAIL", 1);
                 retValue = new ResultCommonModel(false, strBuffer, "命令无响应");
                 return retValue;
             }
@@ -130,7 +130,7 @@ namespace Torrolor.LANVATRA.ATS.Common
             // word after "test result:".
             if (!mtc.Success)
             {
-                platformInput.SaveSubItem("Item", 1, strItemNameForSave + ":Regular Search Error", "FAIL");
+                platformInput.SaveSubItem("Item", 1, strItemNameForSave + ":Regular Search Error", "FAIL", 1);
                 retValue = new ResultCommonModel(false, strBuffer, "正则匹配失败");
                 return retValue;
             }
@@ -144,10 +144,11 @@ namespace Torrolor.LANVATRA.ATS.Common
 
                 // This is reached when group 1, lowercased, differs from strResult. strResult must
                 // therefore be lower case to ever match.
-                platformInput.SaveSubItem("Item", 1, string.Format("{0}:Find '{1}' Error", strItemNameForSave, strResult), "FAIL");
+                platformInput.SaveSubItem("Item", 1, string.Format("{0}:Find '{1}' Error", strItemNameForSave, strResult), "FAIL", 1);
                 retValue = new ResultCommonModel(false, strBuffer, "关键字匹配失败");
                 return retValue;
             }
+            retValue = new ResultCommonModel(true, strBuffer, "");
             return retValue;
         }
         #endregion
@@ -180,7 +181,7 @@ namespace Torrolor.LANVATRA.ATS.Common
                     // added "\r\n", and a single line longer than 250 is still saved whole.
                     if ((_strResult.Length + ms.ToString().Length) > 250)
                     {
-                        platformInput.SaveSubItem("Item", 0, _strResult, "result");
+                        platformInput.SaveSubItem("Item", 0, _strResult, "result", 0);
                         _strResult = (ms.ToString() + "\r\n");
                     }
                     else
@@ -190,12 +191,12 @@ namespace Torrolor.LANVATRA.ATS.Common
                 }
                 if (_strResult != string.Empty)
                 {
-                    platformInput.SaveSubItem("Item", 0, _strResult, "SUCCESS");
+                    platformInput.SaveSubItem("Item", 0, _strResult, "SUCCESS", 0);
                 }
                 else
                 {
                     // This records that nothing non-blank lay between the markers.
-                    platformInput.SaveSubItem("Item", 0, "strBuffer is null", "SUCCESS");
+                    platformInput.SaveSubItem("Item", 0, "strBuffer is null", "SUCCESS", 0);
                 }
             }
             catch (Exception ex)

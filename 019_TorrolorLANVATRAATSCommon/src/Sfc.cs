@@ -33,7 +33,7 @@ namespace Torrolor.LANVATRA.ATS.Common
             }
             // The reply is lowercased before matching, so the regex and the "null" check work on
             // lowercase text; the code is uppercased again afterwards.
-            string strRes = atsPlatInput.SFC(sfcGetActiveCodeInput.SN, "ACTIVECODE", null).ToString();
+            string strRes = atsPlatInput.SFC("ACTIVECODE", sfcGetActiveCodeInput.SN, null).ToString();
             strRes = strRes.ToLower();
             if (strRes.StartsWith("true"))
             {
@@ -121,6 +121,10 @@ namespace Torrolor.LANVATRA.ATS.Common
                 if (bFound) break;
             }
 
+            if (!bFound)
+            {
+                return new ResultCommonModel(false, GetLensResultModel, "LENS编码获取失败");
+            }
             //将返回的值作类型上的转换
             SFCResultModel tempresultmodel = returnvalue.Data as SFCResultModel;
             GetLensResultModel.SFCSourceInfo.AddRange(tempresultmodel.SFCSourceInfo);
@@ -150,7 +154,7 @@ namespace Torrolor.LANVATRA.ATS.Common
         public ResultCommonModel BomClassifier(PlatformInput atsPlatInput, string strBomSet, string strType)
         {
             SFCResultModel resultModel = new SFCResultModel();
-            string strLensRes = atsPlatInput.SFC(string.Format("{0}|{1}", strBomSet,strType), "CLASSIFIER", null).ToLower();
+            string strLensRes = atsPlatInput.SFC("CLASSIFIER", string.Format("{0}|{1}", strBomSet,strType), null).ToLower();
             resultModel.SFCSourceInfo.Add(strLensRes);//将查询回来的结果进行汇总，供追溯使用
             if (strLensRes.StartsWith("true|"))
             {
@@ -195,7 +199,7 @@ namespace Torrolor.LANVATRA.ATS.Common
             string strErrorDetail = string.Empty;
             SFCResultModel returnModel = new SFCResultModel();
             // The request packs barcode and lens prefix as "barcode|prefix".
-            string strLensRes = atsPlatInput.SFC(string.Format("{0}|{1}", strFullBarcode, strLensHead), "LENS", null).ToString();
+            string strLensRes = atsPlatInput.SFC("LENS", string.Format("{0}|{1}", strFullBarcode, strLensHead), null).ToString();
             returnModel.SFCSourceInfo.Add("LENS:" + strLensRes);
             atsPlatInput.OutputToRun(strLensRes + "\r", ColorType.Normal);
             strLensRes = strLensRes.ToLower();
@@ -305,7 +309,7 @@ namespace Torrolor.LANVATRA.ATS.Common
             string prefix = "part_code:";
             string surfix = "@relation";
 
-            relationRes = SFC(strSN, "RELATION", null).ToLower();
+            relationRes = SFC("RELATION", strSN, null).ToLower();
             if (relationRes.StartsWith("true|"))
             {
                 // If "part_code:" is absent, IndexOf gives -1 and startIndex becomes prefix.Length
@@ -337,7 +341,7 @@ namespace Torrolor.LANVATRA.ATS.Common
             ResultCommonModel result = new ResultCommonModel(true);
             try
             {
-                var strRes = atsPlatInput.SFC(sfcGetMacInput.SN, "MAC", null).ToString();//实际查询SFC处理
+                var strRes = atsPlatInput.SFC("MAC", sfcGetMacInput.SN, null).ToString();//实际查询SFC处理
                 strRes = strRes.ToLower();
                 if (strRes.StartsWith("true"))
                 {

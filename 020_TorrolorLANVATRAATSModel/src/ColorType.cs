@@ -31,5 +31,15 @@ namespace Torrolor.LANVATRA.ATS.Model
         /// </summary>
         Gray = 4,
 
+        /// <summary>
+        /// 失败(红色)
+        /// </summary>
+        Failed = Red,
+
+        /// <summary>
+        /// 正常(默认黑色)
+        /// </summary>
+        Normal = Black,
+
     }
 }

@@ -12,6 +12,6 @@ namespace Torrolor.LANVATRA.ATS.Model
         /// <summary>
         /// Raw information returned from SFC, kept alongside the parsed result.
         /// </summary>
-        public List<string> SFCSourceInfo { get; set; }
+        public List<string> SFCSourceInfo { get; set; } = new List<string>();
     }
 }

@@ -59,7 +59,7 @@ namespace Torrolor.LANVATRA.ATS.TestUnit
                     return new ResultCommonModel(false, "", resultControllerShell.Message);
                 }
                 //匹配
-                macRead = resultControllerShell.Data;
+                macRead = resultControllerShell.Data.ToString();
                 // Captures the text after "is:" up to the carriage return, so trailing CR is not
                 // part of the match.
                 matchRegexString = @"is\s*:\s*(\S[^\r]*)";
@@ -83,13 +83,20 @@ namespace Torrolor.LANVATRA.ATS.TestUnit
                     return new ResultCommonModel(false, "", resultControllerShellGet.Message);
                 }
                 //匹配
-                macRead = macRead.ToLower();
+                macRead = resultControllerShellGet.Data.ToString().ToLower();
                 matchRegexString = @"is\s*:\s*(\S[^\r]*)";
                 ResultCommonModel resultMatchGet = matchInfo.MatchAndReturnOneResult(macRead, matchRegexString);
                 if (!resultMatchGet.Result)
                 {
                     atsPlatInput.SaveSubItem("Item", (int)LogResult.FAIL, resultMatchGet.Message, "FAIL", 1);
                     return new ResultCommonModel(false, "", resultMatchGet.Message);
+                }
+                // The MAC read back (colon form) must be the one written.
+                string macGet = resultMatchGet.Data.ToString().Replace(":", "").Trim();
+                if (!macGet.Equals(macInTable, StringComparison.OrdinalIgnoreCase))
+                {
+                    atsPlatInput.SaveSubItem("Read from UUT", (int)LogResult.FAIL, macGet.ToUpper(), "FAIL", 1);
+                    return new ResultCommonModel(false, macGet, "MAC读写不一致。");
                 }
                 atsPlatInput.SaveSubItem("Read from UUT", (int)LogResult.SUCCESS, macInTable.ToUpper(), "SUCCESS", 0);
                 return new ResultCommonModel(true);

@@ -8,6 +8,8 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Threading;
 using VELNEVIO.ATSProject.Common.Port;
+using PortLog = Torrolor.VELNEVIO.PortWrapper.PortLog;
+using PortParam = Torrolor.VELNEVIO.PortWrapper.PortParam;
 using VELNEVIO.ATSProject.TPS;
 
 namespace Torrolor.LANVATRA.Common.Port
@@ -37,6 +39,7 @@ namespace Torrolor.LANVATRA.Common.Port
         /// the receive thread and waiting callers go through lockobj.
         /// </summary>
         private List<byte> strBuffer = new List<byte>();
+        private Encoding _encoding = Encoding.Default;
         #endregion
 
         #region Constructors
@@ -58,6 +61,15 @@ namespace Torrolor.LANVATRA.Common.Port
             _portparam = portparam;
             OutputFunc = output;
             ClearFunc = clear;
+        }
+
+        /// <summary>
+        /// 按指定编码收发(其他构造函数用系统默认编码)
+        /// </summary>
+        public DataSerialPortWrapper(PortParam portparam, Action<string, string> output, Action<string> clear, Encoding encoding)
+            : this(portparam, output, clear)
+        {
+            _encoding = encoding ?? Encoding.Default;
         }
 
         #endregion
@@ -515,7 +527,7 @@ namespace Torrolor.LANVATRA.Common.Port
             }
 
             //资料的编码使用预设（ANSI）的编码
-            byte[] byteValue = System.Text.Encoding.Default.GetBytes(strCmd);
+            byte[] byteValue = _encoding.GetBytes(strCmd);
 
             // A fixed 300 ms pause comes before every send, so each command costs at least that
             // long.
@@ -582,10 +594,10 @@ namespace Torrolor.LANVATRA.Common.Port
                     }
                     byte[] recBuffer = new byte[m_SerialPort.BytesToRead];
                     m_SerialPort.Read(recBuffer, 0, recBuffer.Length);
-                    // Each chunk is decoded with the ANSI default code page on its own, so a
+                    // Each chunk is decoded on its own (ANSI default code page unless an encoding was given), so a
                     // multi-byte character split across reads may show wrongly in the log and
                     // output.
-                    string strReceived = System.Text.Encoding.Default.GetString(recBuffer);
+                    string strReceived = _encoding.GetString(recBuffer);
                     lock (lockobj)
                     {
                         //将接收到的数据添加到缓冲区
@@ -643,7 +655,7 @@ namespace Torrolor.LANVATRA.Common.Port
             {
                 if (strBuffer != null)
                 {
-                    strReply = Encoding.Default.GetString(strBuffer.ToArray());
+                    strReply = _encoding.GetString(strBuffer.ToArray());
                     strBuffer.Clear();
                     strBuffer.Capacity = 16384;
                 }
@@ -667,7 +679,7 @@ namespace Torrolor.LANVATRA.Common.Port
                         {
                             //提取strBuffer中接收到的所有字符 赋值到strSource字符串
                             Regex r = new Regex(strMatch);
-                            string strSource = Encoding.Default.GetString(strBuffer.ToArray());
+                            string strSource = _encoding.GetString(strBuffer.ToArray());
                             if (r.IsMatch(strSource))
                             {
                                 strReply = strSource;

@@ -1,8 +1,10 @@
 using System;
+using System.Text;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Threading;
 using VELNEVIO.ATSProject.Common.Port;
+using PortParam = Torrolor.VELNEVIO.PortWrapper.PortParam;
 using VELNEVIO.ATSProject.TPS;
 
 namespace Torrolor.LANVATRA.Common.Port
@@ -82,6 +84,17 @@ namespace Torrolor.LANVATRA.Common.Port
         public static IDllATSPort CreateBitDataSerial(PortParam portparam, Action<string, string> output, Action<string> clear)
         {
             return new DataSerialPortWrapper(portparam, output, clear);
+        }
+
+        public static IDllATSPort CreateBitDataSerial(PortParam portparam, Action<string, string> output, Action<string> clear, Encoding encoding)
+        {
+            // The encoding is used both to send commands and to decode the received bytes.
+            return new DataSerialPortWrapper(portparam, output, clear, encoding);
+        }
+
+        public static IDllATSPort CreateSsh(string host, int port, string name, string username, string password, Action<string, string> output, Action<string> clear)
+        {
+            return new SshWrapper(host, port, name, username, password, output, clear);
         }
 
     }

@@ -9,6 +9,8 @@ using System.Windows.Threading;
 using System.Collections.Generic;
 
 using VELNEVIO.ATSProject.Common.Port;
+using PortLog = Torrolor.VELNEVIO.PortWrapper.PortLog;
+using PortParam = Torrolor.VELNEVIO.PortWrapper.PortParam;
 
 namespace Torrolor.LANVATRA.Common.Port
 {
@@ -79,6 +81,11 @@ namespace Torrolor.LANVATRA.Common.Port
         /// 窗体实例Id
         /// </summary>
         private int winId = 0;
+        /// <summary>
+        /// 日志目录(DllATSPortFactory在isLog为真时设置)
+        /// </summary>
+        internal string LogPath { set { logPath = value; } }
+
         public int WinId
         {
             get

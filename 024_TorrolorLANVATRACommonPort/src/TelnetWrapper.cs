@@ -9,9 +9,9 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Threading;
 
-using Thought.Net;
 using Thought.Net.Telnet;
 using VELNEVIO.ATSProject.Common.Port;
+using PortLog = Torrolor.VELNEVIO.PortWrapper.PortLog;
 using VELNEVIO.ATSProject.TPS;
 
 namespace Torrolor.LANVATRA.Common.Port
@@ -97,6 +97,11 @@ namespace Torrolor.LANVATRA.Common.Port
 			OutputFunc = output;
 			ClearFunc = clear;
 		}
+
+		/// <summary>
+		/// 日志目录(DllATSPortFactory在isLog为真时设置)
+		/// </summary>
+		internal string LogPath { set { logPath = value; } }
 
 		public int WinId
 		{
