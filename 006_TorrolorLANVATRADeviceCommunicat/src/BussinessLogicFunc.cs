@@ -2,6 +2,8 @@ using System;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
 using Torrolor.LANVATRA.DeviceCommunication.SDKV3;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.API
 {
     /// <summary>
@@ -422,7 +424,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.API
                             return result;
                         }
                         // On success this only starts discovery. Devices arrive through the
-                        // callback, and the returned result carries no data.
+                        // callback, and the returned result carries an empty string.
                         errorCode = NETDEVSDK.NETDEV_Discovery(startIP, endIP);
 
                         if (failedCode == errorCode)
@@ -430,6 +432,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.API
                             result.SetError("discovery failed,the error is [" + NETDEVSDK.NETDEV_GetLastError() + "]");
                             return result;
                         }
+                        result.SetData("");
                         #endregion
                         break;
                     default:

@@ -5,6 +5,8 @@ using Torrolor.LANVATRA.DeviceCommunication.Model;
 using Torrolor.LANVATRA.DeviceCommunication.Model.Model;
 
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV1
 {
     /// <summary>
@@ -2794,6 +2796,21 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV1
         }
 
         public ResultModel<string> SetMediaAudioOutput(MediaAudioOutput mediaAudioOutput)
+        {
+            return null;
+        }
+
+        public ResultModel<AudioInputModel> GetMediaAudioInput()
+        {
+            return null;
+        }
+
+        public ResultModel<string> PutMediaAudioInput(AudioInputModel audioInputMode)
+        {
+            return null;
+        }
+
+        public ResultModel<string> SetSSHConfig(bool enable)
         {
             return null;
         }

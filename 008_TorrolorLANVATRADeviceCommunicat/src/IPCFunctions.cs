@@ -29,6 +29,16 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV1
         protected static extern UInt32 IMOS_MW_Initiate();
 
         /// <summary>
+        /// The same two entry points from MW_SDK.dll, loaded by name from the DLL search path, and
+        /// called with cdecl, matching how that library exports them.
+        /// </summary>
+        [DllImport("MW_SDK.dll", EntryPoint = "IMOS_MW_Initiate", CallingConvention = CallingConvention.Cdecl)]
+        public static extern uint MW_SDK_Initiate(); // 初始化SDK
+
+        [DllImport("MW_SDK.dll", EntryPoint = "IMOS_MW_Cleanup", CallingConvention = CallingConvention.Cdecl)]
+        public static extern uint MW_SDK_Cleanup();
+
+        /// <summary>
         /// 登陆系统
         /// </summary>
         /// <param name="pcUserName"></param>

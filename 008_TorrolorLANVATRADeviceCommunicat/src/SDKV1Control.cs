@@ -1,5 +1,7 @@
 using Torrolor.LANVATRA.DeviceCommunication.Model;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV1
 {
     /// <summary>

@@ -165,6 +165,17 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV1
         IMOS_MW_MIRROR_MODE_ROTATE_CLOCKWISE = 4,         // 顺时针旋转
     }
 
+    /// <summary>
+    /// IMOS_MW_GetDeviceStatus 的查询类型（ulCmdType），只列出调用方用到的三项。
+    /// The codes are not given anywhere in this tree; they must match the native SDK's own values.
+    /// </summary>
+    public enum E_GET_SET_IPC_INFO_TYPE : uint
+    {
+        IMOS_MW_GET_BASIC_DEVICE_INFO = 1,                  // 设备基本信息
+        IMOS_MW_GET_PTZ_ABS_POSITION = 2,                   // 云台绝对位置
+        IMOS_MW_GET_PTZ_ABS_ZOOM = 3,                       // 云台绝对倍率
+    }
+
 
 
 #endregion

@@ -133,6 +133,21 @@ namespace Torrolor.LANVATRA.DeviceCommunication.Model
     {
 
         SDKV1 = 0, // 前4组API
-        SDKV3 = 1 // 后3组API，3代SDK
+        SDKV3 = 1, // 后3组API，3代SDK
+        Universion = SDKV1, // 调用方的其他写法
+        SDK = SDKV3,
+        SDKv3 = SDKV3,
+        Sdk = SDKV3,
+        PTZ = SDKV3,
+        NVR = SDKV3,
+        NetApi3 = SDKV3,
+        IPC = SDKV3,
+        DSDK = SDKV3,
+        LAPI_V3 = SDKV3,
+        C_API = SDKV3,
+        Device = SDKV3,
+        IpcApi = SDKV3,
+        ApiType_V3 = SDKV3,
+        AndroidProtobuf = SDKV3,
     }
 }

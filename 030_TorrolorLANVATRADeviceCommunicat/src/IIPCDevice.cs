@@ -1,6 +1,8 @@
 using System;
 using Torrolor.LANVATRA.DeviceCommunication.Model.Model;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.Model
 {
     public interface IIPCDevice

@@ -1,3 +1,5 @@
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.Model
 {
     /// <summary>

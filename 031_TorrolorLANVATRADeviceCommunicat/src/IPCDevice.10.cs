@@ -5,6 +5,8 @@ using Torrolor.LANVATRA.DeviceCommunication.Model.Model;
 using Torrolor.LANVATRA.Common.BasicModel;
 using System.Drawing;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     /// <summary>
@@ -145,6 +147,56 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
                     resultModel.SetError(rootWeb.Response.StatusString);
                 }
                 _outputmsg?.OutputMsgToDlg("*******************************************************************************", ColorType.Gray, true);
+                return resultModel;
+            }
+            catch (Exception ex)
+            {
+                resultModel.SetError(ex.Message);
+                LogError(ex);
+                return resultModel;
+            }
+        }
+
+        /// <summary>
+        /// 读取通道0的音频输入参数（与音频输出同一族接口）
+        /// </summary>
+        public ResultModel<AudioInputModel> GetMediaAudioInput()
+        {
+            ResultModel<AudioInputModel> resultModel = new ResultModel<AudioInputModel>();
+            try
+            {
+                string url = string.Format("http://{0}/LAPI/V1.0/Channels/0/Media/Audio/Input", _strIP);
+                string strres = WebApiFunc.Request(url, _userName, _pwd, "GET", "", contentType, out string strresp, _outputmsg);
+                Root<AudioInputModel> rootWeb = strres.JsonDeserializeObject<Root<AudioInputModel>>();
+                if (rootWeb.Response.StatusCode == 0)
+                    resultModel.SetData(rootWeb.Response.Data);
+                else
+                    resultModel.SetError(rootWeb.Response.StatusString);
+                return resultModel;
+            }
+            catch (Exception ex)
+            {
+                resultModel.SetError(ex.Message);
+                LogError(ex);
+                return resultModel;
+            }
+        }
+
+        /// <summary>
+        /// 设置通道0的音频输入参数
+        /// </summary>
+        public ResultModel<string> PutMediaAudioInput(AudioInputModel audioInputMode)
+        {
+            ResultModel<string> resultModel = new ResultModel<string>();
+            try
+            {
+                string url = string.Format("http://{0}/LAPI/V1.0/Channels/0/Media/Audio/Input", _strIP);
+                string strres = WebApiFunc.Request(url, _userName, _pwd, "PUT", audioInputMode.ToJson(), contentType, out string strresp, _outputmsg);
+                Root<string> rootWeb = strres.JsonDeserializeObject<Root<string>>();
+                if (rootWeb.Response.StatusCode == 0)
+                    resultModel.SetData(rootWeb.Response.Data);
+                else
+                    resultModel.SetError(rootWeb.Response.StatusString);
                 return resultModel;
             }
             catch (Exception ex)

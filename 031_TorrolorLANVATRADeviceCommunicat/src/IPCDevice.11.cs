@@ -4,6 +4,8 @@ using Torrolor.LANVATRA.DeviceCommunication.Model;
 using System.Windows.Forms;
 using Torrolor.LANVATRA.DeviceCommunication.Model.Model;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     /// <summary>

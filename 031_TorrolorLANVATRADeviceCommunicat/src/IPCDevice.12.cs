@@ -3,6 +3,8 @@ using Torrolor.LANVATRA.DeviceCommunication.Model;
 using System.Net;
 using System.IO;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     public partial class IPCDevice:IIPCDevice

@@ -6,6 +6,8 @@ using System.Security;
 using Torrolor.LANVATRA.DeviceCommunication.Model.Model;
 
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     public partial class IPCDevice : IIPCDevice

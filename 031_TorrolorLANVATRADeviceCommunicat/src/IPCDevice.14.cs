@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using System.Runtime.ExceptionServices;
 using System.Security;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     /// <summary>

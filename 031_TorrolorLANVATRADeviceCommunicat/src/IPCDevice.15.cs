@@ -3,6 +3,8 @@ using Torrolor.LANVATRA.DeviceCommunication.Model;
 using Torrolor.LANVATRA.DeviceCommunication.Model.Model;
 using System;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     public partial class IPCDevice : IIPCDevice

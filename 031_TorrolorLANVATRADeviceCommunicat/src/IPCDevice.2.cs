@@ -8,6 +8,8 @@ using System.Drawing;
 using Torrolor.LANVATRA.Common.BasicModel;
 
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     /// <summary>
@@ -376,6 +378,33 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
         }
 
 
+
+        /// <summary>
+        /// 设置SSH开关，与 telnet 开关同一形式
+        /// </summary>
+        public ResultModel<string> SetSSHConfig(bool enable)
+        {
+            var result = new ResultModel<string>();
+            try
+            {
+                string webUrl = String.Format("http://{0}/LAPI/V1.0/Channel/0/NetWork/SSH", _strIP);
+                EnableSwitch enableSwitch = new EnableSwitch();
+                enableSwitch.Enable = enable ? 1 : 0;
+                string openString = WebApiFunc.Request(webUrl, _userName, _pwd, "PUT", enableSwitch.ToJson(), contentType, out string strresp, _outputmsg);
+                var info = openString.JsonDeserializeObject<Root<string>>();
+                if (info.Response.StatusCode == 0)
+                    result.SetData(info.Response.Data);
+                else
+                    result.SetError(info.Response.StatusString);
+                return result;
+            }
+            catch (Exception e)
+            {
+                result.SetError(e.Message);
+                LogError(e);
+                return result;
+            }
+        }
 
         /// <summary>
         /// 获取视频采集能力

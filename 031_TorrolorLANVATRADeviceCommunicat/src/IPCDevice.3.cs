@@ -1,6 +1,8 @@
 using System;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     /// <summary>

@@ -6,6 +6,8 @@ using System.Net.Sockets;
 using System.Timers;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     public partial class IPCDevice : IIPCDevice
@@ -553,7 +555,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
             try
             {
                 _outputmsg?.OutputMsgToDlg("*******************************************************************************", ColorType.Gray, true);
-                string url = string.Format("http://{0}/LAPI/V1.0/Channels/1/Demo/ImageFuse/CalibrationFile ", _strIP);
+                string url = string.Format("http://{0}/LAPI/V1.0/Channels/1/Demo/ImageFuse/CalibrationFile", _strIP);
 
                 responseData = WebApiFunc.Request(url, _userName, _pwd, "GET", "", contentType, out statusString, _outputmsg);
                 // The success test is inverted here. If the body parses as a Root envelope, the

@@ -1,7 +1,9 @@
 using System;
 using System.Windows.Forms;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
-using static Torrolor.LANVATRA.DeviceCommunication.Model.Model;
+using Torrolor.LANVATRA.DeviceCommunication.Model.Model;
+
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {

@@ -5,6 +5,8 @@ using Torrolor.LANVATRA.DeviceCommunication.Model.Model;
 
 
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     public partial class IPCDevice : IIPCDevice

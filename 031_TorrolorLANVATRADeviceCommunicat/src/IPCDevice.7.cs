@@ -8,6 +8,8 @@ using System.Text;
 using System.Windows.Forms;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     public partial class IPCDevice : Torrolor.LANVATRA.DeviceCommunication.Model.IIPCDevice
@@ -156,7 +158,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
                 _outputmsg?.OutputMsgToDlg("*******************************************************************************", ColorType.Gray, true);
                 // Single-sided exposure uses an Image/Advanced path with no channel segment,
                 // unlike the Channel/0 exposure path above.
-                var url = string.Format("http://{0}/LAPI/V1.0/Image/Advanced/ExposureInfo/CurrentDataType1/video", _strIP);
+                var url = string.Format("http://{0}/LAPI/V1.0/Image/Advanced/ExposureInfo/CurrentDataType1/Video", _strIP);
                 response = WebApiFunc.Request(url, _userName, _pwd, "GET", "", this.contentType, out responseHeader, _outputmsg);
                 Root<CameraMonoExposureVedio> top = new Root<CameraMonoExposureVedio>();
                 top = response.JsonDeserializeObject<Root<CameraMonoExposureVedio>>();
@@ -196,7 +198,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
                 _outputmsg?.OutputMsgToDlg("*******************************************************************************", ColorType.Gray, true);
                 // This must match the GET path in GetCameraMonoExposure so the same settings
                 // object is read and written.
-                var url = string.Format("http://{0}/LAPI/V1.0/Image/Advanced/ExposureInfo/CurrentDataType1/video", _strIP);
+                var url = string.Format("http://{0}/LAPI/V1.0/Image/Advanced/ExposureInfo/CurrentDataType1/Video", _strIP);
                 string postData = cameraMonoExposure.ToJson();
                 response = WebApiFunc.Request(url, _userName, _pwd, "PUT", postData, this.contentType, out responseHeader, _outputmsg);
                 Root<string> top = new Root<string>();

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using Torrolor.LANVATRA.DeviceCommunication.Model.Model;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
 {
     /// <summary>

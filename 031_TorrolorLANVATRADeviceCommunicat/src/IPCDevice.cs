@@ -8,6 +8,8 @@ using System.Security;
 using System.Windows.Forms;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
 
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+
 namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3;
 
 public partial class IPCDevice : IIPCDevice
@@ -51,6 +53,9 @@ public partial class IPCDevice : IIPCDevice
 	public IPCDevice(int uutId, Func<int, string, ColorType, bool, bool> outputMsgToDlg = null)
 	{
 		_uutid = uutId;
+		_uutId = uutId;
+		// The WebRequestModel-based methods write through _output; with no callback it writes nothing.
+		_output = new OutputMsg(outputMsgToDlg, uutId);
 		// Without a message callback, _outputmsg stays null, and every ?. call on it becomes a
 		// no-op.
 		if (outputMsgToDlg != null)

@@ -25,12 +25,12 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
         }
 
         /// <summary>
-        /// The callback is invoked unguarded, so it must be non-null. Its result is discarded and
-        /// this always returns true.
+        /// With no callback nothing is written. Its result is discarded and this always returns
+        /// true.
         /// </summary>
-        public  bool OutputMsgToDlg(string msg,ColorType color,bool isLine)
+        public  bool OutputMsgToDlg(string msg,ColorType color = ColorType.Black,bool isLine = true)
         {
-            _outputMsg(_uutId,msg, color, isLine);
+            _outputMsg?.Invoke(_uutId,msg, color, isLine);
             return true;
         }
 

@@ -209,7 +209,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
         private static WebHeaderCollection CreateHeader(string sContentType)
         {
             WebHeaderCollection webHeaderCollection = new WebHeaderCollection();
-            webHeaderCollection["ContentType"] = sContentType;
+            webHeaderCollection["Content-Type"] = sContentType;
             return webHeaderCollection;
         }
 

@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using CameraStandIn;
+using Newtonsoft.Json.Linq;
+using Torrolor.LANVATRA.DeviceCommunication.API;
+using Torrolor.LANVATRA.DeviceCommunication.Model;
+using Torrolor.LANVATRA.DeviceCommunication.Model.Model;
+using Xunit;
+
+namespace FactoryTestTool.Tests.Device
+{
+    /// <summary>
+    /// The device parts against the camera stand-in on 127.0.0.1 (never the code's fixed camera IPs).
+    /// </summary>
+    public class DeviceCommunicationTests
+    {
+        private const string Serial = "210235C0000000000042";
+
+        private static readonly string[] CameraPaths =
+        {
+            "/LAPI/V1.0/System/DeviceInfo",
+            "/LAPI/V1.0/PACS/Test/ThermometryBaseInfo",
+            "/LAPI/V1.0/Channels/{n}/Media/Audio/Output",
+        };
+
+        private static CameraServer StartCamera(string scheme, params string[] paths)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new CameraServer(new CameraSettings
+            {
+                Port = port,
+                UserName = "admin",
+                Password = "cam-pass",
+                AuthScheme = scheme,
+                Device = new JObject { ["SerialNumber"] = Serial, ["DeviceModel"] = "IPC-T", ["FirmwareVersion"] = "V9" },
+                Paths = new List<string>(paths),
+            });
+            server.Start();
+            return server;
+        }
+
+        /// <summary>The factory's default device (UUT 0, no message callback), pointed at the stand-in.</summary>
+        private static IIPCDevice Connect(CameraServer camera, string password = "cam-pass")
+        {
+            IIPCDevice device = new DeviceController().GetIPCDevice();
+            // Login keeps the address and login for the web interface before its native SDK step,
+            // which has no library here and fails on its own.
+            device.Login(camera.Address, "admin", password);
+            return device;
+        }
+
+        [Fact]
+        public void ControllerGivesTheDeviceOfEachApiType()
+        {
+            foreach (string name in Enum.GetNames(typeof(ApiType)))
+            {
+                var controller = new DeviceController((ApiType)Enum.Parse(typeof(ApiType), name));
+                bool v1 = name == "SDKV1" || name == "Universion";
+                IIPCDevice device = controller.GetIPCDevice();
+                ISDKControl sdk = controller.GetSDKControl();
+                if (v1)
+                {
+                    Assert.IsType<Torrolor.LANVATRA.DeviceCommunication.SDKV1.IPCDevice>(device);
+                    Assert.IsType<Torrolor.LANVATRA.DeviceCommunication.SDKV1.SDKV1Control>(sdk);
+                }
+                else
+                {
+                    Assert.IsType<Torrolor.LANVATRA.DeviceCommunication.SDKV3.IPCDevice>(device);
+                    Assert.IsType<Torrolor.LANVATRA.DeviceCommunication.SDKV3.SDKV3Control>(sdk);
+                }
+                Assert.Equal(v1 ? ApiType.SDKV1 : ApiType.SDKV3, device.ApiType);
+            }
+        }
+
+        [Fact]
+        public void SerialNumberIsReadOverTheWebInterface()
+        {
+            using (var camera = StartCamera("Digest", CameraPaths))
+            {
+                string serial = string.Empty;
+                var result = Connect(camera).GetSerialNumber(ref serial, true);
+
+                Assert.True(result.Result, result.Message);
+                Assert.Equal(Serial, serial);
+            }
+        }
+
+        [Fact]
+        public void ValueSetIsReadBack()
+        {
+            using (var camera = StartCamera("Digest", CameraPaths))
+            {
+                IIPCDevice device = Connect(camera);
+
+                // Through WebRequestModel (the device's _output writer).
+                var set = device.SetThermometryBaseInfo(new ThermometryBaseInfoMode { SensorType = 3, SpecificName = 7 });
+                Assert.True(set.Result, set.Message);
+                var get = device.GetThermometryBaseInfo();
+                Assert.True(get.Result, get.Message);
+                Assert.Equal(3, get.Data.SensorType);
+                Assert.Equal(7, get.Data.SpecificName);
+
+                // Through WebApiFunc directly.
+                Assert.True(device.SetMediaAudioOutput(new MediaAudioOutput { Type = 2, Gain = 55 }).Result);
+                var output = device.GetMediaAudioOutput();
+                Assert.True(output.Result, output.Message);
+                Assert.Equal(55, output.Data.Gain);
+            }
+        }
+
+        [Fact]
+        public void DeviceErrorStatusGivesAFailedResult()
+        {
+            // This camera answers only DeviceInfo: other paths come back with a non-zero StatusCode.
+            using (var camera = StartCamera("Digest", "/LAPI/V1.0/System/DeviceInfo"))
+            {
+                IIPCDevice device = Connect(camera);
+
+                var viaModel = device.GetThermometryBaseInfo();
+                Assert.False(viaModel.Result);
+                Assert.Equal("Not Supported", viaModel.Message);
+
+                var direct = device.SetMediaAudioOutput(new MediaAudioOutput { Gain = 1 });
+                Assert.False(direct.Result);
+                Assert.Equal("Not Supported", direct.Message);
+            }
+        }
+
+        [Fact]
+        public void WrongCredentialsFail()
+        {
+            using (var camera = StartCamera("Basic", CameraPaths))
+            {
+                string serial = string.Empty;
+                Assert.True(Connect(camera).GetSerialNumber(ref serial, true).Result);
+
+                serial = string.Empty;
+                Assert.False(Connect(camera, "not-the-password").GetSerialNumber(ref serial, true).Result);
+                Assert.Equal(string.Empty, serial);
+            }
+        }
+    }
+}
