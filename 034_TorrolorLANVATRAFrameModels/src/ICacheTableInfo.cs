@@ -30,7 +30,7 @@ namespace Torrolor.LANVATRA.Frame.Models
         /// <summary>
         /// 插入或更新数据（当进程间缓存时，syncPush2Kernel所有实参为true；当进程内缓存时，syncPush2Kernel所有实参为false。）
         /// </summary>
-        void InsertOrUpdate(List<BaseModel> values, bool syncPush2Kernel);
+        void InsertOrUpdate(List<BaseModel> values, bool syncPush2Kernel = false);
 
         /// <summary>
         /// 删除缓存数据

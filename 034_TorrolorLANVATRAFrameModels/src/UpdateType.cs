@@ -21,5 +21,17 @@ namespace Torrolor.LANVATRA.Frame.Models
         /// exists.
         /// </summary>
         InsertOrUpdate = 4,
+
+        /// <summary>
+        /// 由生成方判断插入或更新（按 InsertOrUpdate 处理）
+        /// </summary>
+        Auto = 5,
+
+        // 缓存表写入方的写法，与读取方（SqlGenerator）的 Insert/Update/Delete 取同一值
+        Inserted = Insert,
+
+        Updated = Update,
+
+        Deleted = Delete,
     }
 }

@@ -54,7 +54,43 @@ namespace Torrolor.LANVATRA.Frame.PluginModels
         /// <summary>
         /// 文本框
         /// </summary>
-        TextBlock
+        TextBlock,
+
+        /// <summary>
+        /// 选择文件路径
+        /// </summary>
+        SelectFilePath,
+
+        /// <summary>
+        /// 从列表选择
+        /// </summary>
+        SelectList,
+
+        // 调用方的其它写法（别名）
+        TEXTBOX = TextBox,
+        Text = TextBox,
+        String = TextBox,
+        InputBox = TextBox,
+        短文本框 = TextBox,
+        Password = PasswordBox,
+        PASSWORD = PasswordBox,
+        InputBoxForPasswordBox = PasswordBox,
+        CHECKBOX = CheckBox,
+        Bool = CheckBox,
+        COMBOBOXNOTEDITABLE = ComboBox,
+        可编辑的下拉列表 = ComboBox,
+        SELECTFILE = SelectFile,
+        File = SelectFile,
+        FilePath = SelectFile,
+        FILEBROWSE = SelectFile,
+        FilePathTextBox = SelectFile,
+        FilePathSelect = SelectFile,
+        SELECTFOLDER = SelectFolder,
+        SelectDirPath = SelectFolder,
+        FoldersTextBox = SelectFolder,
+        SELECTLIST = SelectList,
+        Label = TextBlock,
+        XTextBlockButton = TextBlock
     };
 
     /// <summary>

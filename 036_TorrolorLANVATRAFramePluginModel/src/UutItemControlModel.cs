@@ -39,7 +39,28 @@ namespace Torrolor.LANVATRA.Frame.PluginModels
         /// <summary>
         /// 禁用（不可用）
         /// </summary>
-        Disable
+        Disable,
+
+        // 调用方的其它写法（别名）
+        Default = UnStart,
+        None = UnStart,
+        Idle = UnStart,
+        Init = UnStart,
+        Untested = UnStart,
+        UnTest = UnStart,
+        Normal = UnStart,
+        PASS = Pass,
+        Passed = Pass,
+        PASSED = Pass,
+        Success = Pass,
+        FAIL = Fail,
+        Failed = Fail,
+        FAILED = Fail,
+        Running = Testing,
+        Working = Testing,
+        UserChoose = Testing,
+        STOPED = Abort,
+        Completed = Finishing
     }
 
     /// <summary>
