@@ -75,6 +75,7 @@ namespace Torrolor.LANVATRA.Frame.DataCache
         public void EnqueueUpdateDBData(IEnumerable<BaseModel> data, string tableName)
         {
             var dic = new Dictionary<string, IEnumerable<BaseModel>> { { tableName, data } };
+            IsUpdating = true;
             _messageQueue.Enqueue(dic);
             // Wakes the writer if it is waiting; the queue may already hold several batches, and
             // they are written in FIFO order.
@@ -189,19 +190,11 @@ namespace Torrolor.LANVATRA.Frame.DataCache
 
                 if (ddl == null)
                 {
-                    if (tableName.Equals(LOG_ENTITY_TABLE_NAME))
-                    {
-                        sqliteHelper.ExecuteNonQuery(newDDL);
-                    }
                     //执行新表语句
                     sqliteHelper.ExecuteNonQuery(newDDL);
                 }
                 else
                 {
-                    if (tableName.Equals(LOG_ENTITY_TABLE_NAME))
-                    {
-                        sqliteHelper.ExecuteNonQuery($"DROP TABLE {tableName};{newDDL};");
-                    }
                     sqliteHelper.ExecuteNonQuery($"DROP TABLE {tableName};{newDDL};");
                 }
             }

@@ -218,6 +218,15 @@ namespace Torrolor.LANVATRA.Frame.DataCache
             cacheDBManager.EnqueueUpdateDBData(list, tableName);
         }
 
+        /// <summary>
+        /// 插入/更新单个GodData对象
+        /// </summary>
+        /// <param name="value"></param>
+        public void InsertOrUpdateGodModel(object value)
+        {
+            InsertOrUpdate(new List<BaseModel> { (BaseModel)value }, false);
+        }
+
         public bool CheckGodModelValue(string key)
         {
             //生成真实KEY

@@ -9,7 +9,6 @@ namespace Torrolor.LANVATRA.Frame.DataCache
         private static string _userDataDatabaseName = "DataCache.db3";
         private static string _recordDatabaseName = "TestRecord.db3";
         private static string _baseDirectory = PathConstants.UserDataPath;
-        private static string _baseDirectoryFile = PathConstants.RootPath + "UserData";
 
         private static readonly object objLock = new object();
         /// <summary>
@@ -101,9 +100,8 @@ namespace Torrolor.LANVATRA.Frame.DataCache
 
         internal static string GetDatabsePath(string databaseName)
         {
-            // Creates the UserData folder under the root, but the returned path uses
-            // _baseDirectory, which can differ.
-            if (!Directory.Exists(_baseDirectoryFile)) Directory.CreateDirectory(_baseDirectoryFile);
+            // Creates the folder the returned path lies in.
+            if (!Directory.Exists(_baseDirectory)) Directory.CreateDirectory(_baseDirectory);
             return Path.Combine(_baseDirectory, databaseName);
         }
     }

@@ -272,9 +272,10 @@ namespace Torrolor.LANVATRA.Frame.AutoUpdate
         public void RestartApplication()
         {
             string updateAgentPath = PathConstants.RootPath + "Torrolor.LANVATRA\\SystemUpgradeAgent.exe";
-            string appPath = PathConstants.RootPath;
+            // 根目录加引号（可含空格），去掉末尾分隔符，免得 \" 被当成转义的引号
+            string appPath = PathConstants.RootPath.TrimEnd('\\', '/');
             int pID = System.Diagnostics.Process.GetCurrentProcess().Id;
-            System.Diagnostics.Process.Start(updateAgentPath, string.Format("{0} {1} {2} {3} {4}", appPath, pID, TagMd5, TagUpdateData, TagVersion));
+            System.Diagnostics.Process.Start(updateAgentPath, string.Format("\"{0}\" {1} {2} {3} {4}", appPath, pID, TagMd5, TagUpdateData, TagVersion));
         }
         #endregion
 

@@ -149,13 +149,13 @@ namespace Torrolor.LANVATRA.Frame.AutoUpdate
                 }
                 else
                 {
-                    return new Tuple<bool, string>(true, obj.Error.ToString());
+                    return new Tuple<bool, string>(false, obj.Error?.ToString() ?? obj.Message);
                 }
                 return new Tuple<bool, string>(true, string.Empty);
             }
             else
             {
-                return new Tuple<bool, string>(true, response.ReasonPhrase);
+                return new Tuple<bool, string>(false, response.ReasonPhrase);
             }
         }
 
@@ -183,7 +183,7 @@ namespace Torrolor.LANVATRA.Frame.AutoUpdate
             }
             else
             {
-                return new Tuple<bool, string>(true, response.ReasonPhrase);
+                return new Tuple<bool, string>(false, response.ReasonPhrase);
             }
         }
 
