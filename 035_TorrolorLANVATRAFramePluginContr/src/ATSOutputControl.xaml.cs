@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using Torrolor.LANVATRA.Frame.Models;
 using VELNEVIO.ATSProject.Common.Port;
 using Torrolor.LANVATRA.Common.Port;
+using PortParam = Torrolor.VELNEVIO.PortWrapper.PortParam;
 using System.Security.Principal;
 using System.Text.RegularExpressions;
 using Torrolor.LANVATRA.Frame.DataCenter;

@@ -293,10 +293,8 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                         };
 
                         inputStackPanel.Children.Add(tblkTextBox);
-                        // A TextBlock row goes into inputControlNameList but not into
-                        // listControlName, so each later index in the two lists points to a
-                        // different field from then on.
-                        inputControlNameList.Add(item);
+                        // A TextBlock row has no input control, so it goes into neither list;
+                        // the two lists stay index for index.
                         break;
 
                     case CommonInputWindowControlType.InputBoxForPasswordBox:
@@ -319,7 +317,7 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                         var selectFilePath = new SelectPathControl
                         {
                             Width = width,
-                            SelectMode = SelectModeType.Directory
+                            SelectMode = SelectModeType.File
                         };
                         // This binding keeps the default trigger of the Path property, unlike the
                         // text box, so Value may not change on each edit.
@@ -339,7 +337,7 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                     case CommonInputWindowControlType.SelectDirPath:
                         var selectDirPath = new SelectPathControl
                         {
-                            SelectMode = SelectModeType.File,
+                            SelectMode = SelectModeType.Directory,
                             Width = width
                         };
 
@@ -402,6 +400,31 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
 
                         selectFile.KeyDown += KeyDown;
                         listControlName.Add(selectFile);
+                        inputControlNameList.Add(item);
+                        break;
+                    case CommonInputWindowControlType.SaveFile:
+                        // 保存文件：路径可直接输入，也可用保存对话框选择（文件可以尚不存在）
+                        var saveFilePanel = new DockPanel { Width = width, VerticalAlignment = VerticalAlignment.Top };
+                        var saveFileButton = new Button { Content = "...", Width = 30, Height = 30, IsEnabled = !item.IsReadOnly };
+                        DockPanel.SetDock(saveFileButton, Dock.Right);
+                        var saveFileBox = new TextBox { Height = 30, TextAlignment = TextAlignment.Left, IsReadOnly = item.IsReadOnly };
+                        saveFileBox.SetBinding(TextBox.TextProperty, new Binding("Value") { Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+                        var saveFileResult = commonInputResult;
+                        var saveFileFilter = item.Filter;
+                        saveFileButton.Click += (s, args) =>
+                        {
+                            var saveFileDialog = new Microsoft.Win32.SaveFileDialog { Filter = saveFileFilter, FileName = saveFileResult.Value ?? string.Empty };
+                            if (saveFileDialog.ShowDialog(this) == true)
+                            {
+                                saveFileResult.Value = saveFileDialog.FileName;
+                            }
+                        };
+                        saveFilePanel.Children.Add(saveFileButton);
+                        saveFilePanel.Children.Add(saveFileBox);
+                        inputStackPanel.Children.Add(saveFilePanel);
+
+                        saveFileBox.KeyDown += KeyDown;
+                        listControlName.Add(saveFileBox);
                         inputControlNameList.Add(item);
                         break;
                     case CommonInputWindowControlType.ComboBox:

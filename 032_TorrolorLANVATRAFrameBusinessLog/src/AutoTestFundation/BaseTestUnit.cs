@@ -216,13 +216,17 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
                     }));
                     Thread.Sleep(500);
                 }
+                if (task.IsFaulted)
+                {
+                    throw task.Exception.InnerException;
+                }
             }
             catch (Exception e)
             {
                 //Log异常
                 LoggerHelper.Logger.Error(e);
-                // A task fault reaches here through task completion only indirectly; result was
-                // already set to false inside the task.
+                // A fault inside the task is rethrown above once it has completed, so it is logged
+                // and shown here.
                 PlatFunctions.OutputToSystem(new  AtsOutputModel { WindowsName = "系统",  Message = string.Format("UUT{0}异常:{1}\n", UUTId, e.Message), OutputColor = OutputColorType.Red });
                 result = false;
             }
@@ -264,7 +268,7 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
         /// nIsSuccess and nIsValue are stored as given, but nIsValue is not used; csSuccess goes
         /// into SERIAL_NUMBER. The method always returns true, even when nothing is saved.
         /// </summary>
-        public bool SaveSubItem(string csItemName, int nIsSuccess, string csResultDesc, string csSuccess, int nIsValue)
+        public bool SaveSubItem(string csItemName, int nIsSuccess, string csResultDesc, string csSuccess = "", int nIsValue = 0)
         {
             var result = new TFtResult3
             {
@@ -290,6 +294,22 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// 以结果枚举作为值列保存子项
+        /// </summary>
+        public bool SaveSubItem(string csItemName, int nIsSuccess, string csResultDesc, SubItemTestResult subItemTestResult)
+        {
+            return SaveSubItem(csItemName, nIsSuccess, csResultDesc, subItemTestResult.ToString(), 0);
+        }
+
+        /// <summary>
+        /// 复制出同类型的新测试项（各插件的测试项重写此方法）
+        /// </summary>
+        public virtual BaseTestUnit Clone()
+        {
+            return (BaseTestUnit)Activator.CreateInstance(GetType());
         }
 
         public abstract string TestName { get; }

@@ -5,13 +5,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Torrolor.LANVATRA.Frame.BusinessLogic.PreProcessing;
-using Torrolor.LANVATRA.Frame.Core;
 using Torrolor.LANVATRA.Frame.DataCenter;
-using Torrolor.LANVATRA.Frame.DataCenter.PreProcess;
 using Torrolor.LANVATRA.Frame.Models;
 using Torrolor.LANVATRA.Frame.PluginModels;
 using Torrolor.LANVATRA.Frame.Utility;
 using VELNEVIO.ATSProject.Common.Port;
+using PortParam = Torrolor.VELNEVIO.PortWrapper.PortParam;
 
 namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
 {
@@ -63,13 +62,13 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
         /// <summary>
         /// 系统初始化
         /// </summary>
+        private IDelegateCommand _SysInit;
         public IDelegateCommand SysInit
         {
             get
             {
-                // A new command object is built on every read, so callers that cache the getter
-                // result will not see a different instance on the next read.
-                return new DelegateCommand(
+                // Built once and kept, so every reader gets the same command object.
+                return _SysInit ?? (_SysInit = new DelegateCommand(
                      (() =>
                      {
                          #region 系统初始化
@@ -115,7 +114,7 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
                          }
                      #endregion
                     }),
-                     (() => !IsTestRunning)); //必须在非测试状态下才能被执行
+                     (() => !IsTestRunning))); //必须在非测试状态下才能被执行
             }
         }
         /// <summary>
@@ -540,12 +539,13 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
         /// <summary>
         /// 并行测试激活
         /// </summary>
+        private IDelegateCommand _ParrarellTestStart;
         public IDelegateCommand ParrarellTestStart
         {
             get {
                 // Init runs once for the whole station; each controller's TestStart is then
-                // executed in list order.
-                return new DelegateCommand(() =>
+                // executed in list order. Built once and kept, like SysInit.
+                return _ParrarellTestStart ?? (_ParrarellTestStart = new DelegateCommand(() =>
                 {
                     if (!ParrarellTestInit())
                     {
@@ -553,7 +553,7 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
                         return;
                     }
                     this.UUTControlers.ForEach(x => x.TestStart.Execute(this));//执行并行测试
-                }, () => !IsTestRunning && IsSysInit);//必须在未测试状态下才能执行
+                }, () => !IsTestRunning && IsSysInit));//必须在未测试状态下才能执行
             }
         }
         #endregion

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using VELNEVIO.ATSProject.Common.Port;
+using PortParam = Torrolor.VELNEVIO.PortWrapper.PortParam;
 
 namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
 {

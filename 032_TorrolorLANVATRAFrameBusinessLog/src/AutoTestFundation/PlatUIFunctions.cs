@@ -32,7 +32,7 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
         /// <param name="atsOutputModel"></param>
         public void OutputToWindow(AtsOutputModel atsOutputModel)
         {
-            Singleton<Torrolor.LANVATRA.Frame.DataCenter.MessengerHelper>.Instance.OutputToWindow(MagnetID, atsOutputModel);
+            Singleton<Torrolor.LANVATRA.Frame.BusinessLogic.MessengerHelper>.Instance.OutputToWindow(MagnetID, atsOutputModel);
         }
         /// <summary>
         /// 输出参数
@@ -40,7 +40,7 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
         /// <param name="atsOutputModel"></param>
         public void OutputToSystem(AtsOutputModel atsOutputModel)
         {
-            Singleton<Torrolor.LANVATRA.Frame.DataCenter.MessengerHelper>.Instance.OutputToSystem(MagnetID, atsOutputModel);
+            Singleton<Torrolor.LANVATRA.Frame.BusinessLogic.MessengerHelper>.Instance.OutputToSystem(MagnetID, atsOutputModel);
         }
         /// <summary>
         /// 输出参数
@@ -48,14 +48,14 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
         /// <param name="atsOutputModel"></param>
         public void OutputToRun(AtsOutputModel atsOutputModel)
         {
-            Singleton<Torrolor.LANVATRA.Frame.DataCenter.MessengerHelper>.Instance.OutputToRun(MagnetID, atsOutputModel);
+            Singleton<Torrolor.LANVATRA.Frame.BusinessLogic.MessengerHelper>.Instance.OutputToRun(MagnetID, atsOutputModel);
         }
         /// <summary>
         /// 清空输出
         /// </summary>
         public void Clear()
         {
-            Singleton<Torrolor.LANVATRA.Frame.DataCenter.MessengerHelper>.Instance.Clear(MagnetID, new AtsOutputModel());
+            Singleton<Torrolor.LANVATRA.Frame.BusinessLogic.MessengerHelper>.Instance.Clear(MagnetID, new AtsOutputModel());
         }
         /// <summary>
         /// 清空指定窗体输出
@@ -63,7 +63,7 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
         /// <param name="windowsName"></param>
         public void Clear(string windowsName)
         {
-            Singleton<Torrolor.LANVATRA.Frame.DataCenter.MessengerHelper>.Instance.Clear(MagnetID, new AtsOutputModel() { WindowsName = windowsName });
+            Singleton<Torrolor.LANVATRA.Frame.BusinessLogic.MessengerHelper>.Instance.Clear(MagnetID, new AtsOutputModel() { WindowsName = windowsName });
         }
         /// <summary>
         /// 软件运行

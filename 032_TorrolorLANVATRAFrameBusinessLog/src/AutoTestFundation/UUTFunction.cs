@@ -135,12 +135,13 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
             TestResult = TestResult.Default;
         }
 
+        private IDelegateCommand _TestStart;
+
         /// <summary>
-        /// A new command object is built on every read, so RaiseCanExecuteChanged in IsTestRunning
-        /// reaches only the instance returned to that read. Enabled only when idle and the system
-        /// is initialised.
+        /// Built once and kept, so RaiseCanExecuteChanged in IsTestRunning reaches the command the
+        /// UI is bound to. Enabled only when idle and the system is initialised.
         /// </summary>
-        public IDelegateCommand TestStart => new DelegateCommand(() =>
+        public IDelegateCommand TestStart => _TestStart ?? (_TestStart = new DelegateCommand(() =>
         {
             TestResult = TestResult.Running;
 
@@ -232,8 +233,8 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
                 // result stays false and the run reports Fail.
                 for (int i = 0; i < TestUnits.Count; i++)
                 {
-                    //如果不上传，并且没有result3就不要更新ID
-                    if (!Singleton<DataCenterContext>.Instance.IsUploadTestRecord && !Singleton<DataCenterContext>.Instance.IsCreateResult3)
+                    //上传时ID已在上面分配（并已写入FT_RESULT2）；不上传时在这里分配，本地记录才能写入
+                    if (!Singleton<DataCenterContext>.Instance.IsUploadTestRecord)
                     {
                         TestUnits[i].UpdateResultID(result1GUID);
                     }
@@ -293,7 +294,7 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
                 
                 #endregion---end
             });
-        }, () => !IsTestRunning && IsSysInit);
+        }, () => !IsTestRunning && IsSysInit));
 
         protected bool TestExit()
         {
