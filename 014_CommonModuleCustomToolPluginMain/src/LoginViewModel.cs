@@ -6,7 +6,6 @@ using Torrolor.LANVATRA.Frame.MainWindow;
 using Torrolor.LANVATRA.Frame.Models;
 using System.Windows.Threading;
 using System.Windows;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using Torrolor.LANVATRA.Frame.DataCache;
 using Torrolor.LANVATRA.Frame.DataCenter;
 using Torrolor.LANVATRA.Frame.UserControls.HotKeyLib;

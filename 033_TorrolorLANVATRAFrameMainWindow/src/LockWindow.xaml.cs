@@ -127,6 +127,10 @@ namespace Torrolor.LANVATRA.Frame.MainWindow
                 }
 
                 this.Site_Controls.IsEnabled = false;
+
+                //NOTE 第二步：解锁（无密码校验，非空即解锁），通知并隐藏锁屏
+                UnLocked?.Invoke(this, EventArgs.Empty);
+                this.Hide();
             }
             catch (Exception ex)
             {

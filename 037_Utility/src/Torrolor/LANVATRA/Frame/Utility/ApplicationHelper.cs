@@ -21,11 +21,11 @@ namespace Torrolor.LANVATRA.Frame.Utility
         public static string CurrentLanguage { get; private set; } = "zh-CN";
 
         /// <summary>
-        /// 语言文件目录：Torrolor.LANVATRA\Language\&lt;语言&gt;\*.xaml
+        /// 语言文件目录：Torrolor.LANVATRA\Resources\Language\&lt;语言&gt;\*.xaml
         /// </summary>
         public static string LanguagePath(string language)
         {
-            return PathConstants.UserPluginsPath + "Language" + Path.DirectorySeparatorChar + language + Path.DirectorySeparatorChar;
+            return PathConstants.UserPluginsPath + "Resources" + Path.DirectorySeparatorChar + "Language" + Path.DirectorySeparatorChar + language + Path.DirectorySeparatorChar;
         }
 
         /// <summary>
