@@ -7,6 +7,8 @@ namespace Torrolor.LANVATRA.DeviceCommunication.Model
 
     public class AccessPolicy
     {
+        public EnableSwitch FriendlyPassword { get; set; }
+        public EnableSwitch MacBind { get; set; }
     }
 
     public class AudioPlayModel

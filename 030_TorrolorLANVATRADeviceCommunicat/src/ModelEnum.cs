@@ -174,6 +174,11 @@ namespace Torrolor.LANVATRA.DeviceCommunication.Model
         /// derived from parity. HEATON is written as 0xC01, which is the same as 0x0C01.
         /// </summary>
         PTZ_CMD_FOCUSSTART = 0x0207, // 启用自动聚焦
+
+        // 调用方的其它写法（别名）
+        PTZ_FOCUS_OUT = PTZ_CMD_FOCUSFAR,
+        PTZ_ZOOM_IN = PTZ_CMD_ZOOMIN,
+        PTZ_ZOOM_OUT = PTZ_CMD_ZOOMOUT,
     };
 
     /// <summary>

@@ -18,7 +18,6 @@ using System.Windows.Controls;
 using System.Windows;
 using Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation;
 using Torrolor.LANVATRA.Frame.BusinessLogic;
-using Torrolor.LANVATRA.Frame.UserControls.WindowManagement;
 using Torrolor.LANVATRA.Frame.DataCache;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 using Torrolor.LANVATRA.Frame.WinFormControls;
@@ -524,9 +523,9 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.UI
             // name; for example "Board.DLL" gives "board", which is also the name the log viewer
             // opens.
             SysInit.GlobalFunction.TPSName = Params.ToLower().Replace(".dll", "");
-            SysInit.GlobalFunction.CreateStringSerialDelgate = new Func<VELNEVIO.ATSProject.Common.Port.PortParam, VELNEVIO.ATSProject.Common.Port.IDllATSPort>(this.astOutputControl.CreateStringSerial);
-            SysInit.GlobalFunction.CreateBitDataSerialDelgate = new Func<VELNEVIO.ATSProject.Common.Port.PortParam, VELNEVIO.ATSProject.Common.Port.IDllATSPort>(this.astOutputControl.CreateBitDataSerial);
-            SysInit.GlobalFunction.CreateBitDataEncodingSerialDelgate = new Func<VELNEVIO.ATSProject.Common.Port.PortParam, Encoding, VELNEVIO.ATSProject.Common.Port.IDllATSPort>(this.astOutputControl.CreateBitDataSerial);
+            SysInit.GlobalFunction.CreateStringSerialDelgate = new Func<Torrolor.VELNEVIO.PortWrapper.PortParam, VELNEVIO.ATSProject.Common.Port.IDllATSPort>(this.astOutputControl.CreateStringSerial);
+            SysInit.GlobalFunction.CreateBitDataSerialDelgate = new Func<Torrolor.VELNEVIO.PortWrapper.PortParam, VELNEVIO.ATSProject.Common.Port.IDllATSPort>(this.astOutputControl.CreateBitDataSerial);
+            SysInit.GlobalFunction.CreateBitDataEncodingSerialDelgate = new Func<Torrolor.VELNEVIO.PortWrapper.PortParam, Encoding, VELNEVIO.ATSProject.Common.Port.IDllATSPort>(this.astOutputControl.CreateBitDataSerial);
             SysInit.GlobalFunction.CreateTelnelDelgate = new Func<string, int, string, VELNEVIO.ATSProject.Common.Port.IDllATSPort>(this.astOutputControl.CreateTelnel);
             SysInit.GlobalFunction.CreateSshDelgate = new Func<string, int, string, string, string, VELNEVIO.ATSProject.Common.Port.IDllATSPort>(this.astOutputControl.CreateSsh);
 

@@ -3,7 +3,6 @@ using Torrolor.LANVATRA.Frame.PluginControls;
 using Torrolor.LANVATRA.Frame.UserControls;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Controls;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Interface;
-using VELNEVIO.TALRIMEX.TestStudioFramework.UI.PictureControl;
 
 namespace VELNEVIO.TALRIMEX.TestStudioFramework.UI
 {

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Torrolor.LANVATRA.Frame.AvalonDock;
 using Torrolor.LANVATRA.Frame.DataCenter;
-using Torrolor.LANVATRA.Frame.PictureControl;
 using Torrolor.LANVATRA.Frame.PluginControls;
 using Torrolor.LANVATRA.Frame.UserControls;
 using Torrolor.LANVATRA.Frame.Utility;
@@ -41,7 +40,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.UI
                 // use that id plus the suffix.
                 this.guid = this.ContentId;
                 mainWindowsVM = new MainWindowsVM(ATSOutputControl, ScriptsListBox, TPSControlPanel, TestUnitsLayout, this.ContentId);
-                Messenger.Default.Register<string>(Singleton<DataCenterContext>.Instance.TALRIMEXMessenger, this, this.guid + "_LicenseInfoShow", UpdateLicenseInfoString);
+                Singleton<DataCenterContext>.Instance.TALRIMEXMessenger.Register<string>(this, this.guid + "_LicenseInfoShow", UpdateLicenseInfoString);
                 // Registration comes before InitBL so licence text sent during start-up is not
                 // lost.
                 mainWindowsVM.InitBL(Params);

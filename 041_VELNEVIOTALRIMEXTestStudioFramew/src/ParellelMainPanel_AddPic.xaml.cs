@@ -39,7 +39,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.UI
                 // this document must be sent with that id plus the suffix.
                 this.guid = this.ContentId;
                 mainWindowsVM = new MainWindowsVM_AddPic(ATSOutputControl, ScriptsListBox, TPSControlPanel, TestUnitsLayout, this.ContentId);
-                Messenger.Default.Register<string>(Singleton<DataCenterContext>.Instance.TALRIMEXMessenger, this, this.guid + "_LicenseInfoShow", UpdateLicenseInfoString);
+                Singleton<DataCenterContext>.Instance.TALRIMEXMessenger.Register<string>(this, this.guid + "_LicenseInfoShow", UpdateLicenseInfoString);
                 // Registration comes before InitBL so licence text sent during start-up is not
                 // lost.
                 mainWindowsVM.InitBL(Params);

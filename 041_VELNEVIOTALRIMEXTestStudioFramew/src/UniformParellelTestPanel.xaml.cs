@@ -41,9 +41,9 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.UI
                 this.guid = this.ContentId;
                 // All three tokens use the ContentId at first load as a prefix, so each document
                 // gets only its own messages even when several are open.
-                Messenger.Default.Register<string>(Singleton<DataCenterContext>.Instance.TALRIMEXMessenger, this, this.guid + "_InfoShow", UpdateString);
-                Messenger.Default.Register<string>(Singleton<DataCenterContext>.Instance.TALRIMEXMessenger, this, this.guid + "_LicenseInfoShow", UpdateLicenseInfoString);
-                Messenger.Default.Register<TestResult>(Singleton<DataCenterContext>.Instance.TALRIMEXMessenger, this, this.guid + "_UpdateTestResult", UpdateTestResult);
+                Singleton<DataCenterContext>.Instance.TALRIMEXMessenger.Register<string>(this, this.guid + "_InfoShow", UpdateString);
+                Singleton<DataCenterContext>.Instance.TALRIMEXMessenger.Register<string>(this, this.guid + "_LicenseInfoShow", UpdateLicenseInfoString);
+                Singleton<DataCenterContext>.Instance.TALRIMEXMessenger.Register<TestResult>(this, this.guid + "_UpdateTestResult", UpdateTestResult);
 
                 // Here the handlers are registered before the view model exists, so messages sent
                 // while it is built or while InitBL runs are handled.

@@ -1,6 +1,6 @@
 // Stands in for the IP camera's LAPI web server (the device that 031 IPCDevice / WebApiFunc talk to over HTTP).
 // It listens on 127.0.0.1 only, asks for Basic or Digest login, answers the LAPI paths listed in its settings
-// file with the {"Response":{ResponseURL, CreatedID, StatusCode, StatusString, Data}} envelope, keeps every
+// file with the {"Response":{ResponseURL, CreatedID, StatusCode, StatusString, ResponseCode, ResponseString, Data}} envelope, keeps every
 // PUT/POST body and returns it from later GETs of the same path, and reports its identity (serial, model,
 // firmware...) from the settings file at /LAPI/V1.0/System/DeviceInfo.
 using System;
@@ -177,6 +177,9 @@ namespace CameraStandIn
                     ["CreatedID"] = createdId,
                     ["StatusCode"] = code,
                     ["StatusString"] = text,
+                    // The same outcome under the names 038's IPCLapiHelper reads.
+                    ["ResponseCode"] = code,
+                    ["ResponseString"] = text,
                     ["Data"] = data ?? JValue.CreateNull()
                 }
             };

@@ -75,9 +75,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.VideoPlayerFrame.UI.Controls
             switch (e.Action)
             {
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Add:
-                    // Only the last item of NewItems is added, so a batch add of several units
-                    // shows just the final one.
-                    AddTestUnit(e.NewItems[e.NewItems.Count - 1] as VideoPlayerBaseTestUnit);
+                    foreach (VideoPlayerBaseTestUnit item in e.NewItems)
+                        AddTestUnit(item);
                     break;
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Remove:
                     break;

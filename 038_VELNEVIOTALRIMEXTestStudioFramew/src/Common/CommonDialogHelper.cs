@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VELNEVIO.TALRIMEX.TestStudioFramework.Controls.Common;
 using Torrolor.LANVATRA.Frame.PluginControls;
 using Torrolor.LANVATRA.Frame.PluginModels;
 using System.Windows.Controls;
-using VELNEVIO.TALRIMEX.TestStudioFramework.Model.Common;
 using Torrolor.LANVATRA.DeviceCommunication.API;
-using Torrolor.LANVATRA.DeviceCommunication.Model.Com;
 using System.IO.Ports;
 
 namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
-using Torrolor.LANVATRA.Device.BusinessLogic;
 using Torrolor.LANVATRA.Frame.PluginControls;
 using Torrolor.LANVATRA.Frame.PluginModels;
 using Torrolor.LANVATRA.Frame.Utility;

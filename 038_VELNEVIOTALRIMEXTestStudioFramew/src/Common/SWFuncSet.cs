@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System;
 using System.Net;
 using System.Net.Http;
-using Torrolor.LANVATRA.DeviceCommunication.Model.SkEnumType;
 using Torrolor.LANVATRA.DeviceCommunication.SDKV3;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;

@@ -11,4 +11,14 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC
 
         public int IPGetType { set; get; }
     }
+
+    /// <summary>
+    /// net的ipv6配置
+    /// </summary>
+    public class IPV6AddressCFG
+    {
+        public string Address { set; get; }
+
+        public string Gateway { set; get; }
+    }
 }
