@@ -1,6 +1,7 @@
 using CommonModuleCustomTool.Plugin.VideoStudio.Functions;
 using CommonModuleCustomTool.Plugin.VideoStudio.Model;
 using DevExpress.Mvvm;
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Torrolor.LANVATRA.DeviceCommunication.API;
@@ -150,6 +151,10 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio
         public string TestTarget { get; set; }
 
         public bool IsOpenLaser { get; set; }
+        /// <summary>
+        /// 激光测距修正后的读数（JudgeDistanceDialog 订阅）
+        /// </summary>
+        public event EventHandler<double> LaserCorrectedValueChanged;
         public double TargetDist { get; set; }
         public bool TestWithoutLaser { get; set; }
 

@@ -232,6 +232,8 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio
                 else
                 {
                     Output2Log($"UUT{UUTID}", "Ping:" + IPCControler.IP + "....................Fail", true);
+                    // A failed ping breaks the run, so login again needs four successes in a row.
+                    pingSuccess = 0;
 
                     // The first three failures only add to pingError; the fourth clears the device
                     // entry and the ARP cache for the address, then the count starts over.

@@ -13,7 +13,7 @@ using System.Windows;
 using System.Windows.Input;
 using Torrolor.LANVATRA.DeviceCommunication.API;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
-using Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
+using static Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
 using Torrolor.LANVATRA.Frame.DataCenter;
 using Torrolor.LANVATRA.Frame.DataCache;
 using Torrolor.LANVATRA.Frame.Models;
@@ -26,6 +26,8 @@ using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Interface;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 using static Torrolor.LANVATRA.Frame.DataCenter.DataCenterContext;
+using KeyValueModel = VELNEVIO.TALRIMEX.TestStudioFramework.Model.KeyValueModel;
+using FunctionHelper = CommonModuleCustomTool.Plugin.VideoStudio.Functions.FunctionHelper;
 
 namespace CommonModuleCustomTool.Plugin.VideoStudio
 {
@@ -256,6 +258,11 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio
                         if (fixip != null)
                         {
                             Global.Instance.DevIP_Fixed = fixip.Value;
+                        }
+                        var bom = data?.Where(x => x.Key.Equals("BOM编码"))?.FirstOrDefault();
+                        if (bom != null)
+                        {
+                            Global.Instance.SysInfoModel.Bom = bom.Value;
                         }
                     }
                     // Test items are read before IsRunning is set. If reading fails, the command

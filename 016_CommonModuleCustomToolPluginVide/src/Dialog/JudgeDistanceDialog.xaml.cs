@@ -57,6 +57,9 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Dialog
             // -1 and max 1, a reading from 99 to 101 passes.
             MinValue = min;
             MaxValue = max;
+            // 激光测距读数到来时重新判定；窗口关闭后不再接收
+            Global.Instance.LaserCorrectedValueChanged += Instance_LaserCorrectedValueChanged;
+            Closed += (sender, e) => Global.Instance.LaserCorrectedValueChanged -= Instance_LaserCorrectedValueChanged;
         }
 
         public DelegateCommand OKCommand

@@ -6,7 +6,6 @@ using Torrolor.LANVATRA.Frame.PluginModels;
 using Torrolor.LANVATRA.Frame.UserControls;
 using Torrolor.LANVATRA.Frame.Utility;
 using Torrolor.LANVATRA.Frame.Utility.WPF;
-using Torrolor.LANVATRA.Frame.WinFormControls.ATS;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +49,8 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Functions
         {
             #region 机器的测试项
             List<VideoPlayerBaseTestUnit> pcTest = new List<VideoPlayerBaseTestUnit>();
+            //条码校验
+            pcTest.Add(new TestUnit_IPC_VideoPlayer_SN("条码校验", new System.Collections.ObjectModel.ObservableCollection<KeyValueModel>() { new KeyValueModel("", "") }, false));
             //综合测试项
             pcTest.Add(new TestUnit_IPC_VideoPlayer_Common("综合测试", new System.Collections.ObjectModel.ObservableCollection<KeyValueModel>() { new KeyValueModel("", "") }, false));
             //恢复出厂
@@ -361,7 +362,7 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Functions
             try
             {
                 //开启Telnet前修改访问策略参数
-                Torrolor.LANVATRA.DeviceCommunication.Model.ResultModel<Torrolor.LANVATRA.DeviceCommunication.Model.AccessPolicy> policyResultChange = TestBoard.IPC.GetAccessPolicy();
+                ResultModel<Torrolor.LANVATRA.DeviceCommunication.Model.AccessPolicy> policyResultChange = TestBoard.IPC.GetAccessPolicy();
                 if (policyResultChange.Data != null)
                 {
                     Torrolor.LANVATRA.DeviceCommunication.Model.AccessPolicy changePolicy = policyResultChange.Data;
@@ -452,7 +453,7 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Functions
 
                 //捕获"login"
                 if (-1 == TestBoard.m_TelnetPort.SendAndReceive("\r",
-                    "login:", ref recv, new TimeSpan(0, 0, 5), new TimeSpan(0), "warm backup"))
+                    "login:", out recv, new TimeSpan(0, 0, 5), new TimeSpan(0), "warm backup"))
                 {
                     return false;
                 }
@@ -464,7 +465,7 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Functions
 
       
             //发送用户名
-            TestBoard.m_TelnetPort.SendAndReceive("root\r", "word:", ref recv,
+            TestBoard.m_TelnetPort.SendAndReceive("root\r", "word:", out recv,
                 new TimeSpan(0, 0, 10), new TimeSpan(0), "warm backup");
             Thread.Sleep(200);
 
@@ -472,7 +473,7 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Functions
             // a shell prompt containing that text counts as a match. Neither result is checked, so
             // the method returns true once the login prompt was seen, even if these steps time
             // out.
-            TestBoard.m_TelnetPort.SendAndReceive("<ROOT_PASSWORD>\r", "oot", ref recv,
+            TestBoard.m_TelnetPort.SendAndReceive("<ROOT_PASSWORD>\r", "oot", out recv,
                 new TimeSpan(0, 0, 10), new TimeSpan(0), "warm backup");
             Thread.Sleep(200);
             
@@ -517,6 +518,13 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Functions
                             Global.Instance.DevIP_Fixed = result.Value;
                         }
                     }
+                    {
+                        var result = searchResultList.Where(x => x.Key.Equals("BOM编码")).FirstOrDefault();
+                        if (result != null)
+                        {
+                            Global.Instance.SysInfoModel.Bom = result.Value;
+                        }
+                    }
                 }
 
                 // Builds a new dialog on every call. FixedIpTestEnableChanged reads this field, so
@@ -535,6 +543,8 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Functions
                     new CommonInputWindowModel("固定IP测试", CommonInputWindowControlType.CheckBox, "", string.Empty, false),
                     //设备地址
                     new CommonInputWindowModel("固定IP地址", CommonInputWindowControlType.Text, Global.Instance.DevIP_Fixed, string.Empty, false),
+                    //条码校验项比对的BOM编码
+                    new CommonInputWindowModel("BOM编码", CommonInputWindowControlType.Text, Global.Instance.SysInfoModel.Bom ?? string.Empty, string.Empty, true),
 
                 };
                 // An empty cached fixed IP means fixed-IP testing is off, so the checkbox starts

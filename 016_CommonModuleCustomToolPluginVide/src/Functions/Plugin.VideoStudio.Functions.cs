@@ -6,7 +6,6 @@ using CommonModuleCustomTool.Plugin.VideoStudio.Model;
 using Torrolor.LANVATRA.DeviceCommunication.SDKV3;
 using Torrolor.LANVATRA.Frame.Utility;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
-using VELNEVIO.TALRIMEX.TestStudioFramework.IO;
 using System.Windows.Threading;
 
 namespace CommonModuleCustomTool.Plugin.VideoStudio.Functions

@@ -48,6 +48,10 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Functions
 
         protected override bool AfterLoginOK()
         {
+            // 登录成功后读取序列号，供条码校验项与BOM编码比对
+            var info = new IPCLapiHelper(IPCControler.IP, Global.Instance.Username, Global.Instance.Password).GetDeviceInfo();
+            IsGetSerialNumber = info.Result;
+            SerialNumber = info.Result ? info.Data.SerialNumber : string.Empty;
             return true;
         }
 

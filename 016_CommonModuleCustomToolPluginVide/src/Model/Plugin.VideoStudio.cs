@@ -3,22 +3,18 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using CommonModuleCustomTool.Plugin.Base;
 using CommonModuleCustomTool.Plugin.VideoStudio.Functions;
 using DevExpress.Mvvm;
 using Torrolor.LANVATRA.DeviceCommunication.SDKV3;
 using Torrolor.LANVATRA.Frame.BusinessLogic;
 using Torrolor.LANVATRA.Frame.DataCache;
 using Torrolor.LANVATRA.Frame.DataCenter;
-using Torrolor.LANVATRA.Frame.Extend;
-using Torrolor.LANVATRA.Frame.Interface;
 using Torrolor.LANVATRA.Frame.PluginModels;
 using Torrolor.LANVATRA.Frame.Utility;
 using Torrolor.LANVATRA.Frame.Utility.Extension;
 using Torrolor.LANVATRA.Frame.WinFormControls;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Interface;
-using VELNEVIO.TALRIMEX.TestStudioFramework.IO;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 
 namespace CommonModuleCustomTool.Plugin.VideoStudio.Model

@@ -86,7 +86,7 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.TestUnits
             if (IsNeedSnap)
             {
                 LocalSnapPath = saveLocalPath;
-                PictureGuid = Guid.NewGuid().ToString();
+                PictureGuid = System.Guid.NewGuid().ToString();
                 if (!Global.Instance.VideoControlModelSource.IPCControler.SnapPicture(saveLocalPath + PictureGuid, false))
                 {
                     PlatFunctions.ShowError("截图失败！", "提示",
@@ -352,7 +352,7 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.TestUnits
                         IPCLapiHelper ipchelper = new IPCLapiHelper(Global.Instance.VideoControlModelSource.IPCControler.IP, Global.Instance.Username, Global.Instance.Password);
                         // Success is not acted on here; only a failure produces output, which goes
                         // to the log.
-                        ResultModel<WIFINetInfo> result = ipchelper.GetWiFiLinkStatus();
+                        ResultModel<WiFiLinkStatus> result = ipchelper.GetWiFiLinkStatus();
                         if (!result.Result)
                         {
                             //此处打印log，获取WiFi状态失败

@@ -75,8 +75,8 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.TestUnits
         }
 
         /// <summary>
-        /// Any exception, including a null result.Data when device info cannot be read, fails the
-        /// step instead of crashing it.
+        /// Device info that cannot be read, a refused reset or any exception fails the step instead
+        /// of crashing it.
         /// </summary>
         protected override bool FnStart()
         {
@@ -87,6 +87,11 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.TestUnits
                 //获取业务板序列号
                 VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common.IPCLapiHelper helper = new VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common.IPCLapiHelper(ip, Global.Instance.Username, Global.Instance.Password);
                 ResultModel<VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC.DeviceInfo> result = helper.GetDeviceInfo();
+                // Device details that cannot be read fail the step before anything is shown or reset.
+                if (!result.Result)
+                {
+                    return false;
+                }
                 // The shared TestStandard list is replaced with the device details. Clones hold
                 // the same collection, so they see this change too.
                 TestStandard.Clear();
@@ -99,7 +104,7 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.TestUnits
                 // Mode = 2 is passed to the reset call unchanged. Note that the address here comes
                 // from IPCControler.IP, whereas the info query above uses IPAdress.
                 VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC.FactoryResetInfo info = new FactoryResetInfo() { Mode = 2 };
-                ResultModel<string> reset = new VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common.IPCLapiHelper(Global.Instance.VideoControlModelSource.IPCControler.IP, Global.Instance.Username, Global.Instance.Password).FactoryReset(info);
+                ResultModel<object> reset = new VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common.IPCLapiHelper(Global.Instance.VideoControlModelSource.IPCControler.IP, Global.Instance.Username, Global.Instance.Password).FactoryReset(info);
                 // The step passes only if the device accepts the reset request.
                 if (!reset.Result)
                 {
