@@ -11,7 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Torrolor.LANVATRA.DeviceCommunication.API;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
-using Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
+using static Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
 using Torrolor.LANVATRA.Frame.BusinessLogic;
 using Torrolor.LANVATRA.Frame.DataCache;
 using Torrolor.LANVATRA.Frame.Models;
@@ -81,6 +81,18 @@ namespace CommonModuleCustomTool.Plugin.Ageing
             pictureButtonReset.Content = "恢复出厂设置";
             pictureButtonReset.Command = this.ResetCommand;
             this.sys.AppendButtons(pictureButtonReset);
+
+            PictrueButton pictureButtonSearch = new PictrueButton();
+            pictureButtonSearch.ImagePath = "/CommonModuleCustomTool.Plugin.Ageing;component/Resources/Search.png";
+            pictureButtonSearch.Content = "设备搜索";
+            pictureButtonSearch.Command = this.SearchCommand;
+            this.sys.AppendButtons(pictureButtonSearch);
+
+            PictrueButton pictureButtonTest = new PictrueButton();
+            pictureButtonTest.ImagePath = "/CommonModuleCustomTool.Plugin.Ageing;component/Resources/Test.png";
+            pictureButtonTest.Content = "启动测试";
+            pictureButtonTest.Command = this.TestCommand;
+            this.sys.AppendButtons(pictureButtonTest);
         }
 
         public void SysControlInit(string magnetID)
@@ -101,6 +113,18 @@ namespace CommonModuleCustomTool.Plugin.Ageing
             pictureButtonHelp.Content = "快速入门";
             pictureButtonHelp.Command = this.HelpCommand;
             this.sys.AppendButtons(pictureButtonHelp);
+
+            PictrueButton pictureButtonLog = new PictrueButton();
+            pictureButtonLog.ImagePath = "/CommonModuleCustomTool.Plugin.Ageing;component/Resources/Log.png";
+            pictureButtonLog.Content = "测试记录";
+            pictureButtonLog.Command = this.ViewLogCommand;
+            this.sys.AppendButtons(pictureButtonLog);
+
+            PictrueButton pictureButtonEdit = new PictrueButton();
+            pictureButtonEdit.ImagePath = "/CommonModuleCustomTool.Plugin.Ageing;component/Resources/Edit.png";
+            pictureButtonEdit.Content = "编辑测试项";
+            pictureButtonEdit.Command = this.EditTestUnitCommand;
+            this.sys.AppendButtons(pictureButtonEdit);
         }
 
         public void DebugControlInit(string magnetID)
@@ -420,6 +444,24 @@ namespace CommonModuleCustomTool.Plugin.Ageing
             }
         }
 
+        /// <summary>
+        /// 启动测试：系统初始化后，对设备列表中的设备并行执行测试树（初始化→恢复出厂设置）
+        /// </summary>
+        public DelegateCommand TestCommand
+        {
+            get
+            {
+                return new DelegateCommand(() =>
+                {
+                    GlobalFunction.SysInit.Execute(this);
+                    if (GlobalFunction.IsSysInit)
+                    {
+                        GlobalFunction.ParrarellTestStart.Execute(this);
+                    }
+                }, () => { return !GlobalFunction.IsTestRunning; });
+            }
+        }
+
         public DelegateCommand EditTestUnitCommand
         {
             get
@@ -465,42 +507,10 @@ namespace CommonModuleCustomTool.Plugin.Ageing
             {
                 return new DelegateCommand(() =>
                 {
-                    int total = 0;
-                    foreach(var item in GlobalInstance.DeviceList)
-                    {
-                        if(!string.IsNullOrEmpty(item.RunTime))
-                        {
-                            // RunTime must hold digits followed only by "分钟", as written by the
-                            // search loop.
-                            int runtime = Convert.ToInt32(item.RunTime.Replace("分钟", ""));
-                            total += runtime;
-                        }
-                    }
-                    // The total counts only devices that have an uptime, but the divisor is every
-                    // device in the list. For example, uptimes of 120 and 100 plus one device
-                    // without an uptime give 220 / 3 = 73. An empty list gives an average of 0
-                    // rather than dividing by zero.
-                    int average = GlobalInstance.DeviceList.Count == 0 ? 0 : total / GlobalInstance.DeviceList.Count;
-
+                    int average = RunTimeRule.Average(GlobalInstance.DeviceList.Select(x => x.RunTime).ToList());
                     foreach (var item in GlobalInstance.DeviceList)
                     {
-                        // A device with no uptime yet is never marked as a pass.
-                        if (string.IsNullOrEmpty(item.RunTime))
-                        {
-                            item.IsChecked = false;
-                            continue;
-                        }
-                        int runtime = Convert.ToInt32(item.RunTime.Replace("分钟", ""));
-                        // A device counts as abnormal when it is more than ExceptionTime minutes
-                        // below the average. With an average of 100 and ExceptionTime "30", a
-                        // device at 69 is abnormal but one at 70 is not. ExceptionTime must be an
-                        // integer string, otherwise Convert throws.
-                        if (average - runtime > Convert.ToInt32(GlobalInstance.ExceptionTime))
-                        {
-                            item.IsChecked = false;
-                            continue;
-                        }
-                        item.IsChecked = true;
+                        item.IsChecked = RunTimeRule.IsPass(item.RunTime, average, GlobalInstance.ExceptionTime);
                     }
                 }, () =>
                 {
@@ -515,36 +525,13 @@ namespace CommonModuleCustomTool.Plugin.Ageing
             {
                 return new DelegateCommand(() =>
                 {
-                    int total = 0;
-                    foreach (var item in GlobalInstance.DeviceList)
-                    {
-                        if (!string.IsNullOrEmpty(item.RunTime))
-                        {
-                            int runtime = Convert.ToInt32(item.RunTime.Replace("分钟", ""));
-                            total += runtime;
-                        }
-                    }
                     // Same average as in CheckPassCommand, so the two commands split the list
-                    // identically.
-                    int average = GlobalInstance.DeviceList.Count == 0 ? 0 : total / GlobalInstance.DeviceList.Count;
-
+                    // identically: devices without an uptime and devices below the threshold are
+                    // checked, and all others are cleared.
+                    int average = RunTimeRule.Average(GlobalInstance.DeviceList.Select(x => x.RunTime).ToList());
                     foreach (var item in GlobalInstance.DeviceList)
                     {
-                        // CheckFailCommand is the exact inverse of CheckPassCommand: devices
-                        // without an uptime and devices below the threshold are checked, and all
-                        // others are cleared.
-                        if (string.IsNullOrEmpty(item.RunTime))
-                        {
-                            item.IsChecked = true;
-                            continue;
-                        }
-                        int runtime = Convert.ToInt32(item.RunTime.Replace("分钟", ""));
-                        if (average - runtime > Convert.ToInt32(GlobalInstance.ExceptionTime))
-                        {
-                            item.IsChecked = true;
-                            continue;
-                        }
-                        item.IsChecked = false;
+                        item.IsChecked = !RunTimeRule.IsPass(item.RunTime, average, GlobalInstance.ExceptionTime);
                     }
                 }, () =>
                 {

@@ -1,4 +1,5 @@
 using CommonModuleCustomTool.Plugin.Ageing.Functions;
+using FunctionHelper = CommonModuleCustomTool.Plugin.Ageing.Functions.FunctionHelper;
 using CommonModuleCustomTool.Plugin.Ageing.Model;
 using DevExpress.Mvvm;
 using System;

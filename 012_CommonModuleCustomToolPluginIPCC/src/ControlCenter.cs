@@ -21,6 +21,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
     using VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions;
     using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
     using VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC;
+    using KeyValueModel = VELNEVIO.TALRIMEX.TestStudioFramework.Model.KeyValueModel;
 
     public partial class ControlCenter : UserControl, IUCFControl, IComponentConnector
     {
@@ -188,7 +189,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                                    // This reads DeviceInfo.utd from the same scheme folder to
                                    // restore PrototypeName, which CreateDeviceInfoFile writes on
                                    // save.
-                                   GetDeviceInfo();
+                                   FunctionHelper.Instance.GetDeviceInfo();
 
                                    // Editors reload from Global.Instance.UserConfigModel only
                                    // after it has been fully converted and its paths widened.
@@ -308,11 +309,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                                            else if (item.Key.Equals("制造商名称"))
                                            {
                                                string tValue = item.Value.ToUpper();
-                                               // The value has been upper-cased, so Contains with a
-                                               // lower-case literal can only match if the
-                                               // upper-cased text still holds those lower-case
-                                               // letters.
-                                               if (tValue.Equals("TORROLOR") || tValue.Equals("SYVATIA") || tValue.Contains("sydator") || tValue.Contains("<") || tValue.Contains(">") || tValue.Contains("&") ||
+                                               if (tValue.Equals("TORROLOR") || tValue.Equals("SYVATIA") || tValue.Contains("SYDATOR") || tValue.Contains("<") || tValue.Contains(">") || tValue.Contains("&") ||
                                                    tValue.Contains("\"") || tValue.Contains("'"))
                                                {
                                                    MessageLightDialog.ShowError("制造商名称格式错误！", "提示");
@@ -436,9 +433,9 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                                        // Capability.utd is only written when plate mode is
                                        // enabled. Its scene list depends on whether plate mode is
                                        // set to "开启".
-                                       CreateSceneCapFile(targetPath);
+                                       FunctionHelper.Instance.CreateSceneCapFile(targetPath);
                                    }
-                                   CreateDeviceInfoFile(targetPath);
+                                   FunctionHelper.Instance.CreateDeviceInfoFile(targetPath);
                                    if (Directory.Exists(deviceSchemeFilePath))
                                    {
                                        // The free-space check runs only when the camera reports a
@@ -612,7 +609,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                         else if (item.Key.Equals("制造商名称"))
                         {
                             string str = item.Value.ToUpper();
-                            if (str.Equals("TORROLOR") || str.Equals("SYVATIA") || str.Contains("sydator") || str.Contains("<") || str.Contains(">") || str.Contains("&") ||
+                            if (str.Equals("TORROLOR") || str.Equals("SYVATIA") || str.Contains("SYDATOR") || str.Contains("<") || str.Contains(">") || str.Contains("&") ||
                                 str.Contains("\"") || str.Contains("'"))
                             {
                                 MessageLightDialog.ShowError("制造商名称格式错误！", "提示");
@@ -713,9 +710,9 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                 CommonInputResult vinModeConfig = Global.Instance.CustomResultList.Where(x => x.Key.Equals("车牌模式")).FirstOrDefault();
                 if (vinModeConfig != null && vinModeConfig.IsEnable)
                 {
-                    CreateSceneCapFile(deviceSchemeFilePath);
+                    FunctionHelper.Instance.CreateSceneCapFile(deviceSchemeFilePath);
                 }
-                CreateDeviceInfoFile(deviceSchemeFilePath);
+                FunctionHelper.Instance.CreateDeviceInfoFile(deviceSchemeFilePath);
                 // Unlike SaveFileCommand, the JSON is written before the space check. Cancelling
                 // the space prompt deletes the folder, JSON included.
                 JsonFileHelper.Instance.SaveModelToFileWithValidation(deviceSchemeFilePath + Global.Instance.FileName, Global.Instance.UserConfigModel);
@@ -907,87 +904,6 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
             }
             return new Tuple<bool, string>(true, string.Empty);
         }
-        /// <summary>
-        /// This writes Capability.utd holding a comma-separated list of scene IDs. With plate mode
-        /// "开启" it lists the plate scenes. Otherwise it lists the normal scenes minus any ID that
-        /// is also a plate capability. For example, scenes 1,2,3 with plate ID 2 give "1,3".
-        /// </summary>
-        private void CreateSceneCapFile(string path)
-        {
-            CommonInputResult picRecognitionConfig = Global.Instance.CustomResultList.Where(x => x.Key.Equals("车牌模式")).FirstOrDefault();
-            SceneCaps sc = new SceneCaps();
-            string sceneCap = string.Empty;
-
-            // Any value other than "开启" falls into the non-plate branch.
-            if (picRecognitionConfig.Value.Equals("开启"))
-            {
-                sc.InitWithLicensePlateSource(Global.Instance.IPAddr);
-                sc.SceneWithLicensePlateCapability.ForEach(x =>
-                {
-                    sceneCap += x.Id + ",";
-                });
-            }
-            else
-            {
-                sc.InitSource(Global.Instance.IPAddr);
-                sc.InitWithLicensePlateSource(Global.Instance.IPAddr);
-                List<int> sceneIds = new List<int>();
-                sc.SceneCapability.ForEach(x =>
-                {
-                    sceneIds.Add(x.Id);
-                });
-                foreach (var licensePlate in sc.LicensePlateCapability)
-                {
-                    if (sceneIds.Contains(licensePlate.Id))
-                    {
-                        // A matching scene is removed only once per plate ID, which is enough only
-                        // if scene IDs are unique.
-                        var temp = sc.SceneCapability.Where(x => x.Id == licensePlate.Id).FirstOrDefault();
-                        sc.SceneCapability.Remove(temp);
-                    }
-                }
-
-                sc.SceneCapability.ForEach(x =>
-                {
-                    sceneCap += x.Id + ",";
-                });
-            }
-            //去掉最后一个逗号
-            sceneCap = sceneCap.TrimEnd(',');
-
-            var list = new List<KeyValueModel>();
-            list.Add(new KeyValueModel("SceneCap", sceneCap));
-            JsonFileHelper.Instance.SaveModelToFileWithValidation<List<KeyValueModel>>(path + "Capability.utd", list);
-        }
-
-        /// <summary>
-        /// DeviceInfo.utd is written only when a PrototypeName is known. Otherwise any earlier file
-        /// in the folder is left as it was.
-        /// </summary>
-        private void CreateDeviceInfoFile(string path)
-        {
-            if (!string.IsNullOrEmpty(Global.Instance.PrototypeName))
-            {
-                var list = new List<KeyValueModel>();
-                list.Add(new KeyValueModel("PrototypeName", Global.Instance.PrototypeName));
-                JsonFileHelper.Instance.SaveModelToFileWithValidation<List<KeyValueModel>>(path + "DeviceInfo.utd", list);
-            }
-        }
-
-        private void GetDeviceInfo()
-        {
-            // This path is built from RootPath + "UserData", while saving uses UserDataPath. The
-            // two must point to the same folder for this read to find the file.
-            var devInfoPath = PathConstants.RootPath + "UserData\\UserSetting\\CustomConfig\\" +
-                            Path.GetFileNameWithoutExtension(Global.Instance.TargetFileName) + "\\DeviceInfo.utd";
-            var deviceInfo = JsonFileHelper.Instance.LoadModelFromFileWithValidation<List<KeyValueModel>>(devInfoPath);
-            if (deviceInfo.Item1)
-            {
-                // This throws if the file has no PrototypeName entry.
-                Global.Instance.PrototypeName = deviceInfo.Item2.Where(x => x.Key.Equals("PrototypeName")).FirstOrDefault().Value;
-            }
-        }
-
         /// <summary>
         /// 参数名称转ID
         /// </summary>

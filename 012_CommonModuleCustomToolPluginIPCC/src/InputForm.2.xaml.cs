@@ -35,8 +35,6 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                 source.Result = null;
             }
 
-            Singleton<Global>.Instance.IsConnected = true;
-
             if (!Singleton<Global>.Instance.IsConnected)
             {
                 return;

@@ -1,5 +1,4 @@
 using CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions;
-using ConfigExcuteFramework;
 using DevExpress.Mvvm;
 using System;
 using System.Collections.Generic;
@@ -18,12 +17,8 @@ using Torrolor.LANVATRA.Frame.PluginModels;
 using Torrolor.LANVATRA.Frame.Utility;
 using Util = Torrolor.LANVATRA.Frame.Utility.Util;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.BLModel;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
-using VELNEVIO.TALRIMEX.TestStudioFramework.Common;
-using VELNEVIO.TALRIMEX.TestStudioFramework.Dal;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
-using VELNEVIO.TALRIMEX.TestStudioFramework.UIModel;
 
 namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
 {
@@ -321,58 +316,9 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                     Global.Instance.IPAddr = deviceIp;
                     Global.Instance.UserName = deviceInfo.Item3;
                     Global.Instance.Password = deviceInfo.Item4;
-                    Task.Factory.StartNew(() =>
-                    {
-                        CommandSessionResult commandSessionResult = Singleton<FunctionHelper>.Instance.LoginDevice(deviceIp, out List<ICommand> commands);
-                        Singleton<CommonFunctionHelper>.Instance.ShowTip("正在读信息……", true);
-                        ConfigModelList configModelList = new ConfigModelList();
-                        // Only the 铁塔项目 project applies area enabling and reads the custom list.
-                        // Other projects only copy the trimmed values into ResultList.
-                        if (Global.Instance.Project.Equals(ProgramDevelopmentProject.铁塔项目))
-                        {
-                            foreach (var item in Global.Instance.ResultList)
-                            {
-                                string commandValue = configModelList.ReadCurrentConfigValue(item, commands, commandSessionResult);
-                                // Every top-level area key except "2.区域15" gets its enable state
-                                // and visibility from the value read back from the device; area
-                                // 15's field is excluded because it is set up at initialisation. A
-                                // hidden field is never made visible again here.
-                                if (!item.Key.Equals("2.区域15") && item.Key.Contains("区域") && !item.Key.Contains("_"))//初始化时处理“区域15”输入框的启用，故此处将其排除
-                                {
-                                    if (!commandValue.Equals("开启"))
-                                    {
-                                        item.ColumnVisibility = Visibility.Hidden;
-                                    }
-                                    item.IsEnable = commandValue.Equals("开启");
-                                }
-                                // Pauses between reads on the same command session. The read loop
-                                // runs on a worker task, so the UI thread is not blocked.
-                                commandSessionResult.SleepTimeSpan(0.01);
-                            }
-                            foreach (var item in Global.Instance.CustomResultList)
-                            {
-                                item.ValueString = configModelList.ReadCurrentConfigValue(item, commands, commandSessionResult);
-                                // Custom items keep the raw read text in ValueString. Only the
-                                // "限速值设置_完整" entry gets a Value, which is the first run of digits
-                                // with whitespace on both sides; for example, " limit 60 km"
-                                // yields "60". All other custom values are cleared.
-                                if (!item.Key.Contains("限速值设置_完整"))
-                                    item.Value = "";
-                                else
-                                    item.Value = Regex.Match(item.ValueString, @"(?<=\s)\d{1,}(?=\s)").Value;
-                            }
-                        }
-                        else
-                        {
-                            foreach (var item in Global.Instance.ResultList)
-                            {
-                                string commandValue = configModelList.ReadCurrentConfigValue(item, commands, commandSessionResult);
-                                item.Value = commandValue.Trim();
-                                commandSessionResult.SleepTimeSpan(0.01);
-                            }
-                        }
-                        Singleton<CommonFunctionHelper>.Instance.ShowTip("读信息完成。");
-                    });
+                    // 读取设备当前值与能力集，结束时 LoadDeviceSettings 关闭加载页
+                    DeviceConnectContext context = new DeviceConnectContext { deviceIp = deviceIp, Owner = this };
+                    Task.Factory.StartNew(context.LoadDeviceSettings);
                 }, () => true);
             }
         }

@@ -5,8 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Model.CapFunctions;
-using VELNEVIO.TALRIMEX.TestStudioFramework.Model.Communication;
 using Torrolor.LANVATRA.Common.BasicModel;
 using Torrolor.LANVATRA.Frame.Models;
 using Torrolor.LANVATRA.Frame.PluginModels;
@@ -329,7 +327,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
         /// <summary>
         /// 设备连接上下文
         /// </summary>
-        private sealed class DeviceConnectContext
+        private sealed partial class DeviceConnectContext
         {
             /// <summary>
             /// IP of the device being connected. It is kept with the owning form so the connection

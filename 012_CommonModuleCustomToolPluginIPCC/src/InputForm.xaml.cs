@@ -34,13 +34,6 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
         /// <summary>
         /// 方案名称
         /// </summary>
-        public static readonly DependencyProperty SchemeNameProperty =
-            DependencyProperty.Register("SchemeName", typeof(string), typeof(InputForm),
-                new FrameworkPropertyMetadata(default(string)));
-
-        /// <summary>
-        /// 方案名称
-        /// </summary>
         public string SchemeName
         {
             get

@@ -150,8 +150,8 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                 if(index !=null)
                 {
                     LicenseModel.CommonConfigModel.Remove(index);
+                    log.Add($"【警告】本软件版本不支持[基础信息定制-{index.GroupKey}-{index.Key}]定制，该项目已禁用，请升级软件版本以支持！");
                 }
-                log.Add($"【警告】本软件版本不支持[基础信息定制-{index.GroupKey}-{index.Key}]定制，该项目已禁用，请升级软件版本以支持！");
             }
 
             // 软件能力
@@ -169,8 +169,8 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                 if (index != null)
                 {
                     LicenseModel.SoftwareCfgModel.Remove(index);
+                    log.Add($"【警告】本软件版本不支持[软件能力定制-{index.GroupKey}-{index.Key}]定制，该项目已禁用，请升级软件版本以支持！");
                 }
-                log.Add($"【警告】本软件版本不支持[软件能力定制-{index.GroupKey}-{index.Key}]定制，该项目已禁用，请升级软件版本以支持！");
             }
 
             return log;
@@ -185,6 +185,8 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
         {
             List<string> log = new List<string>();
             List<ConfigModel> tempConfig = new List<ConfigModel>();
+            // 授权未生效（无文件、过期、非本机等）时，所有启用的定制项目都不被支持
+            bool licensed = UseLicense && LicenseModel != null;
             // As above, removal is deferred until enumeration of configModel has finished.
             foreach (var item in configModel)
             {
@@ -192,7 +194,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                 {
                     continue;
                 }
-                if(LicenseModel.CommonConfigModel.Where(x=>x.Key.Equals(item.Key)).Count() == 0 &&
+                if(!licensed || LicenseModel.CommonConfigModel.Where(x=>x.Key.Equals(item.Key)).Count() == 0 &&
                     LicenseModel.SoftwareCfgModel.Where(x => x.Key.Equals(item.Key)).Count() == 0)
                 {
                     tempConfig.Add(item);
@@ -204,8 +206,8 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                 if(temp !=null)
                 {
                     configModel.Remove(temp);
+                    log.Add(temp.Key);
                 }
-                log.Add(temp.Key);
             }
             return log;
         }

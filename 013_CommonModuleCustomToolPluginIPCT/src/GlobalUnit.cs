@@ -1,5 +1,6 @@
 using CommonModuleCustomTool.Plugin.IPCConfigEditor;
 using CommonModuleCustomTool.Plugin.IPCTestStudio.Functions;
+using FunctionHelper = CommonModuleCustomTool.Plugin.IPCTestStudio.Functions.FunctionHelper;
 using CommonModuleCustomTool.Plugin.IPCTestStudio.Model;
 using DevExpress.Mvvm;
 using System;
@@ -277,7 +278,7 @@ namespace CommonModuleCustomTool.Plugin.IPCTestStudio
                 }
 
                 //多语言修改
-                if (!string.IsNullOrEmpty(ManuinfoModel.Language) && !ManuinfoModel.Language.Split(',')[0].Equals(0))
+                if (!string.IsNullOrEmpty(ManuinfoModel.Language) && !ManuinfoModel.Language.Split(',')[0].Equals("0"))
                 {
                     // Language holds comma-separated fields, and the second field is the language
                     // code used in every file name below. A value with no comma throws here.

@@ -1,5 +1,6 @@
 using CommonModuleCustomTool.Plugin.IPCConfigEditor;
 using CommonModuleCustomTool.Plugin.IPCTestStudio.Functions;
+using FunctionHelper = CommonModuleCustomTool.Plugin.IPCTestStudio.Functions.FunctionHelper;
 using DevExpress.Mvvm;
 using System;
 using System.Collections.Generic;
@@ -85,7 +86,11 @@ namespace CommonModuleCustomTool.Plugin.IPCTestStudio
             //先初始化OutputControl
             OutputControl.SetMessengerConfig(this.MagnetID);
             //把主界面的控制中心都初始化
+            SystemControlCenter.BasicControlInit(MagnetID);
             SystemControlCenter.SysControlInit(MagnetID);
+            SystemControlCenter.DebugControlInit(MagnetID);
+            SystemControlCenter.LabelPrintControlInit(MagnetID);
+            DeviceList.Init(GlobalInstance.DeviceList);
 
             // The delegates are bound after the output control is configured. UUTControler copies
             // them onto each board.

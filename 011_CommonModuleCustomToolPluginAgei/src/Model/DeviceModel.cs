@@ -13,8 +13,6 @@ using Torrolor.LANVATRA.DeviceCommunication.Model;
 using Torrolor.LANVATRA.DeviceCommunication.SDKV3;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using Torrolor.LANVATRA.Frame.Utility;
-using Torrolor.LANVATRA.Frame.DataCenter.DbEntity;
-using Torrolor.LANVATRA.Frame.DataCenter.FrameBusiness;
 
 namespace CommonModuleCustomTool.Plugin.Ageing.Model
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
-namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Controls
+namespace CommonModuleCustomTool.Plugin.IPCTestStudio.Model
 {
     /// <summary>
     /// Holds the list of test unit names held by Global.

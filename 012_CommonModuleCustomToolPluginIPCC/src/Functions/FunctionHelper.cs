@@ -13,10 +13,11 @@ using System.Windows;
 using Microsoft.Win32;
 using System.Xml;
 using System.IO;
-using CommonModuleCustomTool.Plugin.IPCConfigEditor.Model;
+using CommonModuleCustomTool.Plugin.IPCTestStudio.Model;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions;
+using KeyValueModel = VELNEVIO.TALRIMEX.TestStudioFramework.Model.KeyValueModel;
 
 namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions
 {
@@ -109,6 +110,87 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions
                 {
                     Singleton<Global>.Instance.Devicelist.Add(file.Name.Split('.')[0]);
                 }
+            }
+        }
+
+        /// <summary>
+        /// This writes Capability.utd holding a comma-separated list of scene IDs. With plate mode
+        /// "开启" it lists the plate scenes. Otherwise it lists the normal scenes minus any ID that
+        /// is also a plate capability. For example, scenes 1,2,3 with plate ID 2 give "1,3".
+        /// </summary>
+        public void CreateSceneCapFile(string path)
+        {
+            CommonInputResult picRecognitionConfig = Global.Instance.CustomResultList.Where(x => x.Key.Equals("车牌模式")).FirstOrDefault();
+            SceneCaps sc = new SceneCaps();
+            string sceneCap = string.Empty;
+
+            // Any value other than "开启" falls into the non-plate branch.
+            if (picRecognitionConfig.Value.Equals("开启"))
+            {
+                sc.InitWithLicensePlateSource(Global.Instance.IPAddr);
+                sc.SceneWithLicensePlateCapability.ForEach(x =>
+                {
+                    sceneCap += x.Id + ",";
+                });
+            }
+            else
+            {
+                sc.InitSource(Global.Instance.IPAddr);
+                sc.InitWithLicensePlateSource(Global.Instance.IPAddr);
+                List<int> sceneIds = new List<int>();
+                sc.SceneCapability.ForEach(x =>
+                {
+                    sceneIds.Add(x.Id);
+                });
+                foreach (var licensePlate in sc.LicensePlateCapability)
+                {
+                    if (sceneIds.Contains(licensePlate.Id))
+                    {
+                        // A matching scene is removed only once per plate ID, which is enough only
+                        // if scene IDs are unique.
+                        var temp = sc.SceneCapability.Where(x => x.Id == licensePlate.Id).FirstOrDefault();
+                        sc.SceneCapability.Remove(temp);
+                    }
+                }
+
+                sc.SceneCapability.ForEach(x =>
+                {
+                    sceneCap += x.Id + ",";
+                });
+            }
+            //去掉最后一个逗号
+            sceneCap = sceneCap.TrimEnd(',');
+
+            var list = new List<KeyValueModel>();
+            list.Add(new KeyValueModel("SceneCap", sceneCap));
+            JsonFileHelper.Instance.SaveModelToFileWithValidation<List<KeyValueModel>>(path + "Capability.utd", list);
+        }
+
+        /// <summary>
+        /// DeviceInfo.utd is written only when a PrototypeName is known. Otherwise any earlier file
+        /// in the folder is left as it was.
+        /// </summary>
+        public void CreateDeviceInfoFile(string path)
+        {
+            if (!string.IsNullOrEmpty(Global.Instance.PrototypeName))
+            {
+                var list = new List<KeyValueModel>();
+                list.Add(new KeyValueModel("PrototypeName", Global.Instance.PrototypeName));
+                JsonFileHelper.Instance.SaveModelToFileWithValidation<List<KeyValueModel>>(path + "DeviceInfo.utd", list);
+            }
+        }
+
+        public void GetDeviceInfo()
+        {
+            // This path is built from RootPath + "UserData", while saving uses UserDataPath. The
+            // two must point to the same folder for this read to find the file.
+            var devInfoPath = PathConstants.RootPath + "UserData\\UserSetting\\CustomConfig\\" +
+                            Path.GetFileNameWithoutExtension(Global.Instance.TargetFileName) + "\\DeviceInfo.utd";
+            var deviceInfo = JsonFileHelper.Instance.LoadModelFromFileWithValidation<List<KeyValueModel>>(devInfoPath);
+            if (deviceInfo.Item1)
+            {
+                // This throws if the file has no PrototypeName entry.
+                Global.Instance.PrototypeName = deviceInfo.Item2.Where(x => x.Key.Equals("PrototypeName")).FirstOrDefault().Value;
             }
         }
 

@@ -8,7 +8,7 @@ using Torrolor.LANVATRA.Frame.Utility;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 using System.IO;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL;
-using CommonModuleCustomTool.Plugin.IPCConfigEditor.Controls;
+using CommonModuleCustomTool.Plugin.IPCTestStudio.Model;
 
 namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions
 {

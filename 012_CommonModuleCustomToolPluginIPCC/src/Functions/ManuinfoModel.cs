@@ -1,7 +1,7 @@
 using System;
 using Torrolor.LANVATRA.Frame.Models;
 
-namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions
+namespace CommonModuleCustomTool.Plugin.IPCTestStudio.Model
 {
     /// <summary>
     /// Table record for one device configuration. Every column is stored as a string, so only the
@@ -285,6 +285,8 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions
         public string LanguageFilePath { get; set; }
         public string CalendarFilePath { get; set; }
         public string AudioFile4LanguagePath { get; set; }
+        public string OSDFilePath { get; set; }
+        public string WiFiAudioFilePath { get; set; }
         public string HumanShapeDetection { get; set; }
 
 

@@ -9,7 +9,7 @@ using System.Text;
 using System.Windows;
 using System.Xml;
 using CommonModuleCustomTool.Plugin.IPCConfigEditor;
-using CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions.ZipSecurityHelper;
+using static CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions.ZipSecurityHelper;
 using CommonModuleCustomTool.Plugin.IPCTestStudio.Model;
 using Torrolor.LANVATRA.DeviceCommunication.SDKV3;
 using Torrolor.LANVATRA.Frame.BusinessLogic;
@@ -18,6 +18,7 @@ using Torrolor.LANVATRA.Frame.DataCache;
 using Torrolor.LANVATRA.Frame.DataCenter;
 using Torrolor.LANVATRA.Frame.Models;
 using Torrolor.LANVATRA.Frame.Models.TaskModels;
+using KeyValueModel = VELNEVIO.TALRIMEX.TestStudioFramework.Model.KeyValueModel;
 using Torrolor.LANVATRA.Frame.PluginControls;
 using Torrolor.LANVATRA.Frame.PluginModels;
 using Torrolor.LANVATRA.Frame.UserControls;
@@ -172,7 +173,8 @@ namespace CommonModuleCustomTool.Plugin.IPCTestStudio.Functions
                 if (commonInputDialog.ShowDialog() == true)
                 {
                     this.GlobalInstance.IsUpdate = commonInputDialog.ResultList.Where(x => x.Key.Equals(updateText)).FirstOrDefault().IsChecked;
-                    this.GlobalInstance.IsCustomized = commonInputDialog.ResultList.Where(x => x.Key.Equals(customizedText)).FirstOrDefault().IsChecked;
+                    // 未加载License时“定制信息导入”被隐藏，其存储的默认值不得开启定制
+                    this.GlobalInstance.IsCustomized = Singleton<LicenseCache>.Instance.UseLicense && commonInputDialog.ResultList.Where(x => x.Key.Equals(customizedText)).FirstOrDefault().IsChecked;
                     // The choices are stored under MagnetID-specific keys, so they become the
                     // defaults the next time the dialog opens.
                     LocalDataManager.StoreData("CMGodData", updateKey, new CMGodData { Key = "Update", Value = this.GlobalInstance.IsUpdate.ToString() });

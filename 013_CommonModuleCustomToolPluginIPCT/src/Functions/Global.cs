@@ -10,7 +10,6 @@ using DevExpress.Mvvm;
 using System.Net.Sockets;
 using Torrolor.LANVATRA.Frame.Utility;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
-using Torrolor.LANVATRA.Frame.DataCache.ConfigurationFile;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC;
 using System.Collections.ObjectModel;
 using Torrolor.LANVATRA.DeviceCommunication.API;

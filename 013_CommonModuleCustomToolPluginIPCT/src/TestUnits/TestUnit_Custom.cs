@@ -218,9 +218,7 @@ namespace CommonModuleCustomTool.Plugin.IPCTestStudio.TestUnits
                                     }
                                 }
                             }
-                            // The sub stream is gated by the same EncodeFormat field as the main
-                            // stream; only the config key and the failure text differ.
-                            if (!string.IsNullOrEmpty(FunctionHelperInstance.ManuinfoModel.EncodeFormat))
+                            if (!string.IsNullOrEmpty(FunctionHelperInstance.ManuinfoModel.SecondEncodeFormat))
                             {
                                 var EncodeFormatConfig = GlobalInstance.UserConfigModel.ConfigModelList.Where(x => x.Key.Equals("视频编码(辅码流)")).FirstOrDefault();
                                 if (EncodeFormatConfig != null && EncodeFormatConfig.IsEnable)

@@ -40,7 +40,7 @@ public class TestUnit_FactoryReset : TestUnit
             // exception path.
             if (!resultModel.Result)
             {
-                SaveSubItem(base.TestName, 1, resultModel.Message, "FAIL");
+                SaveSubItem(TestName, 1, resultModel.Message, "FAIL");
                 testBoard.TestResult = false;
                 return false;
             }
@@ -50,7 +50,7 @@ public class TestUnit_FactoryReset : TestUnit
         }
         catch (Exception ex)
         {
-            SaveSubItem(base.TestName, 1, "System Exception:" + ex.ToString(), "FAIL");
+            SaveSubItem(TestName, 1, "System Exception:" + ex.ToString(), "FAIL");
             testBoard.TestResult = false;
             return testBoard.DealAfterFail(Singleton<ExceptionEnum>.Instance.ExceptionEnum_SYSTEM_ABNORMAL);
         }

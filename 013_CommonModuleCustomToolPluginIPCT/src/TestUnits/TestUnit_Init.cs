@@ -144,7 +144,7 @@ public class TestUnit_Init : TestUnit
         }
         catch (Exception ex)
         {
-            SaveSubItem(base.TestName, 1, "System Exception:" + ex.ToString(), "FAIL");
+            SaveSubItem(TestName, 1, "System Exception:" + ex.ToString(), "FAIL");
             testBoard.TestResult = false;
             return testBoard.DealAfterFail(Singleton<ExceptionEnum>.Instance.ExceptionEnum_SYSTEM_ABNORMAL);
         }

@@ -51,7 +51,7 @@ public class TestUnit_Logo : TestUnit
                 // customising is refused.
                 if (string.IsNullOrEmpty(odmVersion.LogoVer))
                 {
-                    SaveSubItem(base.TestName, 1, "获取不到Logo定制版本，默认不支持Logo定制。请确认！", "FAIL");
+                    SaveSubItem(TestName, 1, "获取不到Logo定制版本，默认不支持Logo定制。请确认！", "FAIL");
                     testBoard.TestResult = false;
                     return false;
                 }
@@ -72,7 +72,7 @@ public class TestUnit_Logo : TestUnit
                 }
                 else
                 {
-                    SaveSubItem(base.TestName, 1, "Logo定制版本号为" + odmVersion.LogoVer + "，没有找到对应的定制方式。", "FAIL");
+                    SaveSubItem(TestName, 1, "Logo定制版本号为" + odmVersion.LogoVer + "，没有找到对应的定制方式。", "FAIL");
                     testBoard.TestResult = false;
                     return false;
                 }
@@ -82,7 +82,7 @@ public class TestUnit_Logo : TestUnit
         }
         catch (Exception ex)
         {
-            SaveSubItem(base.TestName, 1, "System Exception:" + ex.ToString(), "FAIL");
+            SaveSubItem(TestName, 1, "System Exception:" + ex.ToString(), "FAIL");
             testBoard.TestResult = false;
             return testBoard.DealAfterFail(Singleton<ExceptionEnum>.Instance.ExceptionEnum_SYSTEM_ABNORMAL);
         }

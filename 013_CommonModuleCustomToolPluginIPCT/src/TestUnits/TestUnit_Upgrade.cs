@@ -101,8 +101,9 @@ namespace CommonModuleCustomTool.Plugin.IPCTestStudio.TestUnits
                     string msg = string.Empty;
                     int m = 0;
                     DateTime timestart = DateTime.Now;
-                    // Polls status for at most 180 seconds; if neither success nor an error status
-                    // arrives in time, upResult stays true and the step continues as passed.
+                    // Polls status for at most 180 seconds; only an upgrade-success status passes,
+                    // so a timeout fails the step.
+                    upResult = false;
                     while ((DateTime.Now - timestart).TotalSeconds < 180)
                     {
                         ResultModel<UpgradeStatus> reStatus = helper.UpgradeStatus();
@@ -203,6 +204,10 @@ namespace CommonModuleCustomTool.Plugin.IPCTestStudio.TestUnits
                     }
                     if (!upResult)
                     {
+                        if ((DateTime.Now - timestart).TotalSeconds >= 180)
+                        {
+                            SaveSubItem(TestName, 1, "升级超时！" + msg, "FAIL");
+                        }
                         testBoard.TestResult = false;
                         return false;
                     }

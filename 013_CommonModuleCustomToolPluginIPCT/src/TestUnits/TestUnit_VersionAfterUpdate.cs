@@ -40,7 +40,7 @@ public class TestUnit_VersionAfterUpdate : TestUnit
                 VELNEVIO.TALRIMEX.TestStudioFramework.Model.ResultModel<VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC.DeviceBasicInfo> deviceBasicInfo = new IPCLapiHelper(testBoard.IPAddress, GlobalInstance.Username, GlobalInstance.Password).GetDeviceBasicInfo();
                 if (!deviceBasicInfo.Result)
                 {
-                    SaveSubItem(base.TestName, 1, deviceBasicInfo.Message, "FAIL");
+                    SaveSubItem(TestName, 1, deviceBasicInfo.Message, "FAIL");
                     testBoard.TestResult = false;
                     return false;
                 }
@@ -91,7 +91,7 @@ public class TestUnit_VersionAfterUpdate : TestUnit
         }
         catch (Exception ex)
         {
-            SaveSubItem(base.TestName, 1, "System Exception:" + ex.ToString(), "FAIL");
+            SaveSubItem(TestName, 1, "System Exception:" + ex.ToString(), "FAIL");
             testBoard.TestResult = false;
             // Any exception marks the board failed and leaves the return value to the board's
             // failure handling.
