@@ -11,7 +11,7 @@ using DevExpress.Mvvm;
 using Microsoft.Win32;
 using Torrolor.LANVATRA.DeviceCommunication.API;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
-using Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
+using static Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
 using Torrolor.LANVATRA.Frame.DataCache;
 using Torrolor.LANVATRA.Frame.Models;
 using Torrolor.LANVATRA.Frame.UserControls;
@@ -21,6 +21,7 @@ using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC;
 
+using KeyValueModel = VELNEVIO.TALRIMEX.TestStudioFramework.Model.KeyValueModel;
 namespace CommonModuleCustomTool.Plugin.MergeTest
 {
     /// <summary>
@@ -55,7 +56,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
             this.InitializeComponent();
             // The SDK must be initialised before the IPC device object is taken from the
             // controller.
-            ApiApply controller = new DeviceController(ApiType.NetApi3);
+            DeviceController controller = new DeviceController(ApiType.NetApi3);
             // 初始化SDK，必须
             controller.GetSDKControl().SDK_Initiate();
             // 创建IPC设备操作对象

@@ -12,6 +12,7 @@ using Torrolor.LANVATRA.Frame.Utility.Helper;
 using CommonModuleCustomTool.Plugin.IPCConfigEditor;
 using System.Windows;
 
+using FunctionHelper = CommonModuleCustomTool.Plugin.MergeTest.Functions.FunctionHelper;
 namespace CommonModuleCustomTool.Plugin.MergeTest
 {
     /// <summary>
@@ -80,7 +81,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
             }
             else
             {
-                sequencePath = PathConstants.UserDataPath + @"UserCfgSequence\" + GlobalInstance.CurrentCfgSequenceName;
+                sequencePath = GlobalInstance.TestConfigPath + GlobalInstance.CurrentCfgSequenceName;
             }
             //加载sequence
             var _TestSolution = Singleton<JsonFileHelper>.Instance.LoadModelFromFileWithValidation<TestSolution>(
@@ -138,9 +139,9 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
             if (!string.IsNullOrEmpty(GlobalInstance.CurrentCustomFile))
             {
                 //订制路径,解析定制方案
-                String customPath = PathConstants.UserDataPath + "\\UserSetting\\" + GlobalInstance.CurrentCustomFile;
+                String customPath = GlobalInstance.CustomConfigPath + GlobalInstance.CurrentCustomFile;
                 // Each custom package is a folder and a .utd file of the same name under
-                // UserSetting.
+                // UserSetting\CustomConfig.
                 if (!System.IO.Directory.Exists(customPath))
                 {
                     MessageLightDialog.ShowTip("定制方案文件夹" + GlobalInstance.CurrentCustomFile + "不存在！", "提示");
@@ -197,7 +198,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
 
                 if (!string.IsNullOrEmpty(GlobalInstance.ManuinfoModel.LogoFileName))
                 {
-                    string logoPath = PathConstants.UserDataPath + "\\UserSetting\\" + GlobalInstance.CurrentCustomFile + "\\" + GlobalInstance.ManuinfoModel.LogoFileName;
+                    string logoPath = customPath + "\\" + GlobalInstance.ManuinfoModel.LogoFileName;
                     if (!FunctionHelperInstance.LogoCopy(logoPath))
                     {
                         return false;
@@ -212,9 +213,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
 
                 if (!string.IsNullOrEmpty(GlobalInstance.ManuinfoModel.AudioFileName))
                 {
-                    // No separator is added between the folder and the file name, so AudioFileName
-                    // has to start with one.
-                    string audioFilePath = PathConstants.UserDataPath + "\\UserSetting\\" + GlobalInstance.CurrentCustomFile + GlobalInstance.ManuinfoModel.AudioFileName;
+                    string audioFilePath = customPath + "\\" + GlobalInstance.ManuinfoModel.AudioFileName;
                     if (!FunctionHelperInstance.FileCopy(audioFilePath))
                     {
                         return false;
@@ -228,7 +227,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
 
                 if (!string.IsNullOrEmpty(GlobalInstance.ManuinfoModel.AudioFile2Name))
                 {
-                    string audioFilePath = PathConstants.UserDataPath + "\\UserSetting\\" + GlobalInstance.CurrentCustomFile + GlobalInstance.ManuinfoModel.AudioFile2Name;
+                    string audioFilePath = customPath + "\\" + GlobalInstance.ManuinfoModel.AudioFile2Name;
                     if (!FunctionHelperInstance.FileCopy(audioFilePath))
                     {
                         return false;
@@ -242,9 +241,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
 
                 if (!string.IsNullOrEmpty(GlobalInstance.ManuinfoModel.IspImageFileName))
                 {
-                    // Same rule: IspImageFileName has to include its leading separator.
-                    string sourceFile = PathConstants.UserDataPath + "\\UserSetting\\" + GlobalInstance.CurrentCustomFile +
-                        GlobalInstance.ManuinfoModel.IspImageFileName;
+                    string sourceFile = customPath + "\\" + GlobalInstance.ManuinfoModel.IspImageFileName;
 
 
                     if (!FunctionHelperInstance.FileCopy(sourceFile))//2020-09-09 更改为拷贝精确文件名
@@ -303,7 +300,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                 // DeviceInfo.utd then has to exist.
                 if (GlobalInstance.IsCustomFuntionInfo || !string.IsNullOrEmpty(GlobalInstance.ManuinfoModel.IspImageFileName))
                 {
-                    string deviceInfoPath = PathConstants.UserDataPath + "\\UserSetting\\" + GlobalInstance.CurrentCustomFile + "\\DeviceInfo.utd";
+                    string deviceInfoPath = customPath + "\\DeviceInfo.utd";
                     //设备原型机获取
                     var deviceInfo = Singleton<JsonFileHelper>.Instance.LoadModelFromFileWithValidation
                     <List<VELNEVIO.TALRIMEX.TestStudioFramework.Model.KeyValueModel>>(deviceInfoPath, true);

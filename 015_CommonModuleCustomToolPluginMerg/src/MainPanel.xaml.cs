@@ -13,18 +13,16 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Torrolor.LANVATRA.DeviceCommunication.API.Monitor;
-using Torrolor.LANVATRA.DeviceCommunication.SDKV3.Helpers;
-using Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
+using static Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
 using Torrolor.LANVATRA.Frame.AvalonDock.Layout;
 using Torrolor.LANVATRA.Frame.DataCenter;
 using Torrolor.LANVATRA.Frame.PluginModels;
 using Torrolor.LANVATRA.Frame.UserControls.HotKeyLib;
 using Torrolor.LANVATRA.Frame.Utility;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Helpers;
 using CommonModuleCustomTool.Plugin.MergeTest.Functions;
 
+using FunctionHelper = CommonModuleCustomTool.Plugin.MergeTest.Functions.FunctionHelper;
 namespace CommonModuleCustomTool.Plugin.MergeTest
 {
     /// <summary>
@@ -423,6 +421,8 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
             //杀死线程
             GlobalInstance.findDeviceThread?.Abort();
             GlobalInstance.AutoVideoPlayerThread?.Abort();
+            //释放键盘钩子
+            keyboardHookHelper.UnHook();
 
             GlobalInstance.CMMessenger.Unregister<string>(this, $"{MagnetID}UpdateUIByDeviceType");
             GlobalInstance.CMMessenger.Unregister<string>(this, $"{MagnetID}HideUI");

@@ -11,7 +11,6 @@ using Torrolor.LANVATRA.Frame.Utility;
 using DevExpress.Mvvm;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
 using CommonModuleCustomTool.Plugin.MergeTest.Functions;
-using VELNEVIO.TALRIMEX.TestStudioFramework.Model.PicTest;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL;
 
 namespace CommonModuleCustomTool.Plugin.MergeTest

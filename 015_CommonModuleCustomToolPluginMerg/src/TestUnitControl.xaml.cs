@@ -1,5 +1,6 @@
 using CommonModuleCustomTool.Plugin.MergeTest.Functions;
 using Microsoft.Win32;
+using Torrolor.LANVATRA.Frame.Utility;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -234,73 +235,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
         [Obsolete]
         public void Printdocument_PrintPage(object sender, PrintPageEventArgs e)
         {
-            foreach (var item in labelInfo.LabelInfos)
-            {
-                var controler = GlobalInstance.UUTControlerList.Where(x => x.IP.Equals(GlobalInstance.IPCControler.IP)).FirstOrDefault();
-
-                // If the device under test is not in the list, the page is left with only the
-                // elements drawn so far.
-                if (controler == null)
-                {
-                    return;
-                }
-                var activecode = Torrolor.LANVATRA.Frame.Utility.Singleton<VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common.CommonFunctionHelper>.Instance.GetActiveCode(controler.SerialNumber);
-                if (item.ControlType == Model.ControlType.Lable)
-                {
-                    string v = item.Value;
-                    // These known keys are filled with live device data; any other label prints
-                    // its stored template text.
-                    switch (item.Key)
-                    {
-                        case "lblDeviceName":
-                            v = "型号：" + controler.DeviceName;
-                            break;
-                        case "lblSN":
-                            v = "SN：" + controler.SerialNumber;
-                            break;
-                        case "lblMAC":
-                            v = "MAC：" + controler.Mac;
-                            break;
-                        case "lblActiveCode":
-                            v = "激活码：" + activecode;
-                            break;
-                    }
-                    // The font size comes from the template and is in points; X and Y are in page
-                    // units.
-                    e.Graphics.DrawString(v, new Font(new System.Drawing.FontFamily("Arial"), item.FontSize), System.Drawing.Brushes.Black, item.X, item.Y);
-                }
-                else if (item.ControlType == Model.ControlType.Image)
-                {
-                    System.Drawing.Image image = null;
-                    string iptext = activecode;
-                    if (item.Key.Equals("pb_QRCode"))
-                    {
-                        // When the download option is on, the QR code encodes a regional link with
-                        // the activation code appended; otherwise it holds the bare code.
-                        if (this.labelInfo.IsDownloadApp)
-                        {
-                            var chinainstall = "http://cn.app-download.example/QRCode.html?";
-                            var oversea = "http://global.app-download.example/QRCode.html?";
-                            iptext = this.labelInfo.AreaType.Equals("国内") ? chinainstall + activecode : oversea + activecode;
-                        }
-                        // The template width is passed as the size argument of the QR draw call.
-                        image = Zen.Barcode.BarcodeDrawFactory.CodeQr.Draw(iptext, Convert.ToInt32(item.Width));
-                    }
-                    else
-                    {
-                        // Any other image element is loaded from the file path stored in its
-                        // Value.
-                        image = System.Drawing.Image.FromFile(item.Value);
-                    }
-                    e.Graphics.DrawImage(image, item.X, item.Y, item.Width, item.Height);
-                }
-                else if (item.ControlType == Model.ControlType.Line)
-                {
-                    // A line element is drawn as a filled black rectangle, so its Height sets the
-                    // stroke thickness.
-                    e.Graphics.FillRectangle(System.Drawing.Brushes.Black, item.X, item.Y, item.Width, item.Height);
-                }
-            }
+            LabelHelperInstance.DrawLabelPage(e.Graphics, labelInfo);
         }
 
         /// <summary>
@@ -338,8 +273,8 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
             var testUnit = GlobalInstance.TestSequence.Where(x => x.Value == item.TestName).Select(x => x).SingleOrDefault();
             if (testUnit == null)
             {
-                var unit = new LocalTestUnitModel("", item.TestName);
-                GlobalInstance.TestSequence.Insert(GlobalInstance.TestSequence.Count - 1, unit);
+                var unit = new LocalTestUnitModel("", item.TestName, true, false);
+                GlobalInstance.TestSequence.Insert(Math.Max(GlobalInstance.TestSequence.Count - 1, 0), unit);
             }
         }
     }

@@ -208,7 +208,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                             // each unit runs against this UUT.
                             dd.FirstOrDefault().UUTId = this.UUTId;
                             dd.FirstOrDefault().MagnetID = this.MagnetID;
-                            if (dd.FirstOrDefault().TestType == TestMethodType.Manual)
+                            if (dd.FirstOrDefault().TestType == Model.EnumTestType.Manual || dd.FirstOrDefault().TestType == Model.EnumTestType.Manual_ON_OFF)
                             {
                                 TestUnits_Manual.Add(dd.FirstOrDefault());
                             }
@@ -262,7 +262,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                         {
                             dd.FirstOrDefault().UUTId = this.UUTId;
                             dd.FirstOrDefault().MagnetID = this.MagnetID;
-                            if (dd.FirstOrDefault().TestType == TestMethodType.Manual)
+                            if (dd.FirstOrDefault().TestType == Model.EnumTestType.Manual || dd.FirstOrDefault().TestType == Model.EnumTestType.Manual_ON_OFF)
                             {
                                 TestUnits_Manual.Add(dd.FirstOrDefault());
                             }

@@ -814,7 +814,8 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Dialog
                                 X = label.Location.X,
                                 Y = label.Location.Y,
                                 Width = label.Width,
-                                Height = label.Height
+                                Height = label.Height,
+                                Key = label.Name
                             };
                             labelInfo.LabelInfos.Add(data);
                         }

@@ -4,28 +4,22 @@ using System.Linq;
 using System.Text;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.IPCFunctions;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC;
 using System.Xml;
 using CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions;
 using static CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions.ZipSecurityHelper;
-using Torrolor.LANVATRA.DeviceCommunication.API.Interface;
 using Torrolor.LANVATRA.Frame.Models;
 using Torrolor.LANVATRA.Frame.Utility;
 using System.IO;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.BuildOSD;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
-using VELNEVIO.TALRIMEX.TestStudioFramework.Model.Caps;
 using Torrolor.LANVATRA.Frame.Utility.Helper;
 using CommonModuleCustomTool.Plugin.MergeTest.TestUnits;
 using Zen.Barcode;
-using VELNEVIO.TALRIMEX.TestStudioFramework.Model.Log;
 using System.Drawing.Imaging;
 using System.Windows.Threading;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.DatabaseLink.TestModuleLink;
 using CommonModuleCustomTool.Plugin.MergeTest.Models;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions.ChannelStatusCaps;
 
+using KeyValueModel = VELNEVIO.TALRIMEX.TestStudioFramework.Model.KeyValueModel;
 namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
 {
     public class CustomHelper
@@ -374,7 +368,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
                     {
                         #region 车牌模式
                         //从能力集中获取可选车牌模式的索引值
-                        string path = PathConstants.RootPath + "UserData\\UserSetting\\" + Path.GetFileNameWithoutExtension(GlobalInstance.CurrentCustomFile) + "\\Capability.utd";
+                        string path = GlobalInstance.CustomConfigPath + Path.GetFileNameWithoutExtension(GlobalInstance.CurrentCustomFile) + "\\Capability.utd";
 
                         Tuple<bool, List<KeyValueModel>, string> result = Singleton<JsonFileHelper>.Instance.LoadModelFromFileWithValidation<List<KeyValueModel>>(path, true, false);
 

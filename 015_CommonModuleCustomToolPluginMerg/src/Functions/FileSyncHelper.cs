@@ -8,7 +8,6 @@ using System.Windows;
 using CommonModuleCustomTool.Plugin.MergeTest.Model;
 using Torrolor.LANVATRA.Frame.Utility;
 using Torrolor.LANVATRA.DeviceCommunication.API;
-using Torrolor.LANVATRA.DeviceCommunication.Model.HCNetSDK.Bean;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 

@@ -62,7 +62,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
         /// <summary>
         /// PlatFunctions
         /// </summary>
-        public Torrolor.LANVATRA.Frame.Utility.LocalPlatUIFunctions PlatFunctions => GlobalFunction.PlatFunctions;
+        public LocalPlatUIFunctions PlatFunctions => GlobalFunction.PlatFunctions;
         #region Func
         /// <summary>
         /// 根据MacId获取指定主板实例

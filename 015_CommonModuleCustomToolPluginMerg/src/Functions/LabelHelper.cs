@@ -10,7 +10,6 @@ using Microsoft.Expression.Interactivity.Layout;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 using Torrolor.LANVATRA.Frame.DataCache;
-using Microsoft.Practices.ServiceLocation;
 using Torrolor.LANVATRA.Frame.Utility;
 using System.Windows.Forms;
 using CommonModuleCustomTool.Plugin.MergeTest.Model;
@@ -22,6 +21,7 @@ using Torrolor.LANVATRA.Frame.Models;
 using System.Drawing.Imaging;
 using Zen.Barcode;
 
+using KeyValueModel = VELNEVIO.TALRIMEX.TestStudioFramework.Model.KeyValueModel;
 namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
 {
     public class LabelHelper
@@ -165,6 +165,80 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
                 // On any read failure, auto-print is turned off. This assignment happens on the
                 // calling thread.
                 GlobalInstance.IsAutoPrint = false;
+            }
+        }
+
+        /// <summary>
+        /// 画出当前测试设备（GlobalInstance.IPCControler）的标签页：型号、SN、MAC、激活码和二维码按模板填写
+        /// </summary>
+        public void DrawLabelPage(Graphics graphics, LabelInfo labelInfo)
+        {
+            foreach (var item in labelInfo.LabelInfos)
+            {
+                var controler = GlobalInstance.UUTControlerList.Where(x => x.IP.Equals(GlobalInstance.IPCControler.IP)).FirstOrDefault();
+
+                // If the device under test is not in the list, the page is left with only the
+                // elements drawn so far.
+                if (controler == null)
+                {
+                    return;
+                }
+                var activecode = Torrolor.LANVATRA.Frame.Utility.Singleton<VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common.CommonFunctionHelper>.Instance.GetActiveCode(controler.SerialNumber);
+                if (item.ControlType == Model.ControlType.Label)
+                {
+                    string v = item.Value;
+                    // These known keys are filled with live device data; any other label prints
+                    // its stored template text.
+                    switch (item.Key)
+                    {
+                        case "lblDeviceName":
+                            v = "型号：" + controler.DeviceName;
+                            break;
+                        case "lblSN":
+                            v = "SN：" + controler.SerialNumber;
+                            break;
+                        case "lblMAC":
+                            v = "MAC：" + controler.Mac;
+                            break;
+                        case "lblActiveCode":
+                            v = "激活码：" + activecode;
+                            break;
+                    }
+                    // The font size comes from the template and is in points; X and Y are in page
+                    // units.
+                    graphics.DrawString(v, new Font(new System.Drawing.FontFamily("Arial"), item.FontSize), System.Drawing.Brushes.Black, item.X, item.Y);
+                }
+                else if (item.ControlType == Model.ControlType.Image)
+                {
+                    System.Drawing.Image image = null;
+                    string iptext = activecode;
+                    if (item.Key.Equals("pb_QRCode"))
+                    {
+                        // When the download option is on, the QR code encodes a regional link with
+                        // the activation code appended; otherwise it holds the bare code.
+                        if (labelInfo.IsDownloadApp)
+                        {
+                            var chinainstall = "http://cn.app-download.example/QRCode.html?";
+                            var oversea = "http://global.app-download.example/QRCode.html?";
+                            iptext = labelInfo.AreaType.Equals("国内") ? chinainstall + activecode : oversea + activecode;
+                        }
+                        // The template width is passed as the size argument of the QR draw call.
+                        image = Zen.Barcode.BarcodeDrawFactory.CodeQr.Draw(iptext, Convert.ToInt32(item.Width));
+                    }
+                    else
+                    {
+                        // Any other image element is loaded from the file path stored in its
+                        // Value.
+                        image = System.Drawing.Image.FromFile(item.Value);
+                    }
+                    graphics.DrawImage(image, item.X, item.Y, item.Width, item.Height);
+                }
+                else if (item.ControlType == Model.ControlType.Line)
+                {
+                    // A line element is drawn as a filled black rectangle, so its Height sets the
+                    // stroke thickness.
+                    graphics.FillRectangle(System.Drawing.Brushes.Black, item.X, item.Y, item.Width, item.Height);
+                }
             }
         }
 

@@ -104,7 +104,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
         {
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
-                MessageLightDialog.ShowError(text, caption, buttons, topMost, owner);
+                MessageLightDialog.Show(text, caption, buttons, topMost, owner);
             }));
         }
     }

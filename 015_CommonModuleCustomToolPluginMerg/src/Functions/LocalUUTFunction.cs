@@ -453,8 +453,9 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
                 ftResult1.STOP_TIME = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 ftResult1.WORKING_PROCEDURE = 1;
 
-                // Only Pass counts as 0; Completed, Fail and any other state are stored as 1.
-                ftResult1.RESULT = TestResult == TestResult.Pass ? 0 : 1;
+                // Pass and Completed (a finished automatic run) count as 0; Fail and any other
+                // state are stored as 1.
+                ftResult1.RESULT = TestResult == TestResult.Pass || TestResult == TestResult.Completed ? 0 : 1;
 
                 RecordDataManager.SaveModels2LocalDB(ftResult1);
 

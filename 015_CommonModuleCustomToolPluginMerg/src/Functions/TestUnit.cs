@@ -77,6 +77,11 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
 
         public abstract string TestName { get; }
 
+        /// <summary>
+        /// 克隆（带UUTId和MagnetID）
+        /// </summary>
+        public abstract TestUnit Clone();
+
         public abstract string Key { get; }
 
         public abstract EnumTestType TestType { get; }
@@ -402,7 +407,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
         /// Adds one sub-result under the current Result2. The passed csSuccess is stored as
         /// SERIAL_NUMBER; the nIsValue argument is not used.
         /// </summary>
-        public bool SaveSubItem(string csItemName, int nIsSuccess, string csResultDesc, string csSuccess, int nIsValue)
+        public bool SaveSubItem(string csItemName, int nIsSuccess, string csResultDesc, string csSuccess, int nIsValue = 0)
         {
             TFtResult3 ftResult3 = new TFtResult3()
             {

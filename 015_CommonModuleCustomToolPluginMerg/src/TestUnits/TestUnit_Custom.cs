@@ -14,8 +14,6 @@ using CommonModuleCustomTool.Plugin.MergeTest.Functions;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.CytStd;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.CustomizedCap;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions;
 namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
 {
@@ -96,7 +94,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
 
                 tempUUT.Remarks = "定制中...";
                 IPCLapiHelper lapiHelper = new IPCLapiHelper(ip, GlobalInstance.Username, GlobalInstance.Password);
-                VELNEVIO.TALRIMEX.TestStudioFramework.Model.ResultModel<DeviceInfo> deviceInfo = lapiHelper.GetDeviceInfo();
+                VELNEVIO.TALRIMEX.TestStudioFramework.Model.ResultModel<VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC.DeviceInfo> deviceInfo = lapiHelper.GetDeviceInfo();
                 // The prototype check runs only when function customisation is enabled or an ISP
                 // image file is configured. In all other cases a unit from any prototype goes on
                 // to the clearing steps.

@@ -65,7 +65,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
             var detailInfo = string.Empty;
             // Throws KeyNotFoundException before the try if UUTId is not mapped.
             var mac = GlobalInstance.UUTIdAndMacDic[this.UUTId];
-            var uUTControler = new Model.UUTControler();
+            var uUTControler = new UUTControler();
             uUTControler = FunctionHelperInstance.GetUUTControlerByMac(mac);
             // FirstOrDefault gives null when nothing matches, and the next call on it throws into
             // the catch.

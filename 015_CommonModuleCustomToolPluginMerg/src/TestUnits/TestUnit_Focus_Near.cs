@@ -81,8 +81,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
                 TestResult = "正在执行:" + this.TestName + "-开启";
                 GlobalInstance.CMMessenger.Send<string>(TestResult, MagnetID + "AppendTestInfo");
                 PTZControlModel ptzCmdModel = new PTZControlModel();
-                ptzCmdModel.ptzCmd = Torrolor.LANVATRA.DeviceCommunication.Model.PTZCmd.SetFocusMode;
-                // Para3 = 0 is the value sent with SetFocusMode for this near-focus step.
+                ptzCmdModel.ptzCmd = Torrolor.LANVATRA.DeviceCommunication.Model.PTZCmd.PTZ_CMD_FOCUSNEAR;
                 ptzCmdModel.Para3 = 0;
                 // The command goes to the shared GlobalInstance.IPCControler, not to the
                 // controller looked up by MAC above.

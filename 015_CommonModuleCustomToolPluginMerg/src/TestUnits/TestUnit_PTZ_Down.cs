@@ -68,7 +68,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
             // This lookup sits outside the try, so an unknown UUTId throws KeyNotFoundException to
             // the caller instead of being logged here.
             var mac = GlobalInstance.UUTIdAndMacDic[this.UUTId];
-            var uUTControler = new Model.UUTControler();
+            var uUTControler = new UUTControler();
             uUTControler = FunctionHelperInstance.GetUUTControlerByMac(mac);
             // Exact, case-sensitive match on TestName. With no match this is null, and the first
             // call on it throws inside the try, which leads to the catch path.

@@ -66,7 +66,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
             var detailInfo = string.Empty;
             // Outside the try, so a missing UUTId propagates as KeyNotFoundException.
             var mac = GlobalInstance.UUTIdAndMacDic[this.UUTId];
-            var uUTControler = new Model.UUTControler();
+            var uUTControler = new UUTControler();
             uUTControler = FunctionHelperInstance.GetUUTControlerByMac(mac);
             // FirstOrDefault yields null when no entry has this TestName, and later calls on it
             // then throw into the catch.

@@ -64,7 +64,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
             var detailInfo = string.Empty;
             // Throws outside the try if UUTId has no MAC entry.
             var mac = GlobalInstance.UUTIdAndMacDic[this.UUTId];
-            var uUTControler = new Model.UUTControler();
+            var uUTControler = new UUTControler();
             uUTControler = FunctionHelperInstance.GetUUTControlerByMac(mac);
             // Null when no entry has this exact TestName. Calls on it then throw and fall into the
             // catch.

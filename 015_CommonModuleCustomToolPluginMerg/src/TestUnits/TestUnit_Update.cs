@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows;
 using Torrolor.LANVATRA.DeviceCommunication.API;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
-using Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
+using static Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
 using Torrolor.LANVATRA.Frame.Utility;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC;

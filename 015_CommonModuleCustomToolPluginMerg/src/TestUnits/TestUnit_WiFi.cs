@@ -63,7 +63,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
             var detailInfo = string.Empty;
             // Runs before the try, so an unknown UUTId throws out of this method.
             var mac = GlobalInstance.UUTIdAndMacDic[this.UUTId];
-            var uUTControler = new Model.UUTControler();
+            var uUTControler = new UUTControler();
             uUTControler = FunctionHelperInstance.GetUUTControlerByMac(mac);
             // With no exact TestName match this is null, and the failure or pass calls then throw
             // into the catch.

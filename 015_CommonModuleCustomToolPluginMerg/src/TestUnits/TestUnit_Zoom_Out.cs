@@ -65,7 +65,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
             var detailInfo = string.Empty;
             // Outside the try, so a missing UUTId key throws to the caller.
             var mac = GlobalInstance.UUTIdAndMacDic[this.UUTId];
-            var uUTControler = new Model.UUTControler();
+            var uUTControler = new UUTControler();
             uUTControler = FunctionHelperInstance.GetUUTControlerByMac(mac);
             // FirstOrDefault returns null when nothing matches, and the next call on it throws
             // into the catch.
