@@ -22,7 +22,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Model;
 using VELNEVIO.ATSProject.Common.Port.PortHelpers;
 using Torrolor.LANVATRA.Frame.PluginControls;
 using WFPoint = System.Windows.Point;
@@ -86,6 +85,12 @@ namespace NVRModuleCustomTool.Plugin.MergeTest
             MagnetID = magnetID;
             sys.LogButtonVisibility = System.Windows.Visibility.Collapsed;
             sys.SysInitButtonVisibility = System.Windows.Visibility.Collapsed;
+            PictrueButton btnReady = new PictrueButton();
+            btnReady.ImagePath = "/NVRModuleCustomTool.Plugin.MergeTest;component/Resources/Search.png";
+            btnReady.Content = ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.Ready");
+            btnReady.Command = ReadyCommand;
+            sys.AppendButtons(btnReady);
+
             PictrueButton btnSearch = new PictrueButton();
             btnSearch.ImagePath = "/NVRModuleCustomTool.Plugin.MergeTest;component/Resources/Search.png";
             btnSearch.Content = ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.SearchReady");
@@ -363,8 +368,8 @@ namespace NVRModuleCustomTool.Plugin.MergeTest
                 {
                     string filePath = "CMGodData";
                     string fileName = "ConfigDialog" + MagnetID;
-                    string SoftVersionPackage = ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.SoftVerPa");
-                    string Updateuboot = ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.Updateuboot");
+                    string SoftVersionPackage = ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.ConfigEditor.InputForm.SoftwareVerPa");
+                    string Updateuboot = ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.ConfigEditor.InputForm.UpgradeUboot");
                     string SoftVersionZone = ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.Zone");
                     string pleaseCheckCofig = ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.PleaseCorrect");
 
@@ -399,10 +404,10 @@ namespace NVRModuleCustomTool.Plugin.MergeTest
                         return;
 
 
-                    // IsUpdate is reset on every start so it is true only when this run enabled a
-                    // software package. IsUpgradeUboot and SoftWareType are never reset here, so
-                    // once set they keep their earlier values when the item is later disabled.
+                    // IsUpdate and IsUpgradeUboot are reset on every start so they are true only
+                    // when this run enabled them. SoftWareType keeps its earlier value.
                     GlobalInstance.IsUpdate = false;
+                    GlobalInstance.IsUpgradeUboot = false;
                     foreach (var item in localSearchDic)
                     {
                         ConfigModel model = new ConfigModel(item.Key, string.Empty, false, false);

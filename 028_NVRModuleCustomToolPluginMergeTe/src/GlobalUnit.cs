@@ -10,6 +10,7 @@ using Torrolor.LANVATRA.Frame.Models;
 using Torrolor.LANVATRA.Frame.PluginModels;
 using Torrolor.LANVATRA.Frame.Utility;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
+using FunctionHelper = NVRModuleCustomTool.Plugin.MergeTest.Functions.FunctionHelper;
 
 namespace NVRModuleCustomTool.Plugin.MergeTest
 {

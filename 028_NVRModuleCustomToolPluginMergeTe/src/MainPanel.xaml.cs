@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using Torrolor.LANVATRA.Frame.DataCenter;
 using Torrolor.LANVATRA.Frame.Utility;
+using FunctionHelper = NVRModuleCustomTool.Plugin.MergeTest.Functions.FunctionHelper;
 
 namespace NVRModuleCustomTool.Plugin.MergeTest
 {

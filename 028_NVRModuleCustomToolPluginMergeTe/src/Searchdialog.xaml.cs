@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
+using static Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
 using Torrolor.LANVATRA.DeviceCommunication.API;
 using System.Threading;

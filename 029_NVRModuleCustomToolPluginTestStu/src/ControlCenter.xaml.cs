@@ -11,8 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
-using Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
-using Torrolor.LANVATRA.DeviceCommunication.SDKV3.Service;
+using static Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
 using Torrolor.LANVATRA.Frame.BusinessLogic;
 using Torrolor.LANVATRA.Frame.DataCache;
 using Torrolor.LANVATRA.Frame.PluginModels;
@@ -81,7 +80,7 @@ namespace NVRModuleCustomTool.Plugin.TestStudio
 			// command properties.
 			InitializeComponent();
 			DataContext = this;
-			DeviceController api = new DeviceController(ApiType.Device);
+			DeviceController api = new DeviceController(ApiType.SDKV3);
 			ISDKControl sdk = api.GetSDKControl();
 			// The device SDK is initialised once per control before the IPC device handle is taken
 			// from the same controller.

@@ -9,8 +9,8 @@ using VELNEVIO.ATSProject.Common.Port;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation;
 using Torrolor.LANVATRA.Frame.DataCenter;
+using FunctionHelper = NVRModuleCustomTool.Plugin.TestStudio.Functions.FunctionHelper;
 using System.Net.NetworkInformation;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Tools;
 using NVRModuleCustomTool.Plugin.TestStudio.Model;
 using Torrolor.LANVATRA.Frame.Utility;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
@@ -82,7 +82,7 @@ namespace NVRModuleCustomTool.Plugin.TestStudio
                 // events; if no entry has that Id, FirstOrDefault returns null and this throws.
                 controler.TestResultChanged += GlobalInstance.DeviceList.Where(x => x.Id == uutId).ToList().FirstOrDefault().UutControler_TestResultChanged;
                 controler.TestBoard.VariableInit();
-                controler.TestBoard.IPC =GlobalInstance.DeviceController.GetIPCDevice(ApiType.SDKv3);
+                controler.TestBoard.IPC =GlobalInstance.DeviceController.GetIPCDevice(ApiType.SDKV3);
                 controler.TestBoard.IPAddress = GlobalInstance.DeviceList[uutId - 1].IP;
                 controler.TestBoard.MAC = GlobalInstance.DeviceList[uutId - 1].Mac;
                 controler.TestBoard.FullBarcode = GlobalInstance.DeviceList[uutId - 1].Sn;

@@ -2,6 +2,7 @@ using DevExpress.Mvvm;
 using Torrolor.LANVATRA.Frame.DataCenter;
 using Torrolor.LANVATRA.Frame.PluginControls;
 using Torrolor.LANVATRA.Frame.Utility;
+using FunctionHelper = NVRModuleCustomTool.Plugin.TestStudio.Functions.FunctionHelper;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -106,12 +107,11 @@ namespace NVRModuleCustomTool.Plugin.TestStudio
 
             // The port factories are handed to GlobalUnit as delegates, so shared code can open
             // serial and telnet ports through this panel's OutputControl.
-            this.GlobalFunction.CreateBitDataSerialDelgate = (Func<VELNEVIO.ATSProject.Common.Port.PortParam, VELNEVIO.ATSProject.Common.Port.IDllATSPort>)this.OutputControl.CreateBitDataSerial;
-            this.GlobalFunction.CreateStringSerialDelgate = (Func<VELNEVIO.ATSProject.Common.Port.PortParam, VELNEVIO.ATSProject.Common.Port.IDllATSPort>)this.OutputControl.CreateStringSerial;
+            this.GlobalFunction.CreateBitDataSerialDelgate = (Func<Torrolor.VELNEVIO.PortWrapper.PortParam, VELNEVIO.ATSProject.Common.Port.IDllATSPort>)this.OutputControl.CreateBitDataSerial;
+            this.GlobalFunction.CreateStringSerialDelgate = (Func<Torrolor.VELNEVIO.PortWrapper.PortParam, VELNEVIO.ATSProject.Common.Port.IDllATSPort>)this.OutputControl.CreateStringSerial;
             this.GlobalFunction.CreateTelnelDelgate = (Func<string, int, string, VELNEVIO.ATSProject.Common.Port.IDllATSPort>)this.OutputControl.CreateTelnel;
 
             this.OutputControl.ConfoundThePortString = true;
-            this.OutputControl.ConfoundThePortString = false;
 
             NVRConfigEditorInputForm.InitSource(MagnetID);
 

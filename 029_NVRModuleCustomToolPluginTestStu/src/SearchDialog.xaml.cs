@@ -8,12 +8,13 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using Torrolor.LANVATRA.DeviceCommunication.API;
 using Torrolor.LANVATRA.DeviceCommunication.Model;
-using Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
+using static Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
 using Torrolor.LANVATRA.Frame.BusinessLogic;
 using Torrolor.LANVATRA.Frame.PluginModels;
 using Torrolor.LANVATRA.Frame.UserControls;
 using Torrolor.LANVATRA.Frame.Utility;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
+using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 
 namespace NVRModuleCustomTool.Plugin.TestStudio
 {
@@ -82,7 +83,7 @@ namespace NVRModuleCustomTool.Plugin.TestStudio
             MagnetID = magnetID;
             InitializeComponent();
 
-            DeviceController dc1 = new DeviceController(ApiType.SDKv3);
+            DeviceController dc1 = new DeviceController(ApiType.SDKV3);
             ISDKControl dev_cont1 = dc1.GetSDKControl();
             dev_cont1.SDK_Initiate();
 

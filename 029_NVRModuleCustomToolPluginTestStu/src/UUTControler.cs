@@ -5,6 +5,7 @@ using VELNEVIO.ATSProject.Common.Port;
 using Torrolor.LANVATRA.Frame.PluginModels;
 using Torrolor.LANVATRA.Frame.Utility;
 using Torrolor.LANVATRA.Frame.DataCenter;
+using FunctionHelper = NVRModuleCustomTool.Plugin.TestStudio.Functions.FunctionHelper;
 using System.Data;
 using Torrolor.LANVATRA.Frame.UserControls;
 using System.Windows;
@@ -68,24 +69,24 @@ namespace NVRModuleCustomTool.Plugin.TestStudio
         {
             // Order of units: init, then upgrade with re-init and optional time zone, then
             // customization, and factory reset always last.
-            TestUnits.Add(new TestUnits.TestUnit_Init());
+            TestUnits.Add(new NVRModuleCustomTool.Plugin.TestStudio.TestUnits.TestUnit_Init());
 
             if (GlobalInstance.IsUpdate)
             {
-                TestUnits.Add(new TestUnits.TestUnit_Upgrade());
-                TestUnits.Add(new TestUnits.TestUnit_InitAfterUpgrade());
+                TestUnits.Add(new NVRModuleCustomTool.Plugin.TestStudio.TestUnits.TestUnit_Upgrade());
+                TestUnits.Add(new NVRModuleCustomTool.Plugin.TestStudio.TestUnits.TestUnit_InitAfterUpgrade());
                 // IsNeedSetZone is decided in SysInitFunc, so CreateTestTree must run after
                 // station initialisation.
                 if (GlobalInstance.IsNeedSetZone)
                 {
-                    TestUnits.Add(new TestUnits.TestUnit_TimeZone());
+                    TestUnits.Add(new NVRModuleCustomTool.Plugin.TestStudio.TestUnits.TestUnit_TimeZone());
                 }
             }
             if(GlobalInstance.IsCustomized)
             {
-                TestUnits.Add(new TestUnits.TestUnit_Custom());
+                TestUnits.Add(new NVRModuleCustomTool.Plugin.TestStudio.TestUnits.TestUnit_Custom());
             }
-            TestUnits.Add(new TestUnits.TestUnit_FactoryReset());
+            TestUnits.Add(new NVRModuleCustomTool.Plugin.TestStudio.TestUnits.TestUnit_FactoryReset());
         }
 
         protected override bool TestExitFunc()

@@ -4,8 +4,6 @@ using System.Linq;
 using Torrolor.LANVATRA.Frame.Utility;
 using Torrolor.LANVATRA.Frame.Utility.Helper;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Template;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Test;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 using NVRModuleCustomTool.Plugin.MergeTest.Dialog;	
 using NVRModuleCustomTool.Plugin.MergeTest.Model;	

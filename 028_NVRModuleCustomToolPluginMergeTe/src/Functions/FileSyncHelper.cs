@@ -13,8 +13,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Torrolor.LANVATRA.Frame.Utility;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Template;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Test;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 
 namespace NVRModuleCustomTool.Plugin.MergeTest.Functions

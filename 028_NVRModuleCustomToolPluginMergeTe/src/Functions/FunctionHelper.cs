@@ -60,13 +60,13 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.Functions
         /// <summary>
         /// 用例功能全局变量
         /// </summary>
-        public Functions.GlobalUnit GlobalFunction
+        public GlobalUnit GlobalFunction
         {
             get
             {
                 // Resolved on every access, so the instance registered for MagnetID is always the
                 // one used.
-                return InjectHelper.GetInstance<Functions.GlobalUnit>(MagnetID);
+                return InjectHelper.GetInstance<GlobalUnit>(MagnetID);
             }
         }
 
@@ -86,6 +86,15 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.Functions
         /// </summary>
         public string MagnetID { get; private set; }
         #endregion 属性
+
+        /// <summary>
+        /// 提示框：单独成方法，压缩打包的方法在没有WPF的运行时（Mono）只在真要提示时才加载它
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void ShowTip(string text)
+        {
+            MessageLightDialog.ShowTip(text, "提示", MessageBoxButton.OK, false);
+        }
 
         #region 公共方法
 
@@ -551,7 +560,7 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.Functions
                     string text = ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.ConfigEditor.InputForm.BootLogoTip") + string.Format("：{0}kb。", temp.Item2);
                     this.PlatFunctions.OutputToRun(text, OutputColorType.Red);
 
-                    MessageLightDialog.ShowTip(text, "提示", MessageBoxButton.OK, false);
+                    ShowTip(text);
                     return false;
                 }
 
@@ -1229,7 +1238,7 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.Functions
 
                         if (!File.Exists(resource))
                         {
-                            MessageLightDialog.ShowTip(ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.ConfigEditor.ControlCenter.CannotBootLogoFile"), "提示", MessageBoxButton.OK, false);
+                            ShowTip(ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.ConfigEditor.ControlCenter.CannotBootLogoFile"));
                             return false;
                         }
 
@@ -1268,7 +1277,7 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.Functions
 
                         if (!File.Exists(resource))
                         {
-                            MessageLightDialog.ShowTip(ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.ConfigEditor.ControlCenter.CannotFactoryWebFile"), "提示", MessageBoxButton.OK, false);
+                            ShowTip(ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.ConfigEditor.ControlCenter.CannotFactoryWebFile"));
                             return false;
                         }
 
@@ -1307,7 +1316,7 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.Functions
 
                         if (!File.Exists(resource))
                         {
-                            MessageLightDialog.ShowTip(ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.ConfigEditor.ControlCenter.CannotFactoryChannelFile"), "提示", MessageBoxButton.OK, false);
+                            ShowTip(ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.ConfigEditor.ControlCenter.CannotFactoryChannelFile"));
                             return false;
                         }
 

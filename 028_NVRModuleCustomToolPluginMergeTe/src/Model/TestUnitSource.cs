@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using Torrolor.LANVATRA.Frame.Models;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Template;
-using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Test;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+using KeyValueModel = VELNEVIO.TALRIMEX.TestStudioFramework.Model.KeyValueModel;
 using Torrolor.LANVATRA.Frame.Utility;
 
 namespace NVRModuleCustomTool.Plugin.MergeTest.Model

@@ -5,7 +5,7 @@ using System.Threading;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model.NVR;
 using Torrolor.LANVATRA.DeviceCommunication.API;
-using Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
+using static Torrolor.LANVATRA.DeviceCommunication.SDKV3.NETDEVSDK;
 using Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation;
 using Torrolor.LANVATRA.Frame.Models;
 using Torrolor.LANVATRA.Frame.Utility;

@@ -24,6 +24,11 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.TestUnits
     {
         public TestUnit_Upgrade() : base() { }
 
+        /// <summary>
+        /// 升级状态轮询超时（秒）
+        /// </summary>
+        public int UpgradeTimeout { get; set; } = 180;
+
         #region 基础属性
 
         public override BaseTestUnit Clone()
@@ -106,10 +111,11 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.TestUnits
                             {
                                 //3、轮询升级状态，获取进度
                                 DateTime dt = System.DateTime.Now;
-                                // Polls for at most 180 seconds. A status failure ends the step at
-                                // once, but running out of time without reaching 100 percent falls
-                                // through and is still recorded as a pass.
-                                while ((System.DateTime.Now - dt).TotalSeconds < 180)
+                                // Polls for at most UpgradeTimeout seconds, once a second. A status
+                                // failure ends the step at once, and so does running out of time
+                                // without reaching 100 percent.
+                                bool upgraded = false;
+                                while ((System.DateTime.Now - dt).TotalSeconds < UpgradeTimeout)
                                 {
                                     ResultModel<UpgradeStatus> status = nvrHelper.UpgradeStatus();
                                     if (status.Result)
@@ -118,16 +124,18 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.TestUnits
                                         {
                                             device.Remarks = ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.UpdateRate") + string.Format("：{0}%", status.Data.Percent);
                                         });
-                                        // Any percent other than exactly 100 polls again straight
-                                        // away, with no delay between requests.
+                                        // Any percent other than exactly 100 polls again after a
+                                        // second.
                                         if (!(status.Data.Percent == 100))
                                         {
+                                            Thread.Sleep(1000);
                                             continue;
                                         }
                                         this.WPFDispatcherInvoke(() =>
                                         {
                                             device.Remarks = ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.UpdateSucceed");
                                         });
+                                        upgraded = true;
                                         break;
                                     }
                                     else
@@ -135,6 +143,11 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.TestUnits
                                         SaveSubItem(TestName, 1, ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.UpdateStatusCheckFail") + ":" + status.Message, "FAIL");
                                         return false;
                                     }
+                                }
+                                if (!upgraded)
+                                {
+                                    SaveSubItem(TestName, 1, ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.UpdateStatusCheckFail") + ":timeout", "FAIL");
+                                    return false;
                                 }
                                 SaveSubItem(TestName, 0, ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.UploadSoftware"), "ok");
                             }

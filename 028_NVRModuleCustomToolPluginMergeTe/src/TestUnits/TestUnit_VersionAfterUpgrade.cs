@@ -12,6 +12,7 @@ using Torrolor.LANVATRA.Frame.PluginModels.Models;
 using Torrolor.LANVATRA.Frame.Utility;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+using DeviceInfo = VELNEVIO.TALRIMEX.TestStudioFramework.Model.NVR.DeviceInfo;
 
 namespace NVRModuleCustomTool.Plugin.MergeTest.TestUnits
 {

@@ -20,7 +20,6 @@ using Torrolor.LANVATRA.Frame.DataCenter;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions;
 using System.IO;
-using Torrolor.LANVATRA.Frame.DataCache.DataClasses;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Xml;
 

@@ -23,6 +23,11 @@ namespace NVRModuleCustomTool.Plugin.TestStudio.TestUnits
         {
         }
 
+        /// <summary>
+        /// 升级状态轮询超时（秒）
+        /// </summary>
+        public int UpgradeTimeout { get; set; } = 180;
+
         #region 重写基类的成员
         public override BaseTestUnit Clone()
         {
@@ -101,9 +106,10 @@ namespace NVRModuleCustomTool.Plugin.TestStudio.TestUnits
                     var uploadResult = uniTest.PrivateUploadFirmware(filepath, taskResult.Data.UpgradeTaskID);
                     if (uploadResult.Result)
                     {
-                        // Polls progress for up to 180 s. Only exactly 100 % breaks out early, and
-                        // any failed status query fails the whole unit.
-                        for (DateTime useTime = System.DateTime.Now; (System.DateTime.Now - useTime).TotalSeconds < 180;)
+                        // Polls progress once a second for up to UpgradeTimeout s. Only exactly
+                        // 100 % breaks out early; a failed status query or the timeout fails the unit.
+                        bool upgraded = false;
+                        for (DateTime useTime = System.DateTime.Now; (System.DateTime.Now - useTime).TotalSeconds < UpgradeTimeout;)
                         {
                             var upgradeStatus = uniTest.UpgradeStatus();
                             if(upgradeStatus.Result)
@@ -119,14 +125,21 @@ namespace NVRModuleCustomTool.Plugin.TestStudio.TestUnits
                                     {
                                         device.Remarks = "升级成功！";
                                     });
+                                    upgraded = true;
                                     break;
                                 }
+                                Thread.Sleep(1000);
                             }
                             else
                             {
                                 SaveSubItem(TestName, (int)ResultType.Error, "升级状态查询失败:" + upgradeStatus.Message, SubItemTestResult.FAIL);
                                 return false;
                             }
+                        }
+                        if (!upgraded)
+                        {
+                            SaveSubItem(TestName, (int)ResultType.Error, "升级状态查询超时", SubItemTestResult.FAIL);
+                            return false;
                         }
 
                         SaveSubItem(TestName, (int)ResultType.Normal, "软件上传");

@@ -7,6 +7,8 @@ using Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation;
 using Torrolor.LANVATRA.Frame.Models;
 using VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common;
 using VELNEVIO.TALRIMEX.TestStudioFramework.Model;
+using Torrolor.LANVATRA.Frame.Utility;
+using DeviceInfo = VELNEVIO.TALRIMEX.TestStudioFramework.Model.NVR.DeviceInfo;
 
 namespace NVRModuleCustomTool.Plugin.TestStudio.TestUnits
 {
