@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Xml.Linq;
 using Torrolor.LANVATRA.Frame.AutoUpdate;
 using Torrolor.LANVATRA.Frame.Models;
@@ -36,10 +34,7 @@ namespace FactoryTestTool.Tests.AutoUpdate
 			File.WriteAllText(Path.Combine(published, "Same.txt"), "unchanged");
 			File.WriteAllText(Path.Combine(program, "Same.txt"), "unchanged");
 
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
+			port = Loopback.FreePort();
 			server = new FileServer(published, port, "2.0.1", "operator", "secret");
 			server.Start();
 			Environment.CurrentDirectory = program;

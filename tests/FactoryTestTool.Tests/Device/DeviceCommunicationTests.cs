@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using CameraStandIn;
 using Newtonsoft.Json.Linq;
 using Torrolor.LANVATRA.DeviceCommunication.API;
@@ -25,24 +22,8 @@ namespace FactoryTestTool.Tests.Device
             "/LAPI/V1.0/Channels/{n}/Media/Audio/Output",
         };
 
-        private static CameraServer StartCamera(string scheme, params string[] paths)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var server = new CameraServer(new CameraSettings
-            {
-                Port = port,
-                UserName = "admin",
-                Password = "cam-pass",
-                AuthScheme = scheme,
-                Device = new JObject { ["SerialNumber"] = Serial, ["DeviceModel"] = "IPC-T", ["FirmwareVersion"] = "V9" },
-                Paths = new List<string>(paths),
-            });
-            server.Start();
-            return server;
-        }
+        private static CameraServer StartCamera(string scheme, params string[] paths) =>
+            Loopback.StartCamera("admin", "cam-pass", new JObject { ["SerialNumber"] = Serial, ["DeviceModel"] = "IPC-T", ["FirmwareVersion"] = "V9" }, paths, scheme);
 
         /// <summary>The factory's default device (UUT 0, no message callback), pointed at the stand-in.</summary>
         private static IIPCDevice Connect(CameraServer camera, string password = "cam-pass")

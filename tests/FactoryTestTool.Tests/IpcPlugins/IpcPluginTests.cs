@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Reflection.Metadata;
 using System.Reflection.PortableExecutable;
@@ -34,24 +32,8 @@ namespace FactoryTestTool.Tests.IpcPlugins
 		private const string User = "admin";
 		private const string Password = "123456";
 
-		private static CameraServer StartCamera(string prototypeName, params string[] paths)
-		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			var server = new CameraServer(new CameraSettings
-			{
-				Port = port,
-				UserName = User,
-				Password = Password,
-				AuthScheme = "Digest",
-				Device = new JObject { ["SerialNumber"] = "210235C3GFF123456789", ["PrototypeName"] = prototypeName, ["DeviceName"] = "IPC" },
-				Paths = new List<string>(paths),
-			});
-			server.Start();
-			return server;
-		}
+		private static CameraServer StartCamera(string prototypeName, params string[] paths) =>
+			Loopback.StartCamera(User, Password, new JObject { ["SerialNumber"] = "210235C3GFF123456789", ["PrototypeName"] = prototypeName, ["DeviceName"] = "IPC" }, paths);
 
 		[Fact]
 		public void AgeingFailsADeviceWhoseUptimeIsMoreThanTheExceptionTimeBelowTheAverage()

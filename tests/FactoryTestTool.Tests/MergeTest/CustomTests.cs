@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Xml.Linq;
 using CameraStandIn;
@@ -76,19 +73,8 @@ namespace FactoryTestTool.Tests.MergeTest
 
         private static CameraServer StartCamera(string serial)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var camera = new CameraServer(new CameraSettings
-            {
-                Port = port,
-                UserName = "admin",
-                Password = Password,
-                Device = new JObject { ["SerialNumber"] = serial, ["PrototypeName"] = "IPC-PROTO", ["DeviceName"] = "IPC-T", ["FirmwareVersion"] = "V9" },
-                Paths = new List<string> { "/LAPI/V1.0/System/DeviceInfo", "/LAPI/V1.0/System/Customized/Clear", CustomizeCfg, Capabilities, FactoryReset },
-            });
-            camera.Start();
+            var camera = Loopback.StartCamera("admin", Password, new JObject { ["SerialNumber"] = serial, ["PrototypeName"] = "IPC-PROTO", ["DeviceName"] = "IPC-T", ["FirmwareVersion"] = "V9" },
+                new[] { "/LAPI/V1.0/System/DeviceInfo", "/LAPI/V1.0/System/Customized/Clear", CustomizeCfg, Capabilities, FactoryReset });
             string message;
             WebApiFunc.Request("http://" + camera.Address + Capabilities, "admin", Password, "PUT",
                 new JObject { ["ODMVersion"] = "1.1,2.1,4.0", ["IsSupportAlarmAudio"] = "0" }.ToString(), "application/json", out message);

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text;
@@ -45,29 +43,10 @@ namespace FactoryTestTool.Tests.NvrPlugins
             return dir;
         }
 
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
-        private static CameraServer StartNvr(int port, string serial)
-        {
-            var server = new CameraServer(new CameraSettings
-            {
-                Port = port,
-                UserName = User,
-                Password = Password,
-                Device = new JObject { ["SerialNumber"] = serial, ["DeviceModel"] = "NVR-PROTO", ["FirmwareVersion"] = "V1" },
-                Paths = new List<string> { "/LAPI/V1.0/System/DeviceInfo", "/LAPI/V1.0/System/Private/Upgrade",
-                    "/LAPI/V1.0/System/Private/Upgrade/{n}/Firmware", "/LAPI/V1.0/System/Private/UpgradeStatus" },
-            });
-            server.Start();
-            return server;
-        }
+        private static CameraServer StartNvr(int port, string serial) =>
+            Loopback.StartCamera(User, Password, new JObject { ["SerialNumber"] = serial, ["DeviceModel"] = "NVR-PROTO", ["FirmwareVersion"] = "V1" },
+                new[] { "/LAPI/V1.0/System/DeviceInfo", "/LAPI/V1.0/System/Private/Upgrade",
+                    "/LAPI/V1.0/System/Private/Upgrade/{n}/Firmware", "/LAPI/V1.0/System/Private/UpgradeStatus" }, port: port);
 
         private static void Seed(CameraServer camera, string path, object data)
         {
@@ -251,7 +230,7 @@ namespace FactoryTestTool.Tests.NvrPlugins
             File.WriteAllBytes(PathConstants.UserDataPath + "Temp" + Path.DirectorySeparatorChar + "Program.bin", new byte[] { 1, 2, 3, 4 });
             foreach (var (percent, pass) in new[] { (100, true), (50, false) })
             {
-                using (var nvr = StartNvr(FreePort(), "18NVR0000000000001"))
+                using (var nvr = StartNvr(Loopback.FreePort(), "18NVR0000000000001"))
                 {
                     Seed(nvr, "/LAPI/V1.0/System/Private/UpgradeStatus", new { Status = 8, Percent = percent });
                     string magnetId = Guid.NewGuid().ToString();
@@ -271,7 +250,7 @@ namespace FactoryTestTool.Tests.NvrPlugins
                 }
 
                 // 029's unit: same poll.
-                using (var nvr = StartNvr(FreePort(), "18NVR0000000000001"))
+                using (var nvr = StartNvr(Loopback.FreePort(), "18NVR0000000000001"))
                 {
                     Seed(nvr, "/LAPI/V1.0/System/Private/UpgradeStatus", new { Status = 8, Percent = percent });
                     string magnetId = Guid.NewGuid().ToString();

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using CameraStandIn;
 using Newtonsoft.Json.Linq;
 using Torrolor.LANVATRA.DeviceCommunication.SDKV3;
@@ -23,24 +21,8 @@ namespace FactoryTestTool.Tests.TestStudio
         // The capability helper logs in with the device default login.
         private const string Password = "123456";
 
-        private static CameraServer StartCamera(params string[] paths)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var server = new CameraServer(new CameraSettings
-            {
-                Port = port,
-                UserName = User,
-                Password = Password,
-                AuthScheme = "Digest",
-                Device = new JObject { ["SerialNumber"] = "210235C3GFF123456789", ["PrototypeName"] = "IPC-PROTO", ["DeviceName"] = "IPC-T", ["FirmwareVersion"] = "V9" },
-                Paths = new List<string>(paths),
-            });
-            server.Start();
-            return server;
-        }
+        private static CameraServer StartCamera(params string[] paths) =>
+            Loopback.StartCamera(User, Password, new JObject { ["SerialNumber"] = "210235C3GFF123456789", ["PrototypeName"] = "IPC-PROTO", ["DeviceName"] = "IPC-T", ["FirmwareVersion"] = "V9" }, paths);
 
         /// <summary>Puts data on the stand-in the way a device would have it (the stand-in returns PUT bodies from GET).</summary>
         private static void Seed(CameraServer camera, string path, object data)

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using CameraStandIn;
 using Newtonsoft.Json.Linq;
 using Torrolor.LANVATRA.DeviceCommunication.SDKV3;
@@ -21,23 +18,8 @@ namespace FactoryTestTool.Tests.VideoStudio
         // 016 Global.Password is a placeholder; the stand-in takes whatever login it is given.
         private const string Password = "<device-password>";
 
-        private static CameraServer StartCamera(params string[] paths)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var server = new CameraServer(new CameraSettings
-            {
-                Port = port,
-                UserName = User,
-                Password = Password,
-                Device = new JObject { ["SerialNumber"] = "210235C3GFF123456789", ["DeviceName"] = "IPC-T", ["FirmwareVersion"] = "V9" },
-                Paths = new List<string>(paths),
-            });
-            server.Start();
-            return server;
-        }
+        private static CameraServer StartCamera(params string[] paths) =>
+            Loopback.StartCamera(User, Password, new JObject { ["SerialNumber"] = "210235C3GFF123456789", ["DeviceName"] = "IPC-T", ["FirmwareVersion"] = "V9" }, paths);
 
         /// <summary>What the stand-in keeps at a path (the body last put there).</summary>
         private static JToken Stored(CameraServer camera, string path)

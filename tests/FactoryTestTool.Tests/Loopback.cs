@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using CameraStandIn;
+using Newtonsoft.Json.Linq;
+
+namespace FactoryTestTool.Tests
+{
+    /// <summary>
+    /// Local servers for the tests: a free port on 127.0.0.1 and the camera stand-in started there.
+    /// </summary>
+    internal static class Loopback
+    {
+        public static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// The camera stand-in on 127.0.0.1 (a free port unless one is named), taking this login with this scheme,
+        /// reporting this identity and answering these LAPI paths.
+        /// </summary>
+        public static CameraServer StartCamera(string user, string password, JObject device, IEnumerable<string> paths, string authScheme = "Digest", int port = 0)
+        {
+            var server = new CameraServer(new CameraSettings
+            {
+                Port = port == 0 ? FreePort() : port,
+                UserName = user,
+                Password = password,
+                AuthScheme = authScheme,
+                Device = device,
+                Paths = new List<string>(paths),
+            });
+            server.Start();
+            return server;
+        }
+    }
+}
