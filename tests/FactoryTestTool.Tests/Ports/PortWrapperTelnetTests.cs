@@ -16,7 +16,8 @@ namespace FactoryTestTool.Tests.Ports
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            var server = Task.Run(() =>
+            // A thread of its own: other test classes may hold the thread pool's threads.
+            var server = Task.Factory.StartNew(() =>
             {
                 using (var client = listener.AcceptTcpClient())
                 {
@@ -41,7 +42,7 @@ namespace FactoryTestTool.Tests.Ports
                     stream.Read(buf, 0, buf.Length); // until the wrapper closes
                     return cmd;
                 }
-            });
+            }, TaskCreationOptions.LongRunning);
 
             using (var box = new System.Windows.Forms.TextBox())
             {

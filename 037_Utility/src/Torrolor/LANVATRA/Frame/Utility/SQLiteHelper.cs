@@ -28,7 +28,8 @@ namespace Torrolor.LANVATRA.Frame.Utility
         public SQLiteHelper(string dbPath, string password, int version)
         {
             DBPath = dbPath;
-            var builder = new SQLiteConnectionStringBuilder { DataSource = dbPath, Version = version };
+            // 缓存的后台写线程与读取共用同一数据库文件：被锁时等待而不是立即失败
+            var builder = new SQLiteConnectionStringBuilder { DataSource = dbPath, Version = version, BusyTimeout = 10000 };
             plainConnectionString = builder.ToString();
             if (!string.IsNullOrEmpty(password))
             {
