@@ -100,7 +100,8 @@ typedef struct { int used; session_t *session; int channel; int sound; void *dec
 typedef struct { int used; session_t *session; int channel; } talk_t;
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
-static int last_error;
+/* Per thread, so one caller's failure is not read as another's. */
+static __thread int last_error;
 static int initialised;
 static char cfg_user[LEN], cfg_password[LEN];
 static device_t devices[MAX_DEV];

@@ -39,7 +39,8 @@ namespace FactoryTestTool.Tests.Ports
                     string cmd = received.ToString();
                     byte[] reply = Encoding.ASCII.GetBytes(cmd.Contains("get version") ? "version is: V1.2\r\ntest result: pass\r\n" : "unknown\r\n");
                     stream.Write(reply, 0, reply.Length);
-                    stream.Read(buf, 0, buf.Length); // until the wrapper closes
+                    // Until the wrapper closes: its answers to the option requests may come after the command.
+                    try { while (stream.Read(buf, 0, buf.Length) > 0) { } } catch (System.IO.IOException) { }
                     return cmd;
                 }
             }, TaskCreationOptions.LongRunning);
