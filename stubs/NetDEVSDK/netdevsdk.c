@@ -3,16 +3,18 @@
  * recorders on the LAN). Built as libNetDEVSDK.so so that Mono's DllImport("NetDEVSDK.dll") in
  * Torrolor.LANVATRA.DeviceCommunication.SDKV3 binds to it. Only the entry points the jobs reach
  * are here: init/cleanup/last error, discovery callback + discovery, login/logout, channel list,
- * real play / stop / decode callback, picture fluency, sound on/off, voice com, log path.
+ * real play / stop / decode callback, picture fluency, snapshot, sound on/off, voice com, log path.
  *
  * The devices come from a settings file: $NETDEVSDK_SETTINGS, else netdevsdk.ini beside this
  * library. Lines are key=value; '#' starts a comment. Keys before the first [device] section are
  * global (user, password: the only credentials login accepts); each [device] section lists
- * address, port, serial, mac, version, name, type (NETDEV_DEVICETYPE_E: 1 IPC, 2 NVR) and channels.
+ * address, port, serial, mac, version, name, type (NETDEV_DEVICETYPE_E: 1 IPC, 2 NVR), channels
+ * and width/height (the picture size a snapshot has).
  *
  * Calls return 1 (TRUE) or a non-null handle on success, 0 / NULL on failure with the code kept
  * for NETDEV_GetLastError (codes as in ErrorInfo: 358 bad argument, 459 no such device,
- * 460 wrong user or password, 462 not initialised, 261 no such stream, 557 voice talk busy).
+ * 460 wrong user or password, 462 not initialised, 261 no such stream, 557 voice talk busy,
+ * 674 file not written).
  */
 #define _GNU_SOURCE
 #include <arpa/inet.h>
@@ -29,6 +31,7 @@
 #define E_NOT_INIT 462
 #define E_NO_STREAM 261
 #define E_VOICE_FULL 557
+#define E_WRITE_FILE 674
 
 #define LEN 64
 #define MAX_DEV 64
@@ -92,7 +95,7 @@ typedef void (*discovery_cb)(void *pstDevInfo, void *lpUserData);
 
 typedef struct {
 	char address[LEN], serial[LEN], mac[LEN], version[LEN], name[LEN];
-	int port, type, channels;
+	int port, type, channels, width, height;
 } device_t;
 
 typedef struct { int used; int device; } session_t;
@@ -174,6 +177,8 @@ static void load_settings(void)
 		else if (!strcmp(key, "port")) dev->port = atoi(val);
 		else if (!strcmp(key, "type")) dev->type = atoi(val);
 		else if (!strcmp(key, "channels")) dev->channels = atoi(val);
+		else if (!strcmp(key, "width")) dev->width = atoi(val);
+		else if (!strcmp(key, "height")) dev->height = atoi(val);
 	}
 	fclose(f);
 }
@@ -407,6 +412,75 @@ int NETDEV_SetPictureFluency(void *play, int32_t fluency)
 	if (p) p->fluency = fluency;
 	pthread_mutex_unlock(&lock);
 	return p ? 1 : fail(E_NO_STREAM);
+}
+
+static void put16(uint8_t *p, unsigned v) { p[0] = v & 0xff; p[1] = v >> 8 & 0xff; }
+static void put32(uint8_t *p, unsigned v) { put16(p, v & 0xffff); put16(p + 2, v >> 16); }
+
+/* The stand-in has no sensor: a snapshot is a uniform grey frame of the device's width x height. */
+static int write_bmp(FILE *f, int w, int h)
+{
+	int row = (w * 3 + 3) & ~3;
+	uint8_t head[54] = { 'B', 'M' };
+	put32(head + 2, 54u + (unsigned)row * h);
+	put32(head + 10, 54);
+	put32(head + 14, 40);
+	put32(head + 18, w);
+	put32(head + 22, h);
+	put16(head + 26, 1);
+	put16(head + 28, 24);
+	put32(head + 34, (unsigned)row * h);
+	if (fwrite(head, sizeof head, 1, f) != 1) return 0;
+	uint8_t *line = malloc(row);
+	if (!line) return 0;
+	memset(line, 0x80, row);
+	int ok = 1;
+	for (int y = 0; y < h && ok; y++) ok = fwrite(line, row, 1, f) == 1;
+	free(line);
+	return ok;
+}
+
+/* Baseline grey-scale JPEG. Mid-grey makes every 8x8 block's coefficients zero, so each block is
+ * the one-bit DC code (difference 0) and the one-bit AC code (end of block) of one-symbol tables. */
+static int write_jpeg(FILE *f, int w, int h)
+{
+	uint8_t dqt[71] = { 0xFF, 0xD8, 0xFF, 0xDB, 0, 67, 0 }, head[] = {
+		0xFF, 0xC0, 0, 11, 8, h >> 8, h & 0xff, w >> 8, w & 0xff, 1, 1, 0x11, 0,
+		0xFF, 0xC4, 0, 20, 0x00, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
+		0xFF, 0xC4, 0, 20, 0x10, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
+		0xFF, 0xDA, 0, 8, 1, 1, 0x00, 0, 63, 0,
+	};
+	memset(dqt + 7, 1, 64);
+	if (fwrite(dqt, sizeof dqt, 1, f) != 1) return 0;
+	if (fwrite(head, sizeof head, 1, f) != 1) return 0;
+	long bits = 2L * ((w + 7) / 8) * ((h + 7) / 8);
+	for (long i = 0; i < bits / 8; i++) if (fputc(0, f) == EOF) return 0;
+	if (bits % 8 && fputc(0xFF >> (bits % 8), f) == EOF) return 0;
+	return fputc(0xFF, f) != EOF && fputc(0xD9, f) != EOF;
+}
+
+/* Writes a picture of a playing stream to the named file (a NUL-padded buffer of up to 260 bytes,
+ * backslashes taken as '/'); mode 0 BMP, 1 JPEG. */
+int NETDEV_CapturePicture(void *play, const char *file, int32_t mode)
+{
+	char path[261];
+	int w = 0, h = 0;
+	if (!file || mode < 0 || mode > 1) return fail(E_BAD_ARG);
+	pthread_mutex_lock(&lock);
+	play_t *p = play_of(play);
+	if (p) { w = devices[p->session->device].width; h = devices[p->session->device].height; }
+	pthread_mutex_unlock(&lock);
+	if (!p) return fail(E_NO_STREAM);
+	if (w <= 0 || h <= 0 || w > 65535 || h > 65535) return fail(E_BAD_ARG);
+	size_t n = strnlen(file, 260);
+	for (size_t i = 0; i < n; i++) path[i] = file[i] == '\\' ? '/' : file[i];
+	path[n] = 0;
+	FILE *f = fopen(path, "wb");
+	if (!f) return fail(E_WRITE_FILE);
+	int ok = mode == 0 ? write_bmp(f, w, h) : write_jpeg(f, w, h);
+	if (fclose(f) != 0) ok = 0;
+	log_line(ok ? "capture" : "capture failed", path);
+	return ok ? 1 : fail(E_WRITE_FILE);
 }
 
 static int set_sound(void *play, int on)
