@@ -13,6 +13,7 @@ namespace FactoryTestTool.Tests.NativeSdk
     /// The SDKV3 jobs over the NetDEVSDK stand-in (stubs/NetDEVSDK, libNetDEVSDK.so beside the test
     /// assemblies), which reads its devices and credentials from $NETDEVSDK_SETTINGS.
     /// </summary>
+    [Collection("NetDEVSDK")]
     public class NetDevSdkTests : IDisposable
     {
         private readonly string settings = Path.Combine(Path.GetTempPath(), "netdevsdk-" + Guid.NewGuid().ToString("N") + ".ini");
