@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Xml.Linq;
+using FactoryTestTool.Tests.Login;
 using Xunit;
 
 namespace FactoryTestTool.Tests.Agent
@@ -14,6 +15,8 @@ namespace FactoryTestTool.Tests.Agent
 		public SystemUpgradeAgentTests()
 		{
 			Directory.CreateDirectory(Path.Combine(root, "Config"));
+			foreach (string file in Directory.GetFiles(Path.Combine(LauchEntryTests.ProgramFolder(), "Config")))
+				File.Copy(file, Path.Combine(root, "Config", Path.GetFileName(file)));
 		}
 
 		public void Dispose()
@@ -47,7 +50,6 @@ namespace FactoryTestTool.Tests.Agent
 			File.WriteAllText(Path.Combine(root, "x.dll.updateFile"), "new");
 			File.WriteAllText(Path.Combine(root, "SystemUpgradeAgent.exe.updateFile"), "agent");
 			string config = Path.Combine(root, "Config", "SystemUpgradeConfig.xml");
-			new XDocument(new XElement("Root", new XElement("Md5Tag"), new XElement("UpgradeDate"))).Save(config);
 
 			RunAgent(root, "-1", "0123456789abcdef0123456789abcdef", "2026-12-13", "1.2.3");
 

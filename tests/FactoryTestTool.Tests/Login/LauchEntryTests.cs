@@ -16,7 +16,7 @@ namespace FactoryTestTool.Tests.Login
 	/// </summary>
 	public class LauchEntryTests
 	{
-		private static string ProgramFolder()
+		internal static string ProgramFolder()
 		{
 			var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
 			while (dir != null && !File.Exists(Path.Combine(dir.FullName, "FactoryTestTool.slnx")))
