@@ -192,6 +192,12 @@ namespace Torrolor.LANVATRA.Frame.MainWindow
                 {
                     LoginHandle();
                     FunctionHelper.SaveDefaultUser(UserName ?? string.Empty);
+                    // 登录成功后在后台上传测试记录（只启动一次）
+                    if (Singleton<DataCenterContext>.Instance.BackgroundThread == null)
+                    {
+                        Singleton<DataCenterContext>.Instance.BackgroundThread = new System.Threading.Thread(FunctionHelper.UploadFunc) { IsBackground = true };
+                        Singleton<DataCenterContext>.Instance.BackgroundThread.Start();
+                    }
                     logining = false;
                     dispatcher.BeginInvoke(new Action(() => LoginedEvent?.Invoke()));
                 }

@@ -6,6 +6,8 @@
 //   POST /api/files/getmodulelist           {appID,versionID}          -> ResponseModel<{SoftwarePublishVersion,ModuleInfoModels}>
 //   POST /api/files/GetFileKeyForClient     {appID,appVersion,fileMD5} -> ResponseModel<string> (file key)
 //   GET  /api/files/GetFile/{key}                                      -> the file's bytes
+//   POST /api/FileStore/FileUpload          {FileName,FileContent}     -> ResponseModel<object>; the file kept in the folder
+//        (the file store that 005 FunctionHelper.UploadFunc sends test records to: a second instance, --port 1030)
 // The POST calls after login need its token in the Authorization header; a download needs only its file key. Sign-in is a plain stand-in: with --user/--pwd
 // given only that pair is let in, otherwise any pair gets a token.
 // Start: mono UpdateServer.exe <folder> [--port 8080] [--version 1.0.0] [--user U --pwd P]
@@ -93,6 +95,12 @@ namespace UpdateServer
 					string token = Guid.NewGuid().ToString("N");
 					_tokens[token] = true;
 					Json(response, new ResponseModel<string>(true, token));
+					return;
+				}
+				if (path.Equals("/api/FileStore/FileUpload", StringComparison.OrdinalIgnoreCase))
+				{
+					File.WriteAllBytes(Path.Combine(_folder, Path.GetFileName(Arg(args, "FileName"))), Convert.FromBase64String(Arg(args, "FileContent")));
+					Json(response, new ResponseModel<object>(true, null));
 					return;
 				}
 				string auth = context.Request.Headers["Authorization"];

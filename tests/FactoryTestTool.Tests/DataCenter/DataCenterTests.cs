@@ -2,12 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using FactoryTestTool.Tests.DataCache;
+using FactoryTestTool.Tests.Engine;
 using Torrolor.LANVATRA.Frame.DataCache;
 using Torrolor.LANVATRA.Frame.DataCenter;
 using Torrolor.LANVATRA.Frame.Models;
 using Torrolor.LANVATRA.Frame.Utility;
+using UpdateServer;
 using Xunit;
 
 namespace FactoryTestTool.Tests.DataCenter
@@ -56,6 +59,42 @@ namespace FactoryTestTool.Tests.DataCenter
 			var config = FunctionHelper.LoadSystemConfig();
 			Assert.True(config.Result, config.Message);
 			Assert.NotNull(config.Data.TestRecord);
+		}
+
+		/// <summary>
+		/// The upload loop as the login starts it, against the file store stand-in on the MAIN server's address (port 1030):
+		/// its first pass finds no file store and keeps the record; once the store is up, the next pass sends and deletes it.
+		/// </summary>
+		[Fact]
+		public void TheUploadLoopKeepsARecordWhileTheUploadFailsThenSendsAndDeletesIt()
+		{
+			FunctionHelper.LoadDefaultServer();
+			string store = Path.Combine(Path.GetTempPath(), "filestore-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(store);
+			Directory.CreateDirectory(PathConstants.TestRecordDBPath);
+			foreach (string file in Directory.GetFiles(PathConstants.TestRecordDBPath))
+				File.Delete(file);
+			string record = PathConstants.TestRecordDBPath + "SN001_20260101000000.db";
+			File.WriteAllBytes(record, new byte[] { 1, 2, 3 });
+			var upload = new Thread(FunctionHelper.UploadFunc) { IsBackground = true };
+			using (var server = new FileServer(store, 1030))
+			{
+				try
+				{
+					upload.Start();
+					Thread.Sleep(2000);
+					Assert.True(File.Exists(record));
+
+					server.Start();
+					TestEngineTests.WaitUntil(() => !File.Exists(record));
+					Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(store, "SN001_20260101000000.db")));
+				}
+				finally
+				{
+					upload.Abort();
+					Directory.Delete(store, true);
+				}
+			}
 		}
 
 		[Fact]

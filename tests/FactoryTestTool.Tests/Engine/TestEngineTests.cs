@@ -112,7 +112,7 @@ namespace FactoryTestTool.Tests.Engine
 			return station;
 		}
 
-		private static void WaitUntil(Func<bool> done)
+		internal static void WaitUntil(Func<bool> done)
 		{
 			var watch = Stopwatch.StartNew();
 			while (!done())
