@@ -49,6 +49,15 @@ namespace Torrolor.LANVATRA.Frame.MainWindow
             WindowStartupLocation = WindowStartupLocation.CenterScreen;
             WindowState = WindowState.Maximized;
             Singleton<DataCenterContext>.Instance.ActivePlugID = string.Empty;
+            // 打开时读取系统配置，缺失或损坏时提示
+            Loaded += (sender, e) =>
+            {
+                var systemConfig = FunctionHelper.LoadSystemConfig();
+                if (!systemConfig.Result)
+                {
+                    MessageLightDialog.ShowError(systemConfig.Message, "提示", MessageBoxButton.OK, false, this);
+                }
+            };
 
             var header = new DockPanel { Background = new SolidColorBrush(Color.FromRgb(0xF0, 0xF0, 0xF0)) };
             DockPanel.SetDock(logo, Dock.Left);

@@ -61,6 +61,30 @@ namespace FactoryTestTool.Tests.DataCenter
 			Assert.NotNull(config.Data.TestRecord);
 		}
 
+		[Fact]
+		public void AMissingOrCorruptedSystemConfigIsRefused()
+		{
+			string path = PathConstants.FrameConfigPath + "SystemConfig.utd";
+			string shipped = File.ReadAllText(path);
+			try
+			{
+				File.Delete(path);
+				var missing = FunctionHelper.LoadSystemConfig();
+				Assert.False(missing.Result);
+				Assert.Equal(ResourceHelper.GetStringResource("Torrolor.LANVATRA.Frame.MainWindow.MainWindow.LostSystemConfig"), missing.Message);
+
+				// The data no longer matches its MD5.
+				File.WriteAllText(path, shipped.Replace("[]", "[{}]"));
+				var corrupted = FunctionHelper.LoadSystemConfig();
+				Assert.False(corrupted.Result);
+				Assert.Equal(ResourceHelper.GetStringResource("Torrolor.LANVATRA.Frame.MainWindow.MainWindow.CorruptedSystemConfig"), corrupted.Message);
+			}
+			finally
+			{
+				File.WriteAllText(path, shipped);
+			}
+		}
+
 		/// <summary>
 		/// The upload loop as the login starts it, against the file store stand-in on the MAIN server's address (port 1030):
 		/// its first pass finds no file store and keeps the record; once the store is up, the next pass sends and deletes it.
