@@ -220,6 +220,12 @@ namespace Torrolor.LANVATRA.Frame.MainWindow
         /// </summary>
         public void UpgradeSystem(string ip, string port, bool mustUpgrade)
         {
+            // 版本（关于窗口）：升级代理的记录；升级检查后无需下载时取服务器发布的版本
+            string record = PathConstants.RootPath + "Config\\SystemUpgradeConfig.xml";
+            if (System.IO.File.Exists(record))
+            {
+                Singleton<DataCenterContext>.Instance.Version = System.Xml.Linq.XDocument.Load(record).Root.Element("Version")?.Value;
+            }
             ip = string.IsNullOrWhiteSpace(ip) ? Singleton<DataCenterContext>.Instance.ServerIP : ip;
             port = string.IsNullOrWhiteSpace(port) ? Singleton<DataCenterContext>.Instance.ServerPort : port;
             if (string.IsNullOrWhiteSpace(ip) || string.IsNullOrWhiteSpace(port))
@@ -252,6 +258,7 @@ namespace Torrolor.LANVATRA.Frame.MainWindow
             management.CheckUpdateFiles();
             if (!management.NeedDownload)
             {
+                Singleton<DataCenterContext>.Instance.Version = management.TagVersion;
                 return;
             }
             management.StartDownload();
