@@ -180,6 +180,8 @@ namespace Torrolor.LANVATRA.Frame.AvalonDock
                 {
                     tabControl.SelectedItem = item;
                 }
+                content.IsActiveChanged -= this.Content_IsActiveChanged;
+                content.IsActiveChanged += this.Content_IsActiveChanged;
             }
             tabControl.SelectionChanged += (sender, e) =>
             {
@@ -197,6 +199,23 @@ namespace Torrolor.LANVATRA.Frame.AvalonDock
                 }
             };
             return tabControl;
+        }
+
+        /// <summary>
+        /// 内容被激活（如再次打开已打开的文档）时选中它的选项卡。
+        /// </summary>
+        private void Content_IsActiveChanged(object sender, EventArgs e)
+        {
+            if (((LayoutContent)sender).IsActive)
+            {
+                foreach (ContentControl host in this.hosts)
+                {
+                    if (host.Tag == sender && host is TabItem tab)
+                    {
+                        tab.IsSelected = true;
+                    }
+                }
+            }
         }
 
         private object BuildHeader(LayoutContent content)
