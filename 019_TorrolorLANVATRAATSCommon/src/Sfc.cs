@@ -203,8 +203,7 @@ namespace Torrolor.LANVATRA.ATS.Common
             returnModel.SFCSourceInfo.Add("LENS:" + strLensRes);
             atsPlatInput.OutputToRun(strLensRes + "\r", ColorType.Normal);
             strLensRes = strLensRes.ToLower();
-            // A reply not starting with "true" falls through and still returns true, with Result
-            // left at its default.
+            // A reply not starting with "true" means no lens under this code.
             if (strLensRes.StartsWith("true"))
             {
                 //Lens: 3201E70Q@ 
@@ -227,9 +226,10 @@ namespace Torrolor.LANVATRA.ATS.Common
                     return returnValue;
                 }
                 returnModel.Result = strLensCode;
+                return new ResultCommonModel(true, returnModel, "");
             }
 
-            return new ResultCommonModel(true, returnModel, "");
+            return returnValue;
         }
 
         /// <summary>

@@ -59,7 +59,6 @@ namespace FactoryTestTool.Tests.Ats
             var replies = new Dictionary<string, string>
             {
                 { "RELATION SN001", "true|part_code:board01@relation" },
-                { "LENS SN001|4801", "true|lens:null@" },
                 { "LENS BOARD01|4801", "true|Lens:3201E70Q9X@" },
                 { "CLASSIFIER 3201E70Q|LENS", "true|targetcode:l4mm@" },
             };
@@ -77,12 +76,13 @@ namespace FactoryTestTool.Tests.Ats
         public void GetLens_NoLensFound_Fails()
         {
             var calls = new List<string>();
-            var p = Platform(new AtsFixture(), new Dictionary<string, string> { { "LENS SN001|4801", "true|lens:null@" }, { "LENS SN001|4807", "true|lens:null@" } }, calls);
+            // The SFC answers false for the SN itself and "null" for its board.
+            var p = Platform(new AtsFixture(), new Dictionary<string, string> { { "LENS BOARD01|4801", "true|lens:null@" } }, calls);
 
-            var result = new SFC().GetLens(p, new SFCGetLensInput { SN = "SN001", RelationSNList = new List<string> { "SN001" } });
+            var result = new SFC().GetLens(p, new SFCGetLensInput { SN = "SN001", RelationSNList = new List<string> { "SN001", "BOARD01" } });
 
             Assert.False(result.Result);
-            Assert.Equal(new[] { "LENS SN001|4801", "LENS SN001|4807" }, calls);
+            Assert.Equal(new[] { "LENS SN001|4801", "LENS BOARD01|4801", "LENS SN001|4807", "LENS BOARD01|4807" }, calls);
         }
     }
 }
