@@ -419,11 +419,12 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
 
         /// <summary>
         /// Overrides the overall result before saving, so a pass decided outside the automatic run
-        /// is written as 0.
+        /// is written as 0. Stopping (the device's removal) keeps a completed run's result.
         /// </summary>
         public bool SaveFinalResult(TestResult testResult)
         {
-            TestResult = testResult;
+            if (testResult != TestResult.STOPED || TestResult != TestResult.Completed)
+                TestResult = testResult;
             return this.SaveFinalResult();
         }
 

@@ -8,12 +8,13 @@ using CommonModuleCustomTool.Plugin.MergeTest.TestUnits;
 using FactoryTestTool.Tests.DataCache;
 using Torrolor.LANVATRA.Frame.DataCache;
 using Torrolor.LANVATRA.Frame.Models;
+using Torrolor.LANVATRA.Frame.PluginModels;
 using Xunit;
 
 namespace FactoryTestTool.Tests.MergeTest
 {
     /// <summary>
-    /// 015 UUT run record (FT_RESULT1): a finished automatic run is saved as a pass, a failed one as a fail.
+    /// 015 UUT run record (FT_RESULT1): a finished automatic run is saved as a pass when its device is removed, a failed one as a fail.
     /// </summary>
     [Collection("ProgramRoot")]
     public class RecordTests
@@ -39,11 +40,12 @@ namespace FactoryTestTool.Tests.MergeTest
 
             uut.TestStart.Execute(null);
             var watch = Stopwatch.StartNew();
-            while (uut.IsTestRunning_Auto && watch.ElapsedMilliseconds < 20000)
+            while (uut.TestResult == TestResult.Testing && watch.ElapsedMilliseconds < 20000)
                 Thread.Sleep(50);
             Assert.False(uut.IsTestRunning_Auto);
+            // A completed run is finalised when its device is removed (MainPanel.DeleteDevice).
             if (!withRefusedCustomUnit)
-                uut.SaveFinalResult();
+                uut.SaveFinalResult(TestResult.STOPED);
             return RecordDataManager.GetTableValue<TFtResult1>().Single(x => x.SERIAL_NUMBER == sn);
         }
 
