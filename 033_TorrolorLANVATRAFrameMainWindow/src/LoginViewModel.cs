@@ -192,6 +192,12 @@ namespace Torrolor.LANVATRA.Frame.MainWindow
                 {
                     LoginHandle();
                     FunctionHelper.SaveDefaultUser(UserName ?? string.Empty);
+                    // 登录成功后在后台上传测试记录（只启动一次）
+                    if (Singleton<DataCenterContext>.Instance.BackgroundThread == null)
+                    {
+                        Singleton<DataCenterContext>.Instance.BackgroundThread = new System.Threading.Thread(FunctionHelper.UploadFunc) { IsBackground = true };
+                        Singleton<DataCenterContext>.Instance.BackgroundThread.Start();
+                    }
                     logining = false;
                     dispatcher.BeginInvoke(new Action(() => LoginedEvent?.Invoke()));
                 }
@@ -214,6 +220,12 @@ namespace Torrolor.LANVATRA.Frame.MainWindow
         /// </summary>
         public void UpgradeSystem(string ip, string port, bool mustUpgrade)
         {
+            // 版本（关于窗口）：升级代理的记录；升级检查后无需下载时取服务器发布的版本
+            string record = PathConstants.RootPath + "Config\\SystemUpgradeConfig.xml";
+            if (System.IO.File.Exists(record))
+            {
+                Singleton<DataCenterContext>.Instance.Version = System.Xml.Linq.XDocument.Load(record).Root.Element("Version")?.Value;
+            }
             ip = string.IsNullOrWhiteSpace(ip) ? Singleton<DataCenterContext>.Instance.ServerIP : ip;
             port = string.IsNullOrWhiteSpace(port) ? Singleton<DataCenterContext>.Instance.ServerPort : port;
             if (string.IsNullOrWhiteSpace(ip) || string.IsNullOrWhiteSpace(port))
@@ -246,6 +258,7 @@ namespace Torrolor.LANVATRA.Frame.MainWindow
             management.CheckUpdateFiles();
             if (!management.NeedDownload)
             {
+                Singleton<DataCenterContext>.Instance.Version = management.TagVersion;
                 return;
             }
             management.StartDownload();
