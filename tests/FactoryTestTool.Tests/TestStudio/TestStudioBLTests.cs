@@ -110,7 +110,9 @@ namespace FactoryTestTool.Tests.TestStudio
         {
             using (var camera = StartCamera("/LAPI/V1.0/System/DeviceInfo"))
             {
-                Assert.ThrowsAny<Exception>(() => new SceneCaps().InitSource(camera.Address));
+                // CapabilityFunctionHelper refuses the device's failed status, with its StatusString.
+                var refused = Assert.Throws<Exception>(() => new SceneCaps().InitSource(camera.Address));
+                Assert.Equal("获取设备能力失败：Not Supported", refused.Message);
             }
         }
 

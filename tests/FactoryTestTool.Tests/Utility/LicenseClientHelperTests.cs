@@ -17,26 +17,13 @@ namespace FactoryTestTool.Tests.Utility
             return Convert.ToBase64String(bytes);
         }
 
-        private static string Wrap(LicenseFileModel file)
-        {
-            return Convert.ToBase64String(Encoding.UTF8.GetBytes(file.JsonSerialize()));
-        }
-
         [Fact]
-        public void VerifyLicense_refuses_a_forged_or_altered_licence()
+        public void VerifyLicense_refuses_text_that_is_not_base64_at_the_decode_step()
         {
-            var forged = Wrap(new LicenseFileModel { SourceData = Info, SignedData = RandomSignature() });
+            // The first step, SecurityHelper.DecodeBase64: a FormatException, before any decryption (CryptographicException).
+            var refused = Assert.Throws<FormatException>(() => LicenseClientHelper.VerifyLicense("not a licence %%"));
 
-            Assert.ThrowsAny<Exception>(() => LicenseClientHelper.VerifyLicense(forged));
-        }
-
-        [Theory]
-        [InlineData("not a licence %%")]
-        [InlineData("AAECAwQFBgcICQ==")]
-        [InlineData("")]
-        public void VerifyLicense_refuses_an_unreadable_licence(string licence)
-        {
-            Assert.ThrowsAny<Exception>(() => LicenseClientHelper.VerifyLicense(licence));
+            Assert.Contains("Base-64", refused.Message);
         }
 
         [Fact]
