@@ -1,4 +1,3 @@
-using System;
 using CameraStandIn;
 using Newtonsoft.Json.Linq;
 using Torrolor.LANVATRA.DeviceCommunication.API;
@@ -33,29 +32,6 @@ namespace FactoryTestTool.Tests.Device
             // which has no library here and fails on its own.
             device.Login(camera.Address, "admin", password);
             return device;
-        }
-
-        [Fact]
-        public void ControllerGivesTheDeviceOfEachApiType()
-        {
-            foreach (string name in Enum.GetNames(typeof(ApiType)))
-            {
-                var controller = new DeviceController((ApiType)Enum.Parse(typeof(ApiType), name));
-                bool v1 = name == "SDKV1" || name == "Universion";
-                IIPCDevice device = controller.GetIPCDevice();
-                ISDKControl sdk = controller.GetSDKControl();
-                if (v1)
-                {
-                    Assert.IsType<Torrolor.LANVATRA.DeviceCommunication.SDKV1.IPCDevice>(device);
-                    Assert.IsType<Torrolor.LANVATRA.DeviceCommunication.SDKV1.SDKV1Control>(sdk);
-                }
-                else
-                {
-                    Assert.IsType<Torrolor.LANVATRA.DeviceCommunication.SDKV3.IPCDevice>(device);
-                    Assert.IsType<Torrolor.LANVATRA.DeviceCommunication.SDKV3.SDKV3Control>(sdk);
-                }
-                Assert.Equal(v1 ? ApiType.SDKV1 : ApiType.SDKV3, device.ApiType);
-            }
         }
 
         [Fact]

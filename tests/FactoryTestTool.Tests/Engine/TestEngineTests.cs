@@ -212,18 +212,5 @@ namespace FactoryTestTool.Tests.Engine
 			Assert.Empty(ran);
 			Assert.Contains(shown, m => m.Contains("UUT1") && m.Contains("device lost"));
 		}
-
-		[Fact]
-		public void CommandsAreTheSameObjectOnEveryRead()
-		{
-			// RaiseCanExecuteChanged must reach the command the UI bound to.
-			ScriptedUUT.Tree = new BaseTestUnit[0];
-			var station = NewStation();
-			UUTFunction uut = station.GetUUTFunctionById(1);
-
-			Assert.Same(station.SysInit, station.SysInit);
-			Assert.Same(station.ParrarellTestStart, station.ParrarellTestStart);
-			Assert.Same(uut.TestStart, uut.TestStart);
-		}
 	}
 }

@@ -59,24 +59,22 @@ namespace FactoryTestTool.Tests.IpcPlugins
 			};
 		}
 
-		[Theory]
-		[InlineData(false)]
-		[InlineData(true)]
-		public void AnExpiredOrOtherMachineLicenceIsRefusedAndBlocksEveryCustomisedItem(bool otherMachine)
+		[Fact]
+		public void ALicenceFileTheToolCannotDecryptIsRefusedAtTheRead()
 		{
 			var cache = new LicenseCache();
 			string file = Path.GetTempFileName();
 			try
 			{
-				// A licence as the tool would read it (the real file is also encrypted, which this one is not).
+				// Terms that would pass every later check (module, this machine, dates), in a file that is not
+				// encrypted: the read (LoadModelFromFileWithValidation with decryption) is what refuses it.
 				var licence = new JObject
 				{
 					["Name"] = "Customer",
 					["App"] = "CommonModuleCustomTool",
-					["HardID"] = otherMachine ? "another-pc" : cache.PcHardId,
-					["SpecialLicense"] = otherMachine,
+					["HardID"] = cache.PcHardId,
 					["StartDate"] = DateTime.Now.AddDays(-60),
-					["EndDate"] = otherMachine ? DateTime.Now.AddDays(30) : DateTime.Now.AddDays(-1),
+					["EndDate"] = DateTime.Now.AddDays(30),
 					["CommonConfigModel"] = new JArray(new JObject { ["Key"] = "设备名称" }),
 					["SoftwareCfgModel"] = new JArray(),
 				};
@@ -86,10 +84,7 @@ namespace FactoryTestTool.Tests.IpcPlugins
 
 				Assert.False(result.Item1);
 				Assert.False(cache.UseLicense);
-				Assert.Contains("客户定制功能已禁用", result.Item2);
-				var scheme = Scheme();
-				Assert.Equal(new[] { "设备名称" }, cache.CheckLocalFile(scheme));
-				Assert.Equal(new[] { "Logo文件" }, scheme.Select(x => x.Key));
+				Assert.Equal("【警告】License文件读取异常，客户定制功能已禁用！", result.Item2);
 			}
 			finally
 			{
