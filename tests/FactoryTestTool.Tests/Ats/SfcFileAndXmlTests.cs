@@ -23,7 +23,7 @@ namespace FactoryTestTool.Tests.Ats
         {
             var sfc = new SFCFunction("UCA3H_Server", dir);
             var input = new SFCFunctionInputModel { Barcode = "SN001", Taskcode = "T01", Project = "P1", IsOK = "true", ResultInfo = "all pass" };
-            input.AppendList["MAC"] = "001122AABBCC";
+            input.AppendList["MAC"] = "021122AABBCC";
             string file = Path.Combine(dir, "result.xml");
 
             Assert.True(sfc.CreateXML(input, file).Result);
@@ -31,7 +31,7 @@ namespace FactoryTestTool.Tests.Ats
             Assert.Equal("ROOT", root.Name.LocalName);
             Assert.Equal("SN001", (string)root.Element("BARCODE"));
             Assert.Equal("P1", (string)root.Element("TSP"));
-            Assert.Equal("001122AABBCC", (string)root.Element("MAC"));
+            Assert.Equal("021122AABBCC", (string)root.Element("MAC"));
             Assert.True(Directory.Exists(sfc.SFCFilePath));
         }
 
@@ -42,14 +42,14 @@ namespace FactoryTestTool.Tests.Ats
             string file = Path.Combine(dir, "config.xml");
             File.WriteAllText(file,
                 "<Root><TestUnitList name=\"main\"><TestUnit type=\"Mac\" instance=\"CreateMacBasic\" describe=\"MAC\">" +
-                "<Item key=\"mac\" value=\"001122AABBCC\" type=\"string\"/></TestUnit></TestUnitList></Root>");
+                "<Item key=\"mac\" value=\"021122AABBCC\" type=\"string\"/></TestUnit></TestUnitList></Root>");
 
             var config = new XmlHelper().GetConfig(file);
 
             var unit = config.TestUnitLists.Single().TestUnits.Single();
             Assert.Equal("main", config.TestUnitLists[0].Name);
             Assert.Equal("CreateMacBasic", unit.Instance);
-            Assert.Equal("001122AABBCC", new Helper().GetValueByKey(unit.Items, "MAC"));
+            Assert.Equal("021122AABBCC", new Helper().GetValueByKey(unit.Items, "MAC"));
             Assert.Null(new XmlHelper().GetConfig(Path.Combine(dir, "missing.xml")));
         }
     }

@@ -25,11 +25,11 @@ namespace FactoryTestTool.Tests.Ats
         public void GetMac_ChecksTheMacHead()
         {
             var calls = new List<string>();
-            var p = Platform(new AtsFixture(), new Dictionary<string, string> { { "MAC SN001", "TRUE|MAC:001122aabbcc@" } }, calls);
+            var p = Platform(new AtsFixture(), new Dictionary<string, string> { { "MAC SN001", "TRUE|MAC:021122aabbcc@" } }, calls);
 
-            var ok = new SFC().GetMac(p, new SFCGetMacInput { SN = "SN001", MacHead = "001122" });
+            var ok = new SFC().GetMac(p, new SFCGetMacInput { SN = "SN001", MacHead = "021122" });
             Assert.True(ok.Result, ok.Message);
-            Assert.Equal("001122AABBCC", ok.Data);
+            Assert.Equal("021122AABBCC", ok.Data);
 
             var wrongHead = new SFC().GetMac(p, new SFCGetMacInput { SN = "SN001", MacHead = "AABBCC" });
             Assert.False(wrongHead.Result);

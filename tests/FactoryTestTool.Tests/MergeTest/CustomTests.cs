@@ -89,7 +89,7 @@ namespace FactoryTestTool.Tests.MergeTest
 
         private static bool RunCustomUnit(Global station, CameraServer camera, string serial)
         {
-            var uut = new UUTControler(camera.Address, 80, "IPC-T", serial, "48:EA:63:00:00:" + serial.Substring(18));
+            var uut = new UUTControler(camera.Address, 80, "IPC-T", serial, "02:00:00:00:00:" + serial.Substring(18));
             station.UUTControlerList.Add(uut);
             station.UUTIdAndMacDic[station.UUTControlerList.Count] = uut.Mac;
             var unit = new TestUnit_Custom();

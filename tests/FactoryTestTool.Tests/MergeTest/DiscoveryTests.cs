@@ -50,20 +50,20 @@ namespace FactoryTestTool.Tests.MergeTest
             station.SystemConfigModel.EndIP = "127.0.0.6";
             var helper = InjectHelper.GetInstance<DeviceHelper>(id);
             // A camera already in the list, found again at another address.
-            var known = new UUTControler("127.0.0.2", 80, "IPC-K", "210235C3GFF000000001", "48:EA:63:00:00:0A");
+            var known = new UUTControler("127.0.0.2", 80, "IPC-K", "210235C3GFF000000001", "02:00:00:00:00:0A");
             station.UUTControlerList.Add(known);
 
-            Report(helper, "127.0.0.3", "210235C3GFF123456789", "48:EA:63:00:00:01", NETDEV_DEVICETYPE_E.NETDEV_DEVICETYPE_IPC);
-            Report(helper, "127.0.0.4", "210235C3GFF123456780", "48:EA:63:00:00:02", NETDEV_DEVICETYPE_E.NETDEV_DSR_8012);
-            Report(helper, "127.0.0.5", "210235C3GFF12345678", "48:EA:63:00:00:03", NETDEV_DEVICETYPE_E.NETDEV_DEVICETYPE_IPC);
-            Report(helper, "127.0.0.9", "210235C3GFF123456781", "48:EA:63:00:00:04", NETDEV_DEVICETYPE_E.NETDEV_DEVICETYPE_IPC);
-            Report(helper, "127.0.1.3", "210235C3GFF123456782", "48:EA:63:00:00:05", NETDEV_DEVICETYPE_E.NETDEV_DEVICETYPE_IPC);
-            Report(helper, "127.0.0.6", "210235C3GFF000000001", "48:EA:63:00:00:0A", NETDEV_DEVICETYPE_E.NETDEV_DEVICETYPE_IPC);
+            Report(helper, "127.0.0.3", "210235C3GFF123456789", "02:00:00:00:00:01", NETDEV_DEVICETYPE_E.NETDEV_DEVICETYPE_IPC);
+            Report(helper, "127.0.0.4", "210235C3GFF123456780", "02:00:00:00:00:02", NETDEV_DEVICETYPE_E.NETDEV_DSR_8012);
+            Report(helper, "127.0.0.5", "210235C3GFF12345678", "02:00:00:00:00:03", NETDEV_DEVICETYPE_E.NETDEV_DEVICETYPE_IPC);
+            Report(helper, "127.0.0.9", "210235C3GFF123456781", "02:00:00:00:00:04", NETDEV_DEVICETYPE_E.NETDEV_DEVICETYPE_IPC);
+            Report(helper, "127.0.1.3", "210235C3GFF123456782", "02:00:00:00:00:05", NETDEV_DEVICETYPE_E.NETDEV_DEVICETYPE_IPC);
+            Report(helper, "127.0.0.6", "210235C3GFF000000001", "02:00:00:00:00:0A", NETDEV_DEVICETYPE_E.NETDEV_DEVICETYPE_IPC);
 
             // Only the camera that passes every rule gets a unit id for its MAC. (Its row and test tree
             // come next; building the tree needs the WPF buttons, which Mono cannot load.)
             Assert.Equal(1, station.UUTIdIndex);
-            Assert.Equal("48:EA:63:00:00:01", Assert.Single(station.UUTIdAndMacDic).Value);
+            Assert.Equal("02:00:00:00:00:01", Assert.Single(station.UUTIdAndMacDic).Value);
             // The known camera keeps its row and takes the new address.
             Assert.Same(known, Assert.Single(station.UUTControlerList));
             Assert.Equal("127.0.0.6", known.IP);

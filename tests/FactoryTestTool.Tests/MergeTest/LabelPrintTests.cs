@@ -161,7 +161,7 @@ namespace FactoryTestTool.Tests.MergeTest
             string id = "page-" + Guid.NewGuid().ToString("N");
             var station = MergeStation.Create(id);
             const string sn = "210235C3GFF123456789";
-            var uut = new UUTControler("127.0.0.1", 80, "IPC-T", sn, "48:EA:63:00:00:01");
+            var uut = new UUTControler("127.0.0.1", 80, "IPC-T", sn, "02:00:00:00:00:01");
             station.UUTControlerList.Add(uut);
             station.IPCControler = new IPCControler(id, "127.0.0.1", ApiType.SDKV3);
             string activeCode = Singleton<CommonFunctionHelper>.Instance.GetActiveCode(sn);

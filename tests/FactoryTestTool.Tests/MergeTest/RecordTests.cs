@@ -24,7 +24,7 @@ namespace FactoryTestTool.Tests.MergeTest
             var station = MergeStation.Create(id);
             // A serial not starting with 18: the automatic custom unit refuses it at once.
             string sn = "2102" + Guid.NewGuid().ToString("N").Substring(0, 16);
-            var uut = new UUTControler("127.0.0.1", 80, "IPC-T", sn, "48:EA:63:00:01:01");
+            var uut = new UUTControler("127.0.0.1", 80, "IPC-T", sn, "02:00:00:00:01:01");
             typeof(LocalUUTFunction).GetProperty("MagnetID").SetValue(uut, id);
             typeof(LocalUUTFunction).GetProperty("UUTId").SetValue(uut, 1);
             station.UUTControlerList.Add(uut);

@@ -25,7 +25,7 @@ namespace FactoryTestTool.Tests.NativeSdk
             File.WriteAllLines(settings, new[]
             {
                 "user=admin", "password=right-one",
-                "[device]", "address=127.0.0.21", "port=8021", "serial=210235C3EN3201000021", "mac=48:ea:63:00:00:21", "version=V21", "name=Cam21", "type=1",
+                "[device]", "address=127.0.0.21", "port=8021", "serial=210235C3EN3201000021", "mac=02:00:00:00:00:21", "version=V21", "name=Cam21", "type=1",
                 "[device]", "address=127.0.0.22", "serial=210235C3EN3201000022", "type=2",
                 "[device]", "address=127.0.1.23", "serial=210235C3EN3201000023", "type=1",
             });
@@ -63,7 +63,7 @@ namespace FactoryTestTool.Tests.NativeSdk
             Assert.Equal(new[] { "127.0.0.21", "127.0.0.22" }, found.ConvertAll(d => d.szDevAddr));
             Assert.Equal("210235C3EN3201000021", found[0].szDevSerailNum);
             Assert.Equal(8021, found[0].dwDevPort);
-            Assert.Equal("48:ea:63:00:00:21", found[0].szDevMac);
+            Assert.Equal("02:00:00:00:00:21", found[0].szDevMac);
             Assert.Equal(NETDEV_DEVICETYPE_E.NETDEV_DEVICETYPE_IPC, found[0].enDevType);
             Assert.Equal(NETDEV_DEVICETYPE_E.NETDEV_DSR_8012, found[1].enDevType);
         }

@@ -238,7 +238,7 @@ namespace FactoryTestTool.Tests.NvrPlugins
                     // No reboot wait after the upload: the stand-in does not go down.
                     global.iLoopTestNum = 0;
                     board.IPAddress = nvr.Address;
-                    board.MAC = "48:EA:63:00:00:01";
+                    board.MAC = "02:00:00:00:00:01";
                     board.IsNeedSoftwareUpdate = true;
                     var row = DeviceRow<MT.Model.DeviceModel>();
                     row.Mac = board.MAC;
@@ -257,7 +257,7 @@ namespace FactoryTestTool.Tests.NvrPlugins
                     var global = StudioStation(magnetId, out var board);
                     global.iLoopTestNum = 0;
                     board.IPAddress = nvr.Address;
-                    board.MAC = "48:EA:63:00:00:02";
+                    board.MAC = "02:00:00:00:00:02";
                     board.IsNeedSoftwareUpdate = true;
                     var row = DeviceRow<TS.Model.DeviceModel>();
                     row.Mac = board.MAC;

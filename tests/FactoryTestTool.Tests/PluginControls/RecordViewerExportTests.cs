@@ -41,7 +41,7 @@ namespace FactoryTestTool.Tests.PluginControls
 			RecordDataManager.SaveModels2LocalDB(new TFtResult1 { RESULT1_ID = Guid.NewGuid().ToString(), TPS_NAME = "Other-" + tps, SERIAL_NUMBER = "SN-OTHER", RESULT = 0, WORKING_PROCEDURE = 1 });
 			string step = Guid.NewGuid().ToString();
 			RecordDataManager.SaveModels2LocalDB(new TFtResult2 { RESULT1_ID = run, RESULT2_ID = step, RESULT2_NAME = "MAC", RESULT = 1, TR_STATE = 1 });
-			RecordDataManager.SaveModels2LocalDB(new TFtResult3 { RESULT1_ID = run, RESULT2_ID = step, RESULT3_ID = Guid.NewGuid().ToString(), RESULT3_NAME = "Read from UUT", RESULT = 0, RESULT_DESC = "00:11:22:33:44:55", SERIAL_NUMBER = "ok" });
+			RecordDataManager.SaveModels2LocalDB(new TFtResult3 { RESULT1_ID = run, RESULT2_ID = step, RESULT3_ID = Guid.NewGuid().ToString(), RESULT3_NAME = "Read from UUT", RESULT = 0, RESULT_DESC = "02:11:22:33:44:55", SERIAL_NUMBER = "ok" });
 			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
 
 			RecordViewerExport.Export(file, tps, string.Empty, string.Empty);
@@ -53,7 +53,7 @@ namespace FactoryTestTool.Tests.PluginControls
 			Assert.Equal(1, summary.LastRowNum);
 			Assert.Equal("SN-EXPORT", Cell(summary, 1, "SERIAL_NUMBER"));
 			Assert.Equal("Pass", Cell(summary, 1, "RESULT"));
-			Assert.Equal("00:11:22:33:44:55", Cell(summary, 1, "MAC"));
+			Assert.Equal("02:11:22:33:44:55", Cell(summary, 1, "MAC"));
 			ISheet result1 = book.GetSheet("Result1");
 			Assert.Equal(1, result1.LastRowNum);
 			Assert.Equal("WO-1", Cell(result1, 1, "TASK_CODE"));
