@@ -50,7 +50,7 @@ namespace FactoryTestTool.Tests.DataCenter
 			Assert.Equal("zh-CN", FunctionHelper.LoadDefaultLanguage());
 
 			FunctionHelper.LoadMenus(PathConstants.UserConfigPath + "Menus.xml");
-			Assert.Equal(6, Context.Menus.Count);
+			Assert.Equal(7, Context.Menus.Count);
 			Assert.All(Context.Menus, m => Assert.StartsWith(Path.GetFileNameWithoutExtension(m.DllName) + ".", m.ClassName));
 
 			var config = FunctionHelper.LoadSystemConfig();
