@@ -70,6 +70,9 @@ namespace Torrolor.LANVATRA.Frame.MainWindow
 
             InitMenus();
             Closed += (sender, e) => ClosedFunc?.Invoke();
+            // 插件的全局热键只在主窗口激活时生效
+            Activated += (sender, e) => Singleton<DataCenterContext>.Instance.MainWindowActivated = true;
+            Deactivated += (sender, e) => Singleton<DataCenterContext>.Instance.MainWindowActivated = false;
         }
 
         /// <summary>
