@@ -1,9 +1,11 @@
 using System.Collections.ObjectModel;
 using System.Windows;
+using System.Windows.Data;
 using System.Windows.Input;
 using DevExpress.Mvvm;
 using Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation;
 using Torrolor.LANVATRA.Frame.PluginModels;
+using Torrolor.LANVATRA.Frame.Utility;
 
 namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model
 {
@@ -20,6 +22,12 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model
         {
             MagnetID = magnetId;
             PlatFunctions = new PlatUIFunctions(magnetId);
+            // 界面绑定这两个集合，测试项（如恢复出厂、条码校验）却在测试线程上清空它们：允许跨线程修改（在UI线程上登记）
+            this.WPFDispatcherInvoke(() =>
+            {
+                BindingOperations.EnableCollectionSynchronization(Buttons, Buttons);
+                BindingOperations.EnableCollectionSynchronization(TestButtons, TestButtons);
+            });
         }
 
         /// <summary>
@@ -119,6 +127,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model
 
         protected override bool TestFunc()
         {
+            // Start 已把 TestResult 置为执行中：按钮命令的 CanExecute 须重新读取，否则要等到下一次键鼠输入
+            this.WPFDispatcherBeginInvoke(CommandManager.InvalidateRequerySuggested);
             if (!FnBeginTest())
                 return FnFinishTest(false);
             return FnFinishTest(FnStart());
