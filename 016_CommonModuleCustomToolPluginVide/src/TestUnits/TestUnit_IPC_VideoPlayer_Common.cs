@@ -100,12 +100,45 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.TestUnits
         protected override void InitButtons()
         {
             var rightMargin = new Thickness(10, 0, 0, 0);
+            // ExcuteTest runs on the test worker; the buttons are made on the UI thread.
+            this.WPFDispatcherInvoke(() =>
+            {
+                Buttons.Clear();
+                Buttons.Add(CreateButton("Color.png", "彩色", CommandColor, rightMargin));
+                Buttons.Add(CreateButton("BlackWhite.png", "黑白", CommandWhite, rightMargin));
+                Buttons.Add(CreateButton("TalkStart.png", "开启对讲", StartTwoWayAudioCommand, rightMargin));
+                Buttons.Add(CreateButton("TalkStop.png", "关闭对讲", StopTwoWayAudioCommand, rightMargin));
+                Buttons.Add(CreateButton("IRCutDay.png", "IRCut白天", IRCutDayCommand, rightMargin));
+                Buttons.Add(CreateButton("IRCutNight.png", "IRCut夜晚", IRCutNightCommand, rightMargin));
+                Buttons.Add(CreateButton("WiFiFT.png", "WiFi产测", WiFiFTCommand, rightMargin));
+                Buttons.Add(CreateButton("WiFiSignal.png", "WiFi信号", WiFiSignalCommand, rightMargin));
+                Buttons.Add(CreateButton("PTZUp.png", "云台向上", PTZUpCommand, rightMargin));
+                Buttons.Add(CreateButton("PTZDown.png", "云台向下", PTZDownCommand, rightMargin));
+                Buttons.Add(CreateButton("PTZLeft.png", "云台向左", PTZLeftCommand, rightMargin));
+                Buttons.Add(CreateButton("PTZRight.png", "云台向右", PTZRightCommand, rightMargin));
+            });
         }
 
         protected override void InitTestButtons()
         {
             var rightMargin = new Thickness(10, 0, 0, 0);
+            // OK and Fail set UserButtonResult, which FnStart waits for.
+            this.WPFDispatcherInvoke(() =>
+            {
+                TestButtons.Clear();
+                TestButtons.Add(CreateButton("FlagOk.png", "成功", CommondOK, rightMargin));
+                TestButtons.Add(CreateButton("Fail.png", "失败", CommondFail, rightMargin));
+            });
+        }
 
+        private static PictrueButton CreateButton(string imageName, string content, ICommand command, Thickness margin)
+        {
+            PictrueButton button = new PictrueButton();
+            button.ImagePath = "/CommonModuleCustomTool.Plugin.VideoStudio;component/Resources/" + imageName;
+            button.Content = content;
+            button.Command = command;
+            button.Margin = margin;
+            return button;
         }
 
         /// <summary>
