@@ -6,7 +6,7 @@ namespace FactoryTestTool.Tests.DataCache
 {
 	/// <summary>
 	/// Lays the shipped data files out under PathConstants.RootPath (the test output folder) as the build lays
-	/// them out under bin/: Torrolor.LANVATRA\Config\ and UserConfig\. Here the model DLL sits in the
+	/// them out under bin/: Torrolor.LANVATRA\Config\, Torrolor.LANVATRA\Resources\Language\ and UserConfig\. Here the model DLL sits in the
 	/// root itself, so the cache configs' Assembly paths drop their Torrolor.LANVATRA\ folder.
 	/// </summary>
 	public static class ProgramRoot
@@ -35,6 +35,13 @@ namespace FactoryTestTool.Tests.DataCache
 				File.Copy(Path.Combine(shippedUserConfig, "Servers.xml"), PathConstants.UserConfigPath + "Servers.xml", true);
 				File.Copy(Path.Combine(shippedUserConfig, "Menus.xml"), PathConstants.UserConfigPath + "Menus.xml", true);
 				File.Delete(PathConstants.UserConfigPath + "UserConfig.xml");
+				string shippedLanguages = Path.Combine(root, "Resources", "Language");
+				foreach (string file in Directory.GetFiles(shippedLanguages, "*.xaml", SearchOption.AllDirectories))
+				{
+					string target = PathConstants.UserPluginsPath + file.Substring(root.Length);
+					Directory.CreateDirectory(Path.GetDirectoryName(target));
+					File.Copy(file, target, true);
+				}
 				laid = true;
 			}
 		}

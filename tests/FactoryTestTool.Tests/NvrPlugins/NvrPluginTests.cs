@@ -223,9 +223,15 @@ namespace FactoryTestTool.Tests.NvrPlugins
             return row;
         }
 
+        /// <summary>
+        /// The device-list remark is the shipped text (028 asks ResourceHelper for it; 029 has it in its code),
+        /// with the strings loaded from the program folder as the login does before any plug-in opens.
+        /// </summary>
         [Fact]
         public void UpgradeUnit_PassesAt100Percent_AndFailsWhenTheDeviceNeverGetsThere()
         {
+            DataCache.ProgramRoot.Lay();
+            ApplicationHelper.LoadLanguage("zh-CN");
             Directory.CreateDirectory(PathConstants.UserDataPath + "Temp");
             File.WriteAllBytes(PathConstants.UserDataPath + "Temp" + Path.DirectorySeparatorChar + "Program.bin", new byte[] { 1, 2, 3, 4 });
             foreach (var (percent, pass) in new[] { (100, true), (50, false) })
@@ -246,7 +252,7 @@ namespace FactoryTestTool.Tests.NvrPlugins
                     var unit = Bind(new MT.TestUnits.TestUnit_Upgrade { UpgradeTimeout = 3 }, magnetId);
 
                     Assert.Equal(pass, unit.Start());
-                    Assert.Equal(pass ? Res("NVRModuleCustomTool.Plugin.MergeTest.UpdateSucceed") : Res("NVRModuleCustomTool.Plugin.MergeTest.UpdateRate") + "：50%", row.Remarks);
+                    Assert.Equal(pass ? "升级成功！" : "升级进度：50%", row.Remarks);
                 }
 
                 // 029's unit: same poll.
