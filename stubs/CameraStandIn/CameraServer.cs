@@ -1,8 +1,11 @@
-// Stands in for the IP camera's LAPI web server (the device that 031 IPCDevice / WebApiFunc talk to over HTTP).
-// It listens on 127.0.0.1 only, asks for Basic or Digest login, answers the LAPI paths listed in its settings
-// file with the {"Response":{ResponseURL, CreatedID, StatusCode, StatusString, ResponseCode, ResponseString, Data}} envelope, keeps every
-// PUT/POST body and returns it from later GETs of the same path, and reports its identity (serial, model,
-// firmware...) from the settings file at /LAPI/V1.0/System/DeviceInfo.
+// Stands in for the IP camera's LAPI web server (the device that 031 IPCDevice / WebApiFunc and 038's LAPI helpers
+// talk to over HTTP). It listens on 127.0.0.1 only, asks for Basic or Digest login, answers the LAPI paths listed in
+// its settings file with the {"Response":{ResponseURL, CreatedID, StatusCode, StatusString, ResponseCode, ResponseString, Data}}
+// envelope, keeps every PUT/POST body and returns it from later GETs of the same path. What the camera reports on its
+// own comes from the settings file: its identity (/LAPI/V1.0/System/DeviceInfo and DeviceBasicInfo), the data of other
+// paths (Reports), documents served outside the envelope (Documents), and what it reports once something was sent to
+// a path (AfterSent, e.g. the upgrade status after a firmware upload). The run info's RunTime is the number of seconds
+// since the stand-in started.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +35,15 @@ namespace CameraStandIn
         public JObject Device { get; set; } = new JObject();
         /// <summary>LAPI paths this camera answers; "{n}" stands for a number (channel, rule id...).</summary>
         public List<string> Paths { get; set; } = new List<string>();
+        /// <summary>What the camera reports (the LAPI Data) at these paths until something is put there.</summary>
+        public Dictionary<string, JToken> Reports { get; set; } = new Dictionary<string, JToken>();
+        /// <summary>Documents the camera serves as they are, outside the LAPI envelope (the ODM check file is XML).</summary>
+        public Dictionary<string, string> Documents { get; set; } = new Dictionary<string, string>();
+        /// <summary>
+        /// Once something is sent (PUT/POST) to a path ("{n}" = a number), the camera reports this data at these other
+        /// paths; "{FileName}" stands for the name of the file uploaded.
+        /// </summary>
+        public Dictionary<string, Dictionary<string, JToken>> AfterSent { get; set; } = new Dictionary<string, Dictionary<string, JToken>>();
 
         public static CameraSettings Load(string file)
         {
@@ -46,6 +58,8 @@ namespace CameraStandIn
         public const int InvalidFormat = 2;
 
         private const string DeviceInfoPath = "/LAPI/V1.0/System/DeviceInfo";
+        private const string DeviceBasicInfoPath = "/LAPI/V1.0/System/DeviceBasicInfo";
+        private const string RunInfoPath = "/LAPI/V1.0/System/DeviceRunInfo";
 
         private readonly CameraSettings _settings;
         private readonly List<Regex> _paths;
@@ -55,14 +69,20 @@ namespace CameraStandIn
         private HttpListener _listener;
         private Thread _thread;
         private int _createdId;
+        private DateTime _started = DateTime.UtcNow;
 
         public CameraServer(CameraSettings settings)
         {
             _settings = settings;
-            _paths = settings.Paths
-                .Select(p => new Regex("^" + Regex.Escape(p).Replace(@"\{n}", "[0-9]+") + "$"))
-                .ToList();
-            _store[DeviceInfoPath] = settings.Device.ToString(Formatting.None);
+            _paths = settings.Paths.Select(PathPattern).ToList();
+            _store[DeviceInfoPath] = _store[DeviceBasicInfoPath] = settings.Device.ToString(Formatting.None);
+            foreach (var report in settings.Reports)
+                _store[report.Key] = report.Value.ToString(Formatting.None);
+        }
+
+        private static Regex PathPattern(string path)
+        {
+            return new Regex("^" + Regex.Escape(path).Replace(@"\{n}", "[0-9]+") + "$");
         }
 
         public int Port { get { return _settings.Port; } }
@@ -75,6 +95,7 @@ namespace CameraStandIn
             _listener = new HttpListener();
             _listener.Prefixes.Add("http://127.0.0.1:" + _settings.Port + "/");
             _listener.Start();
+            _started = DateTime.UtcNow;
             _thread = new Thread(Serve) { IsBackground = true, Name = "CameraStandIn" };
             _thread.Start();
         }
@@ -134,16 +155,27 @@ namespace CameraStandIn
             }
             if (method == "GET" && path.EndsWith("/Snapshot", StringComparison.Ordinal))
             {
-                byte[] picture = Picture();
-                context.Response.ContentType = "image/bmp";
-                context.Response.OutputStream.Write(picture, 0, picture.Length);
+                Send(context.Response, "image/bmp", Picture());
+                return;
+            }
+            string document;
+            if (method == "GET" && _settings.Documents.TryGetValue(path, out document))
+            {
+                Send(context.Response, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(document));
                 return;
             }
             if (method == "GET")
             {
                 string stored;
                 lock (_lock) _store.TryGetValue(path, out stored);
-                Reply(context.Response, path, 0, "Succeed", stored == null ? null : JToken.Parse(stored), 0);
+                JToken report = stored == null ? null : JToken.Parse(stored);
+                if (path == RunInfoPath)
+                {
+                    var info = report as JObject ?? new JObject();
+                    info["RunTime"] = (long)(DateTime.UtcNow - _started).TotalSeconds;
+                    report = info;
+                }
+                Reply(context.Response, path, 0, "Succeed", report, 0);
                 return;
             }
             // PUT and POST: a JSON body is kept as the resource's data; a multipart upload is kept as text.
@@ -163,6 +195,12 @@ namespace CameraStandIn
             {
                 _store[path] = data != null ? data.ToString(Formatting.None) : JsonConvert.ToString(body);
                 if (method == "POST") createdId = ++_createdId;
+                // What the camera reports once this was sent, with the uploaded file's name where the settings ask for it.
+                Match file = Regex.Match(body, "filename=\"([^\"]*)\"");
+                string fileName = JsonConvert.ToString(file.Success ? file.Groups[1].Value : string.Empty).Trim('"');
+                foreach (var after in _settings.AfterSent.Where(a => PathPattern(a.Key).IsMatch(path)))
+                    foreach (var report in after.Value)
+                        _store[report.Key] = report.Value.ToString(Formatting.None).Replace("{FileName}", fileName);
             }
             Reply(context.Response, path, 0, "Succeed", null, createdId);
         }
@@ -183,8 +221,12 @@ namespace CameraStandIn
                     ["Data"] = data ?? JValue.CreateNull()
                 }
             };
-            byte[] bytes = Encoding.UTF8.GetBytes(envelope.ToString(Formatting.None));
-            response.ContentType = "application/json; charset=utf-8";
+            Send(response, "application/json; charset=utf-8", Encoding.UTF8.GetBytes(envelope.ToString(Formatting.None)));
+        }
+
+        private static void Send(HttpListenerResponse response, string contentType, byte[] bytes)
+        {
+            response.ContentType = contentType;
             response.ContentLength64 = bytes.Length;
             response.OutputStream.Write(bytes, 0, bytes.Length);
         }
