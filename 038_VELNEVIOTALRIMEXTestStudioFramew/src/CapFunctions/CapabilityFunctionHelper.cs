@@ -18,10 +18,10 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         public const string CapabilitiesUrl = "http://{0}/LAPI/V1.0/System/Customized/Capabilities";
 
         /// <summary>
-        /// 设备默认登录用户名/密码（调用方只给出 IP）
+        /// 设备默认登录用户名/密码（调用方只给出 IP）：与 SWFuncSet(ip) 的内置账号相同
         /// </summary>
         public static string UserName = "admin";
-        public static string Password = "123456";
+        public static string Password = "<device-password>";
 
         private readonly string _ip;
         private JObject _caps;

@@ -28,12 +28,13 @@ namespace FactoryTestTool.Tests.IpcPlugins
 	/// </summary>
 	public class IpcPluginTests
 	{
-		// The capability helper and the studio log in with the device default login.
+		// The capability helper logs in with SWFuncSet(ip)'s built-in account; the studio's units with the station's login.
 		private const string User = "admin";
-		private const string Password = "123456";
+		private const string CapabilityPassword = "<device-password>";
+		private const string StationPassword = "123456";
 
-		private static CameraServer StartCamera(string prototypeName, params string[] paths) =>
-			Loopback.StartCamera(User, Password, new JObject { ["SerialNumber"] = "210235C3GFF123456789", ["PrototypeName"] = prototypeName, ["DeviceName"] = "IPC" }, paths);
+		private static CameraServer StartCamera(string password, string prototypeName, params string[] paths) =>
+			Loopback.StartCamera(User, password, new JObject { ["SerialNumber"] = "210235C3GFF123456789", ["PrototypeName"] = prototypeName, ["DeviceName"] = "IPC" }, paths);
 
 		[Fact]
 		public void AgeingFailsADeviceWhoseUptimeIsMoreThanTheExceptionTimeBelowTheAverage()
@@ -111,10 +112,10 @@ namespace FactoryTestTool.Tests.IpcPlugins
 		[Fact]
 		public void ASavedSchemeKeepsItsSettingsPrototypeAndSceneCapabilityForTheNextOpen()
 		{
-			using (var camera = StartCamera("IPC-PROTO", "/LAPI/V1.0/System/Customized/Capabilities"))
+			using (var camera = StartCamera(CapabilityPassword, "IPC-PROTO", "/LAPI/V1.0/System/Customized/Capabilities"))
 			{
 				string message;
-				WebApiFunc.Request("http://" + camera.Address + "/LAPI/V1.0/System/Customized/Capabilities", User, Password, "PUT",
+				WebApiFunc.Request("http://" + camera.Address + "/LAPI/V1.0/System/Customized/Capabilities", User, CapabilityPassword, "PUT",
 					new { ImageSceneCapability = "0,2,3", LicencePlateModeCapacity = "3,9" }.ToJson(), "application/json", out message);
 				string name = "S" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
 				string folder = PathConstants.UserDataPath + "UserSetting" + Path.DirectorySeparatorChar + "CustomConfig" + Path.DirectorySeparatorChar + name + Path.DirectorySeparatorChar;
@@ -189,7 +190,7 @@ namespace FactoryTestTool.Tests.IpcPlugins
 		[InlineData("IPC-OTHER", false)]
 		public void TheCheckUnitPassesOnlyWhenTheCameraIsTheSchemesPrototype(string schemePrototype, bool pass)
 		{
-			using (var camera = StartCamera("IPC-PROTO", "/LAPI/V1.0/System/DeviceInfo"))
+			using (var camera = StartCamera(StationPassword, "IPC-PROTO", "/LAPI/V1.0/System/DeviceInfo"))
 			{
 				string magnet = Guid.NewGuid().ToString();
 				var global = new StudioFunctions.Global(magnet) { IsCustomFuntionInfo = true, PrototypeName = schemePrototype };

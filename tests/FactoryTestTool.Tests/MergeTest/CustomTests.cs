@@ -22,7 +22,9 @@ namespace FactoryTestTool.Tests.MergeTest
     [Collection("MergeTemp")]
     public class CustomTests
     {
-        private const string Password = "123456";
+        // The station's password as the operator sets it for this camera: the default device password that the
+        // capability reads (SWFuncSet's built-in account) also use.
+        private const string Password = "<device-password>";
         private const string CustomizeCfg = "/LAPI/V1.0/System/Private/CustomizeCfg";
         private const string Capabilities = "/LAPI/V1.0/System/Customized/Capabilities";
         private const string FactoryReset = "/LAPI/V1.0/System/FactoryReset";

@@ -18,8 +18,8 @@ namespace FactoryTestTool.Tests.TestStudio
     public class TestStudioBLTests
     {
         private const string User = "admin";
-        // The capability helper logs in with the device default login.
-        private const string Password = "123456";
+        // The capability helper logs in with SWFuncSet(ip)'s built-in account (the code's default device password).
+        private const string Password = "<device-password>";
 
         private static CameraServer StartCamera(params string[] paths) =>
             Loopback.StartCamera(User, Password, new JObject { ["SerialNumber"] = "210235C3GFF123456789", ["PrototypeName"] = "IPC-PROTO", ["DeviceName"] = "IPC-T", ["FirmwareVersion"] = "V9" }, paths);
