@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using CameraStandIn;
@@ -7,7 +9,7 @@ using Newtonsoft.Json.Linq;
 namespace FactoryTestTool.Tests
 {
     /// <summary>
-    /// Local servers for the tests: a free port on 127.0.0.1 and the camera stand-in started there.
+    /// Local servers for the tests: a free port on 127.0.0.1 and the camera stand-in started there or on port 80.
     /// </summary>
     internal static class Loopback
     {
@@ -35,6 +37,21 @@ namespace FactoryTestTool.Tests
                 Device = device,
                 Paths = new List<string>(paths),
             });
+            server.Start();
+            return server;
+        }
+
+        /// <summary>
+        /// The camera stand-in from its shipped settings (camera.json beside it, loaded as its program loads it) on
+        /// 127.0.0.1:80, where the units reach it: they ping the bare address, then use LAPI on port 80 (needs root).
+        /// A test may first change what this camera reports.
+        /// </summary>
+        public static CameraServer StartShippedCamera(Action<CameraSettings> change = null)
+        {
+            var settings = CameraSettings.Load(Path.Combine(Path.GetDirectoryName(typeof(CameraServer).Assembly.Location), "camera.json"));
+            settings.Port = 80;
+            change?.Invoke(settings);
+            var server = new CameraServer(settings);
             server.Start();
             return server;
         }

@@ -55,7 +55,7 @@ namespace FactoryTestTool.Tests.NvrPlugins
         }
 
         /// <summary>The unit bound to the station's UUT 1, as the UUT does before a run.</summary>
-        private static T Bind<T>(T unit, string magnetId) where T : BaseTestUnit
+        internal static T Bind<T>(T unit, string magnetId) where T : BaseTestUnit
         {
             typeof(BaseTestUnit).GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(unit, new object[] { magnetId, 1, false });
             return unit;
@@ -215,7 +215,7 @@ namespace FactoryTestTool.Tests.NvrPlugins
         /// The device-list row the unit shows progress in. DeviceModel builds WPF brushes, which Mono lacks, so the
         /// row is made without its constructor and given only its property store.
         /// </summary>
-        private static T DeviceRow<T>() where T : Torrolor.LANVATRA.Frame.Utility.WPF.VELNEVIOViewModelBase
+        internal static T DeviceRow<T>() where T : Torrolor.LANVATRA.Frame.Utility.WPF.VELNEVIOViewModelBase
         {
             var row = (T)FormatterServices.GetUninitializedObject(typeof(T));
             typeof(Torrolor.LANVATRA.Frame.Utility.WPF.VELNEVIOViewModelBase).GetField("values", BindingFlags.NonPublic | BindingFlags.Instance)
