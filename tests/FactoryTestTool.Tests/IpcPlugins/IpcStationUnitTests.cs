@@ -21,7 +21,7 @@ namespace FactoryTestTool.Tests.IpcPlugins
 	{
 		// What discovery hands the station: a customisable barcode ("18...") and the camera's MAC.
 		private const string Barcode = "18023500000000000001";
-		private const string Mac = "48:EA:63:00:00:11";
+		private const string Mac = "02:00:00:00:00:11";
 
 		[Fact]
 		public void Ageing_InitReachesTheCamera_ThenItsUptimeIsJudgedAgainstTheOthers()

@@ -34,7 +34,7 @@ namespace FactoryTestTool.Tests.MergeTest
                         station.CurrentSoftwarePath = temp + "IPC_V2.zip";
                         station.iLoopTestNum = 0;
                         station.AutoTest = true;
-                        var uut = new UUTControler("127.0.0.1", 80, "IPC", serial, "48:EA:63:00:00:21");
+                        var uut = new UUTControler("127.0.0.1", 80, "IPC", serial, "02:00:00:00:00:21");
                         station.UUTControlerList.Add(uut);
                         station.UUTIdAndMacDic[1] = uut.Mac;
                         var unit = new TestUnit_Update();
