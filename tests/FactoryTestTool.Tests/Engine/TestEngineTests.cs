@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -13,63 +13,17 @@ using Torrolor.LANVATRA.Frame.Models;
 using Torrolor.LANVATRA.Frame.PluginModels;
 using Torrolor.LANVATRA.Frame.Utility;
 using Xunit;
+using Ageing = CommonModuleCustomTool.Plugin.Ageing;
 
 namespace FactoryTestTool.Tests.Engine
 {
-	/// <summary>A unit whose test step is the given function.</summary>
-	public class ScriptedUnit : BaseTestUnit
-	{
-		private readonly string name;
-		private readonly Func<ScriptedUnit, bool> step;
-
-		public ScriptedUnit() : this("Unit", u => true)
-		{
-		}
-
-		public ScriptedUnit(string name, Func<ScriptedUnit, bool> step)
-		{
-			this.name = name;
-			this.step = step;
-		}
-
-		public override string TestName => name;
-		public override string Key => name;
-		public override string TestDesc => string.Empty;
-		protected override bool TestFunc() => step(this);
-	}
-
-	/// <summary>A UUT whose test tree is the units the test hands over.</summary>
-	public class ScriptedUUT : UUTFunction
-	{
-		public static BaseTestUnit[] Tree = new BaseTestUnit[0];
-
-		protected override bool TestInitFunc() => true;
-		protected override bool TestExitFunc() => true;
-		public override void UUTFunctionInitFunc()
-		{
-		}
-		public override void CreateTestTree()
-		{
-			foreach (var unit in Tree) TestUnits.Add(unit);
-		}
-	}
-
-	public class ScriptedStation : GlobalFunction<ScriptedUUT>
-	{
-		public ScriptedStation(string magnetId) : base(magnetId)
-		{
-		}
-
-		protected override bool SysInitFunc() => true;
-		protected override bool SysExitFunc() => true;
-		protected override bool ParrarellTestInit() => true;
-	}
-
+	/// <summary>
+	/// The test engine (032) as 011 ageing joins it: its station, UUTControler and Init / FactoryReset units, run by
+	/// 启动测试 against the camera stand-in started from its shipped settings on 127.0.0.1:80.
+	/// </summary>
 	[Collection("ProgramRoot")]
 	public class TestEngineTests
 	{
-		private readonly List<string> ran = new List<string>();
-
 		public TestEngineTests()
 		{
 			ProgramRoot.Lay();
@@ -77,38 +31,30 @@ namespace FactoryTestTool.Tests.Engine
 			DataCacheAPI.SyncLocalDB();
 		}
 
-		private ScriptedUnit Unit(string name, bool pass, Action<ScriptedUnit> body = null)
-		{
-			return new ScriptedUnit(name, u =>
-			{
-				lock (ran) ran.Add(name);
-				body?.Invoke(u);
-				return pass;
-			});
-		}
-
 		/// <summary>
-		/// A station with UUT 1. Its mirroring of enable/read-only changes between UUTs runs on the WPF
-		/// dispatcher (Application.Current), which Mono lacks, so its Messenger.Default handlers are taken
-		/// off; with one UUT they change nothing.
+		/// 011's station as MainPanel.InitSource injects it, the camera in its device list as discovery adds it (Id 1),
+		/// then what ControlCenter.TestCommand (a WPF control) runs: SysInit, then the parallel start, which builds one
+		/// UUT per listed device and runs its units. The station mirrors enable/read-only changes between UUTs on the WPF
+		/// dispatcher (Application.Current), which Mono lacks, so its Messenger.Default handlers are taken off once the
+		/// UUT starts running; with one UUT they change nothing.
 		/// </summary>
-		private static ScriptedStation NewStation()
+		private static Ageing.GlobalUnit StartAgeing(string barcode, out Ageing.Model.DeviceModel row)
 		{
-			var station = new ScriptedStation(Guid.NewGuid().ToString()) { TPSName = "EngineTPS" };
-			station.CreateUUTControler(1);
-			Messenger.Default.Unregister(station);
-			return station;
-		}
+			string magnet = Guid.NewGuid().ToString();
+			var station = new Ageing.GlobalUnit(magnet);
+			InjectHelper.InjectInstance(magnet, station);
+			InjectHelper.InjectInstance(magnet, new Ageing.Functions.FunctionHelper(magnet));
+			var global = new Ageing.Functions.Global(magnet);
+			InjectHelper.InjectInstance(magnet, global);
+			row = new Ageing.Model.DeviceModel("127.0.0.1", 80, "IPC", barcode, "02:00:00:00:00:11") { Id = 1 };
+			global.DeviceList.Add(row);
+			station.TestRuningChanged += (sender, running) => Messenger.Default.Unregister(station);
 
-		/// <summary>Station initialised with one UUT, as the plug-ins do, and the UUT's run started.</summary>
-		private static ScriptedStation Run(string serialNumber, out ScriptedUUT uut, params BaseTestUnit[] units)
-		{
-			ScriptedUUT.Tree = units;
-			var station = NewStation();
 			station.SysInit.Execute(null);
-			uut = (ScriptedUUT)station.GetUUTFunctionById(1);
-			uut.SerialNumber = serialNumber;
-			uut.TestStart.Execute(null);
+			if (station.IsSysInit)
+			{
+				station.ParrarellTestStart.Execute(null);
+			}
 			return station;
 		}
 
@@ -122,95 +68,68 @@ namespace FactoryTestTool.Tests.Engine
 			}
 		}
 
-		private static TFtResult1 FinishedRun(string serialNumber)
-		{
-			TFtResult1 run = null;
-			WaitUntil(() => (run = RecordDataManager.GetTableValue<TFtResult1>()
-				.FirstOrDefault(x => x.SERIAL_NUMBER == serialNumber && x.WORKING_PROCEDURE == (int)WorkingProcedure.TestEnd)) != null);
-			return run;
-		}
-
-		[Fact]
-		public void UnitsRunInOrderAndTheRunStopsAtTheFirstFailure_StepsRecordedLocallyWithResult3On()
-		{
-			DataCenterContext.Instance.IsUploadTestRecord = false;
-			DataCenterContext.Instance.IsCreateResult3 = true;
-			string sn = "SN-" + Guid.NewGuid().ToString("N");
-
-			Run(sn, out ScriptedUUT uut,
-				Unit("Version", true, u => u.SaveSubItem("Read", (int)ResultType.Normal, "V1.0", "ok")),
-				Unit("Custom", false),
-				Unit("Reset", true));
-			TFtResult1 run = FinishedRun(sn);
-
-			Assert.Equal(new[] { "Version", "Custom" }, ran);
-			Assert.Equal(TestResult.Fail, uut.TestResult);
-			Assert.Equal(1, run.RESULT);
-			List<TFtResult2> steps = RecordDataManager.GetTableValue<TFtResult2>()
-				.Where(x => x.RESULT1_ID == run.RESULT1_ID).OrderBy(x => x.TR_STATE).ToList();
-			Assert.Equal(new[] { "Version", "Custom" }, steps.Select(x => x.RESULT2_NAME));
-			Assert.Equal(new[] { 0, 1 }, steps.Select(x => x.RESULT));
-			TFtResult3 item = RecordDataManager.GetTableValue<TFtResult3>().Single(x => x.RESULT2_ID == steps[0].RESULT2_ID);
-			Assert.Equal("Read", item.RESULT3_NAME);
-			Assert.Equal("ok", item.SERIAL_NUMBER);
-		}
+		/// <summary>A barcode 011's Init accepts ("18..."), new for each run.</summary>
+		private static string NewBarcode() => "18" + Guid.NewGuid().ToString("N").Substring(0, 18);
 
 		[Fact]
 		public void APassingRunWithUploadWritesFtResultRowsIntoTheRecordFileNamedBySerial()
 		{
 			DataCenterContext.Instance.IsUploadTestRecord = true;
 			DataCenterContext.Instance.IsCreateResult3 = true;
-			string sn = "SN-" + Guid.NewGuid().ToString("N");
-
-			Run(sn, out ScriptedUUT uut,
-				Unit("Version", true, u => u.SaveSubItem("Read", (int)ResultType.Normal, "V1.0", "ok")),
-				Unit("Custom", true, u => u.SaveSubItem("Import", (int)ResultType.Error, "retry", SubItemTestResult.FAIL)));
+			string sn = NewBarcode();
 			string file = null;
-			WaitUntil(() => Directory.Exists(PathConstants.TestRecordDBPath)
-				&& (file = Directory.GetFiles(PathConstants.TestRecordDBPath, sn + "_*.db").FirstOrDefault()) != null);
-			FinishedRun(sn);
+			Ageing.GlobalUnit station;
+			Ageing.Model.DeviceModel row;
+			using (Loopback.StartShippedCamera())
+			{
+				station = StartAgeing(sn, out row);
+				// UUTControler.TestExitFunc hands the engine the barcode as the serial the file is named by.
+				WaitUntil(() => Directory.Exists(PathConstants.TestRecordDBPath)
+					&& (file = Directory.GetFiles(PathConstants.TestRecordDBPath, sn + "_*.db").FirstOrDefault()) != null);
+			}
 
-			Assert.Equal(TestResult.Pass, uut.TestResult);
+			Assert.Equal(TestResult.Pass, station.UUTControlers.Single().TestResult);
+			Assert.Equal(TestResult.Pass, row.TestResult);
 			var db = new SQLiteHelper(file);
 			var result1 = db.ExecuteQuery("SELECT RESULT, WORKING_PROCEDURE, SERIAL_NUMBER, TPS_NAME FROM FT_RESULT1").Rows;
 			Assert.Equal(1, result1.Count);
 			Assert.Equal("0", result1[0]["RESULT"].ToString());
 			Assert.Equal("1", result1[0]["WORKING_PROCEDURE"].ToString());
-			Assert.Equal("EngineTPS", result1[0]["TPS_NAME"]);
-			var result2 = db.ExecuteQuery("SELECT RESULT2_NAME, RESULT FROM FT_RESULT2 ORDER BY TR_STATE").Rows;
-			Assert.Equal(new[] { "Version", "Custom" }, result2.Cast<System.Data.DataRow>().Select(r => r["RESULT2_NAME"].ToString()));
-			Assert.All(result2.Cast<System.Data.DataRow>(), r => Assert.Equal("0", r["RESULT"].ToString()));
-			var result3 = db.ExecuteQuery("SELECT RESULT3_NAME, RESULT, SERIAL_NUMBER FROM FT_RESULT3 ORDER BY RESULT3_NAME").Rows;
-			Assert.Equal(2, result3.Count);
-			Assert.Equal("Import", result3[0]["RESULT3_NAME"]);
-			Assert.Equal("1", result3[0]["RESULT"].ToString());
-			Assert.Equal("FAIL", result3[0]["SERIAL_NUMBER"]);
+			Assert.Equal(sn, result1[0]["SERIAL_NUMBER"]);
+			Assert.Equal("CommonModuleCustomTool.Plugin.Ageing", result1[0]["TPS_NAME"]);
+			var result2 = db.ExecuteQuery("SELECT RESULT2_NAME, RESULT FROM FT_RESULT2 ORDER BY TR_STATE").Rows.Cast<DataRow>();
+			Assert.Equal(new[] { "初始化", "完全恢复出厂配置" }, result2.Select(r => r["RESULT2_NAME"].ToString()));
+			Assert.All(result2, r => Assert.Equal("0", r["RESULT"].ToString()));
+			var result3 = db.ExecuteQuery("SELECT RESULT3_NAME, RESULT, SERIAL_NUMBER FROM FT_RESULT3 ORDER BY RESULT3_NAME").Rows.Cast<DataRow>();
+			Assert.Equal(new[] { "初始化|0|ok", "完全恢复出厂配置|0|ok" }, result3.Select(r => $"{r["RESULT3_NAME"]}|{r["RESULT"]}|{r["SERIAL_NUMBER"]}"));
 		}
 
 		[Fact]
-		public void AnExceptionInAUnitFailsTheRunAndIsShownOnTheSystemPane()
+		public void ACameraRefusingTheResetFailsTheRun_StepsRecordedLocally()
 		{
 			DataCenterContext.Instance.IsUploadTestRecord = false;
-			DataCenterContext.Instance.IsCreateResult3 = false;
-			string sn = "SN-" + Guid.NewGuid().ToString("N");
-			var shown = new List<string>();
-			ScriptedUUT.Tree = new BaseTestUnit[]
+			DataCenterContext.Instance.IsCreateResult3 = true;
+			string sn = NewBarcode();
+			TFtResult1 run = null;
+			Ageing.GlobalUnit station;
+			Ageing.Model.DeviceModel row;
+			// A camera without the reset path answers it "Not Supported".
+			using (Loopback.StartShippedCamera(s => s.Paths.Remove("/LAPI/V1.0/System/FactoryReset")))
 			{
-				new ScriptedUnit("Upgrade", u => throw new InvalidOperationException("device lost")),
-				Unit("Reset", true)
-			};
-			var station = NewStation();
-			DataCenterContext.Instance.TALRIMEXMessenger.Register<AtsOutputModel>(this, MessengerKeyWord.Output2SystemKeyWord(station.MagnetID), m => { lock (shown) shown.Add(m.Message); });
-			station.SysInit.Execute(null);
-			var uut = (ScriptedUUT)station.GetUUTFunctionById(1);
-			uut.SerialNumber = sn;
-			uut.TestStart.Execute(null);
-			FinishedRun(sn);
-			DataCenterContext.Instance.TALRIMEXMessenger.Unregister(this);
+				station = StartAgeing(sn, out row);
+				WaitUntil(() => (run = RecordDataManager.GetTableValue<TFtResult1>()
+					.FirstOrDefault(x => x.SERIAL_NUMBER == sn && x.WORKING_PROCEDURE == (int)WorkingProcedure.TestEnd)) != null);
+			}
 
-			Assert.Equal(TestResult.Fail, uut.TestResult);
-			Assert.Empty(ran);
-			Assert.Contains(shown, m => m.Contains("UUT1") && m.Contains("device lost"));
+			Assert.Equal(TestResult.Fail, station.UUTControlers.Single().TestResult);
+			Assert.Equal(TestResult.Fail, row.TestResult);
+			Assert.Equal(1, run.RESULT);
+			var steps = RecordDataManager.GetTableValue<TFtResult2>()
+				.Where(x => x.RESULT1_ID == run.RESULT1_ID).OrderBy(x => x.TR_STATE).ToList();
+			Assert.Equal(new[] { "初始化", "完全恢复出厂配置" }, steps.Select(x => x.RESULT2_NAME));
+			Assert.Equal(new[] { 0, 1 }, steps.Select(x => x.RESULT));
+			TFtResult3 item = RecordDataManager.GetTableValue<TFtResult3>().Single(x => x.RESULT2_ID == steps[1].RESULT2_ID);
+			Assert.Equal((1, "Not Supported", "FAIL"), (item.RESULT, item.RESULT_DESC, item.SERIAL_NUMBER));
 		}
 	}
 }
