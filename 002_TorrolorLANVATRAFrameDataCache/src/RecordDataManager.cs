@@ -324,11 +324,19 @@ namespace Torrolor.LANVATRA.Frame.DataCache
                 command.ExecuteNonQuery();
                 trans.Commit();
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-                // Any exception, not only a duplicate key, is rolled back and swallowed, so the
-                // caller gets no signal that the write failed.
+                // Any exception is rolled back; only a duplicate key is swallowed, all others
+                // are passed on to the caller.
                 trans.Rollback();
+                SQLiteException sqlEx = ex as SQLiteException;
+                if (sqlEx == null || (sqlEx.ResultCode != SQLiteErrorCode.Constraint &&
+                                      sqlEx.ResultCode != SQLiteErrorCode.Constraint_PrimaryKey &&
+                                      sqlEx.ResultCode != SQLiteErrorCode.Constraint_Unique))
+                {
+                    command.Dispose();
+                    throw;
+                }
             }
             command.Dispose();
         }
