@@ -1366,12 +1366,21 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV1
             // The array has one uint per byte of the struct, so it holds four times the bytes the
             // struct needs.
             uint[] safeBuffer = new uint[Marshal.SizeOf(stSetNetworkInterfaceCfg)];
-            IntPtr safeBufferPtr = Marshal.UnsafeAddrOfPinnedArrayElement(safeBuffer, 0);
+            GCHandle safeBufferHandle = GCHandle.Alloc(safeBuffer, GCHandleType.Pinned);
+            uint ret;
+            try
+            {
+                IntPtr safeBufferPtr = safeBufferHandle.AddrOfPinnedObject();
 
-            Marshal.StructureToPtr(stSetNetworkInterfaceCfg, safeBufferPtr, true);
-            // Config command 12 is the network-interface block. It is written without a prior
-            // read.
-            uint ret = IMOS_MW_SetConfig(pcUserID, 12, 0, (uint) NetworkInterfaceCfgSize, safeBufferPtr);
+                Marshal.StructureToPtr(stSetNetworkInterfaceCfg, safeBufferPtr, true);
+                // Config command 12 is the network-interface block. It is written without a prior
+                // read.
+                ret = IMOS_MW_SetConfig(pcUserID, 12, 0, (uint) NetworkInterfaceCfgSize, safeBufferPtr);
+            }
+            finally
+            {
+                safeBufferHandle.Free();
+            }
             if (ret == 0)
                 result.SetData("");
             else
@@ -2023,9 +2032,17 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV1
                 // Marshal.SizeOf(bool) is 4, the Win32 BOOL size, so 4 is the size sent.
                 int stTelnetCfgSize = Marshal.SizeOf(typeof (bool));
                 uint[] safeBuffer = new uint[Marshal.SizeOf(stTelnetCfg)];
-                IntPtr safeBufferPtr = Marshal.UnsafeAddrOfPinnedArrayElement(safeBuffer, 0);
-                Marshal.StructureToPtr(stTelnetCfg, safeBufferPtr, true);
-                ret = IMOS_MW_SetConfig(pcUserID, ulCmd, 0, (uint) stTelnetCfgSize, safeBufferPtr);
+                GCHandle safeBufferHandle = GCHandle.Alloc(safeBuffer, GCHandleType.Pinned);
+                try
+                {
+                    IntPtr safeBufferPtr = safeBufferHandle.AddrOfPinnedObject();
+                    Marshal.StructureToPtr(stTelnetCfg, safeBufferPtr, true);
+                    ret = IMOS_MW_SetConfig(pcUserID, ulCmd, 0, (uint) stTelnetCfgSize, safeBufferPtr);
+                }
+                finally
+                {
+                    safeBufferHandle.Free();
+                }
             }
             catch (Exception ex)
             {
