@@ -571,9 +571,14 @@ namespace CommonModuleCustomTool.Plugin.Ageing
                     {
                         while (this.pingFlag)
                         {
-                            // DeviceList is read here without SearchLock, while the search loop
-                            // can remove entries from it on the UI thread.
-                            foreach (var device in GlobalInstance.DeviceList)
+                            // DeviceList is copied on the UI thread, where the search loop
+                            // removes entries from it, and the copy is enumerated here.
+                            List<DeviceModel> pingList = null;
+                            this.WPFDispatcherInvoke(() =>
+                            {
+                                pingList = GlobalInstance.DeviceList.ToList();
+                            });
+                            foreach (var device in pingList)
                             {
                                 if (device.IsChecked)
                                 {
