@@ -466,10 +466,10 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                                                    this.WPFDispatcherInvoke(() => { dialogRes = MessageLightDialog.ShowConfirm(spaceCheckRes.Item2 + "，如需继续保存测试方案继续请点击【确定】，否则点击【取消】！", "提示", System.Windows.MessageBoxButton.OKCancel); });
                                                    if (dialogRes != MessageBoxResult.OK)
                                                    {
-                                                       // When the user cancels, the whole scheme folder is
-                                                       // deleted, including any older saved copy of this
+                                                       // When the user cancels, the scheme folder is
+                                                       // deleted only if it holds no saved copy of this
                                                        // scheme.
-                                                       if (Directory.Exists(targetPath))
+                                                       if (Directory.Exists(targetPath) && !File.Exists(targetPath + Global.Instance.FileName))
                                                        {
                                                            Directory.Delete(targetPath, true);
                                                        }
@@ -555,6 +555,15 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
             MessengerHelper.Instance.OutputToRun(MagnetID, model);
         }
 
+        private void RestoreConfigModels(List<ConfigModel> models)
+        {
+            Global.Instance.UserConfigModel.ConfigModelList.Clear();
+            foreach (ConfigModel model in models)
+            {
+                Global.Instance.UserConfigModel.ConfigModelList.Add(model);
+            }
+        }
+
         /// <summary>
         /// 另存为文件
         /// </summary>
@@ -575,6 +584,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                 }
                 // The list is rebuilt from scratch, so any key the editors no longer report is
                 // dropped from the scheme.
+                var previousConfigModels = Global.Instance.UserConfigModel.ConfigModelList.ToList();
                 Global.Instance.UserConfigModel.ConfigModelList.Clear();
                 foreach (CommonInputResult item in Global.Instance.ResultList)
                 {
@@ -596,12 +606,14 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                                 str.Contains("\"") || str.Contains("'"))
                             {
                                 MessageLightDialog.ShowError("设备名称格式错误！", "提示");
+                                RestoreConfigModels(previousConfigModels);
                                 
                                 return false;
                             }
                             else if (str.Length > 24)
                             {
                                 MessageLightDialog.ShowError("设备名称不能超过24个字符！", "提示");
+                                RestoreConfigModels(previousConfigModels);
                                 
                                 return false;
                             }
@@ -613,12 +625,14 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                                 str.Contains("\"") || str.Contains("'"))
                             {
                                 MessageLightDialog.ShowError("制造商名称格式错误！", "提示");
+                                RestoreConfigModels(previousConfigModels);
                                 
                                 return false;
                             }
                             else if (str.Length > 24)
                             {
                                 MessageLightDialog.ShowError("制造商名称不能超过24个字符！", "提示");
+                                RestoreConfigModels(previousConfigModels);
                                 
                                 return false;
                             }
@@ -751,8 +765,9 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
 
                 Output2Log(Global.Instance.FileName + "文件保存成功！");
                 Global.Instance.Saved = true;
+                return true;
             }
-            return true;
+            return false;
         }
 
         /// <summary>
