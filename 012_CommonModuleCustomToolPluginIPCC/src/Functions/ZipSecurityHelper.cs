@@ -64,7 +64,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions
             private static extern bool SetDllDirectory(string path);
 
             /// <summary>
-            /// The byte arrays are passed as they are, without a terminating zero added here.
+            /// The byte arrays are read as zero-terminated strings, so the callers append a zero.
             /// </summary>
             [DllImport(DLLPath, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
             protected static extern IntPtr MW_EncryptFile(byte[] sourcePath, byte[] targetPath);
@@ -93,7 +93,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions
             /// </summary>
             public void DecryptFile(string sourcePath, string targetPath)
             {
-                MW_DecryptFile(GB2312.GetBytes(sourcePath), GB2312.GetBytes(targetPath));
+                MW_DecryptFile(GB2312.GetBytes(sourcePath + "\0"), GB2312.GetBytes(targetPath + "\0"));
             }
 
             /// <summary>
@@ -102,7 +102,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions
             /// </summary>
             public void EncryptFile(string sourcePath, string targetPath)
             {
-                MW_EncryptFile(GB2312.GetBytes(sourcePath), GB2312.GetBytes(targetPath));
+                MW_EncryptFile(GB2312.GetBytes(sourcePath + "\0"), GB2312.GetBytes(targetPath + "\0"));
             }
 
             /// <summary>
@@ -114,7 +114,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions
             {
                 byte[] buff = new byte[500];
                 int buffLen = 0;
-                MW_EncryptPassword(GB2312.GetBytes(plaintext), buff, ref buffLen);
+                MW_EncryptPassword(GB2312.GetBytes(plaintext + "\0"), buff, ref buffLen);
                 byte[] currBuf = new byte[buffLen];
                 // A buffLen above 500 makes Array.Copy throw ArgumentException.
                 System.Array.Copy(buff, 0, currBuf, 0, buffLen);
@@ -162,12 +162,12 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions
 
             public void DecryptFile(string sourcePath, string targetPath)
             {
-                MW_DecryptFile(GB2312.GetBytes(sourcePath), GB2312.GetBytes(targetPath));
+                MW_DecryptFile(GB2312.GetBytes(sourcePath + "\0"), GB2312.GetBytes(targetPath + "\0"));
             }
 
             public void EncryptFile(string sourcePath, string targetPath)
             {
-                MW_EncryptFile(GB2312.GetBytes(sourcePath), GB2312.GetBytes(targetPath));
+                MW_EncryptFile(GB2312.GetBytes(sourcePath + "\0"), GB2312.GetBytes(targetPath + "\0"));
             }
 
             /// <summary>
@@ -178,7 +178,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor.Functions
             {
                 byte[] buff = new byte[500];
                 int buffLen = 0;
-                MW_EncryptPassword(GB2312.GetBytes(plaintext), buff, ref buffLen);
+                MW_EncryptPassword(GB2312.GetBytes(plaintext + "\0"), buff, ref buffLen);
                 byte[] currBuf = new byte[buffLen];
                 System.Array.Copy(buff, 0, currBuf, 0, buffLen);
 
