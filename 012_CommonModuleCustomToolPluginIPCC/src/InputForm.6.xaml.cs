@@ -436,13 +436,12 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                     }
 
                     // This check runs on the calling thread, outside the dispatcher. It
-                    // dereferences audio and audio2 without a null check, so both keys must exist
-                    // whenever the audio version is empty. The visibility change is also not
-                    // ordered against the updates queued just above.
+                    // skips audio or audio2 when its key is missing from the result list. The
+                    // visibility change is also not ordered against the updates queued just above.
                     if (string.IsNullOrEmpty(oDMVersionModel.AlarmAudioVer))
                     {
-                        formState.audio.EnableCheckBoxVisibility = Visibility.Hidden;
-                        formState.audio2.EnableCheckBoxVisibility = Visibility.Hidden;
+                        if (formState.audio != null) formState.audio.EnableCheckBoxVisibility = Visibility.Hidden;
+                        if (formState.audio2 != null) formState.audio2.EnableCheckBoxVisibility = Visibility.Hidden;
                         Singleton<CommonFunctionHelper>.Instance.Output2Log(Owner.MagnetID, "获取不到音频定制版本，默认不支持音频定制。", true);
                     }
 
