@@ -25,6 +25,9 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
     /// </summary>
     public partial class InputForm : UserControl
     {
+        private IPCLapiHelper _clearLapiHelper;
+        private bool _clearMessageAttached;
+
         public void CaseInfoDetail()
         {
             IPCLapiHelper lapiHelper = new IPCLapiHelper();
@@ -69,9 +72,10 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
             //所有的选项设置为disable，为了版本UI统一
             resultList.ForEach(x => x.IsEnable = false);
             #region 点击清除设备定制信息
-            // The handler is attached on every call, so calling CaseInfoDetail more than once
-            // makes one click run the clear once per attached handler. The captured lapiHelper
-            // instance is shared by all clicks.
+            // The handler is attached only once; each call replaces the helper it uses, so one
+            // click runs the clear once with the latest lapiHelper instance.
+            _clearLapiHelper = lapiHelper;
+            if (!_clearMessageAttached)
             _btnClearMessage.Click += (sender, args) =>
             {
                 // Wiping the customized settings cannot be undone from this panel, so anything
@@ -81,8 +85,9 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                 {
                     return;
                 }
-                lapiHelper.ClearCustomized();
+                _clearLapiHelper.ClearCustomized();
             };
+            _clearMessageAttached = true;
             #endregion
 
             #region 设备类型
