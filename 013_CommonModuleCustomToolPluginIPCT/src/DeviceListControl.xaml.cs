@@ -14,8 +14,8 @@ namespace CommonModuleCustomTool.Plugin.IPCTestStudio
     public partial class DeviceListControl : UserControl
     {
         /// <summary>
-        /// Set from the header CheckBox's Loaded event; Item_CheckedChanged dereferences it, so it
-        /// must be loaded before any item changes.
+        /// Set from the header CheckBox's Loaded event; Item_CheckedChanged skips the header update
+        /// while it is not loaded yet.
         /// </summary>
         CheckBox checkBoxAll;
 
@@ -99,6 +99,7 @@ namespace CommonModuleCustomTool.Plugin.IPCTestStudio
             // Deferred to the dispatcher so the header update happens on the UI thread after the
             // current change settles.
             this.Dispatcher.BeginInvoke(new Action(() => {
+                if (checkBoxAll == null) return;
                 // Handlers are detached while IsChecked is set, or CheckALL_Checked would push the
                 // header state back onto every row.
                 checkBoxAll.Checked -= CheckALL_Checked;
