@@ -817,6 +817,10 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                 string filePath3 = string.Empty;
                 filePath3 = PathConstants.UserConfigPath + "TestUnitSource\\" + GlobalInstance.CurrentDeviceType + ".utd";
                 var model3 = Singleton<JsonFileHelper>.Instance.LoadModelFromFileWithValidation<TestSolution>(filePath3);
+                if (!model3.Item1)
+                {
+                    return;
+                }
                 var standarList = model3.Item2.TestList;
                 // Enable flags are adjusted only when the chosen plan and the default plan differ
                 // in length. Every default item is first enabled, then items absent from the
