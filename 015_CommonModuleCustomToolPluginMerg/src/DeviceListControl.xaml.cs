@@ -90,7 +90,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                     for (var i = 0; i < DataGrid.Items.Count; i++)
                     {
                         var uut = (DataGrid.ItemContainerGenerator.ContainerFromIndex(i) as DataGridRow);
-                        if ((uut.Item as UUTControler).Mac.Equals((sender as UUTControler).Mac))
+                        if (uut != null && (uut.Item as UUTControler).Mac.Equals((sender as UUTControler).Mac))
                         {
                             uut.Background = DEV_LIST_COLOR.SUCCESS;
                         }
@@ -101,7 +101,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                     for (var i = 0; i < DataGrid.Items.Count; i++)
                     {
                         var uut = (DataGrid.ItemContainerGenerator.ContainerFromIndex(i) as DataGridRow);
-                        if ((uut.Item as UUTControler).Mac.Equals((sender as UUTControler).Mac))
+                        if (uut != null && (uut.Item as UUTControler).Mac.Equals((sender as UUTControler).Mac))
                         {
                             uut.Background = DEV_LIST_COLOR.FAILED;
                         }
@@ -148,7 +148,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                     {
                         return;
                     }
-                    if (uutSelect.Remarks.Contains("升级") || uutSelect.Remarks.Equals("定制"))
+                    if (uutSelect.Remarks.Contains("升级") || uutSelect.Remarks.Equals("定制中...") || uutSelect.Remarks.Equals("定制后重启"))
                     {
                         Singleton<CommonFunctionHelper>.Instance.Output2Log(MagnetID, $"当前设备【{uutSelect.IP}】状态为：{uutSelect.Remarks}，无法开始测试！", true);
                         return;
@@ -156,7 +156,10 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                     for (int i = 0; i < _dataGrid.Items.Count; i++)
                     {
                         var uut = (DataGrid.ItemContainerGenerator.ContainerFromIndex(i) as DataGridRow);
-                        uut.Background = DEV_LIST_COLOR.DEFAULT;
+                        if (uut != null)
+                        {
+                            uut.Background = DEV_LIST_COLOR.DEFAULT;
+                        }
                     }
                     x.Background = DEV_LIST_COLOR.TESTING;
                     isHit = true;
@@ -302,15 +305,24 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
             for (var i = 0; i < DataGrid.Items.Count; i++)
             {
                 var uut = (DataGrid.ItemContainerGenerator.ContainerFromIndex(i) as DataGridRow);
+                if (uut == null)
+                {
+                    continue;
+                }
                 uut.Background = DEV_LIST_COLOR.DEFAULT;
                 var presenter = GetVisualChild<DataGridCellsPresenter>(uut);
+                if (presenter == null)
+                {
+                    continue;
+                }
                 var cell = presenter.ItemContainerGenerator.ContainerFromIndex(0) as DataGridCell;
                 if (cell == null)
                 {
-                    DataGrid.ScrollIntoView(uut, DataGrid.Columns[0]);
+                    DataGrid.ScrollIntoView(uut.Item, DataGrid.Columns[0]);
+                    DataGrid.UpdateLayout();
                     cell = presenter.ItemContainerGenerator.ContainerFromIndex(0) as DataGridCell;
                 }
-                if (cell.Equals(this.GlobalInstance.IPCControler?.IP))
+                if (this.GlobalInstance.IPCControler != null && (uut.Item as UUTControler)?.IP == this.GlobalInstance.IPCControler.IP)
                 {
                     uut.Background = DEV_LIST_COLOR.SELECTED;
                 }
