@@ -32,8 +32,8 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Dialog
         private void btnOK_Click(object sender, EventArgs e)
         {
             Model.SResultModel<string> result = new Model.SResultModel<string>();
-            // Allows only digits but also an empty string, and a value past int range makes the
-            // conversion below throw.
+            // Allows only digits but also an empty string; the check turns an empty box back and
+            // the conversion below a value past int range.
             string errorInfo = "^[0-9]*$";
 
             result = LabelHelperInstance.Check_textBoxControlInfo(txtHeight, lblHeight.Text, errorInfo);
@@ -49,11 +49,23 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Dialog
                 return;
             }
 
-            // DialogResult is set before conversion, so if conversion throws the dialog still
-            // reads as OK with the model unchanged.
+            int height;
+            int width;
+            if (!int.TryParse(txtHeight.Text, out height))
+            {
+                MessageBox.Show($"\"{lblHeight.Text}\"一栏， 填写有错误, 请修改.");
+                return;
+            }
+            if (!int.TryParse(txtWidth.Text, out width))
+            {
+                MessageBox.Show($"\"{lblWidth.Text}\"一栏， 填写有错误, 请修改.");
+                return;
+            }
+
+            // DialogResult is set only after both sizes have converted.
             DialogResult = DialogResult.OK;
-            LabelModel.Height = Convert.ToInt32(txtHeight.Text);
-            LabelModel.Width = Convert.ToInt32(txtWidth.Text);
+            LabelModel.Height = height;
+            LabelModel.Width = width;
             Close();
         }
 
