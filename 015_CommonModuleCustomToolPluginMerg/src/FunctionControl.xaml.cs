@@ -124,7 +124,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                 return new DevExpress.Mvvm.DelegateCommand(() =>
                 {
                     // The try only covers starting the task. An exception inside the background
-                    // work is not caught here, and then the button stays in its "syncing" state.
+                    // work is caught and logged there, and the button state is restored either way.
                     try
                     {
                         // 更改UI状态
@@ -139,6 +139,8 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                         // not freeze the window.
                         Task.Factory.StartNew(() =>
                                               {
+                                                  try
+                                                  {
                                                   var serverIP = Regex.Replace(GlobalInstance.SystemConfigModel.FileSyncModel.ServerIPWithName.Replace("（", "(").Replace("）", ")"), @"\([^\(]*\)", ""); // 将格式转换为纯IP形式
 
                                                   FileSyncHelperInstance.ConnectServer(serverIP, "", "");
@@ -156,6 +158,13 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                                                       Torrolor.LANVATRA.Frame.Utility.Singleton<VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common.CommonFunctionHelper>.Instance.Output2Log(MagnetID, "同步完成！");
                                                   }
 
+                                                  }
+                                                  catch (Exception taskEx)
+                                                  {
+                                                      Torrolor.LANVATRA.Frame.Utility.LoggerHelper.DefaultLogger.Error(taskEx.ToString());
+                                                  }
+                                                  finally
+                                                  {
                                                   // 恢复UI状态
                                                   System.Windows.Application.Current.Dispatcher.Invoke(() =>
                                                   {
@@ -163,6 +172,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                                                       this.FileSync.Content = "文件同步";
                                                       this.FileSyncCommand.RaiseCanExecuteChanged();
                                                   });
+                                                  }
                                               });
                     }
                     catch (Exception ex)
