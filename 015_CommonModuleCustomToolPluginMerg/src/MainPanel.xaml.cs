@@ -195,7 +195,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
             // This is marshalled to the UI thread because messages can arrive from worker threads.
             this.WPFDispatcherInvoke(() =>
             {
-                VideoPlayer.IsVisible = isHide;
+                VideoPlayer.IsVisible = !isHide;
 
                 if (isHide)
                 {
@@ -498,6 +498,10 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
             for (int i = 0; i < DeviceListControl.DataGrid.Items.Count; i++)
             {
                 DataGridRow dr = (DataGridRow)DeviceListControl.DataGrid.ItemContainerGenerator.ContainerFromIndex(i);
+                if (dr == null)
+                {
+                    continue;
+                }
                 // Only the row whose IP matches gets the testing colour. Every other row is reset
                 // to the default colour, so at most the matching rows stay highlighted.
                 if ((dr.Item as UUTControler).IP.Equals(ip))
