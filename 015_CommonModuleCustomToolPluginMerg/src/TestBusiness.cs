@@ -172,13 +172,14 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                                 //根据UUT的ip获取相应加载测试方案的测试UUT
                                 UUTControler uutControler = new UUTControler();
                                 // The camera is matched by IP; if none is loaded for it, the step
-                                // ends without resetting TestingFlag, leaving the button disabled.
+                                // ends and TestingFlag is reset, re-enabling the button.
                                 uutControler = FunctionHelperInstance.GetUUTControlerByIP(this.GlobalInstance.IPCControler.IP);
 
                                 //没有ip对应UUT返回
                                 if (uutControler == null)
                                 {
                                     CommonFunctionHelper.Instance.Output2Log(this.MagnetID, $"未找到指定IP的UUT-" + this.GlobalInstance.IPCControler.IP, false);
+                                    Application.Current.Dispatcher.Invoke(() => { this.TestingFlag = false; this.StartDelegateCommand.RaiseCanExecuteChanged(); });
                                     return;
                                 }
 
@@ -190,6 +191,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                                 if (nextUnit == null)
                                 {
                                     CommonFunctionHelper.Instance.Output2Log(this.MagnetID, $"当前测试方案不支持{TestUnitName}", false);
+                                    Application.Current.Dispatcher.Invoke(() => { this.TestingFlag = false; this.StartDelegateCommand.RaiseCanExecuteChanged(); });
                                     return;
                                 }
 
@@ -304,8 +306,9 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                         //没有ip对应UUT返回
                         if (uutControler == null)
                         {
-                            // This path also leaves TestingFlag set.
+                            // This path also clears TestingFlag.
                             CommonFunctionHelper.Instance.Output2Log(this.MagnetID, $"未找到指定IP的UUT-" + this.GlobalInstance.IPCControler.IP, false);
+                            Application.Current.Dispatcher.Invoke(() => { this.TestingFlag = false; this.StartDelegateCommand.RaiseCanExecuteChanged(); });
                             return false;
                         }
 
@@ -317,6 +320,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                         if (nextUnit == null)
                         {
                             CommonFunctionHelper.Instance.Output2Log(this.MagnetID, $"当前测试方案不支持{TestUnitName}", false);
+                            Application.Current.Dispatcher.Invoke(() => { this.TestingFlag = false; this.StartDelegateCommand.RaiseCanExecuteChanged(); });
                             return false;
                         }
 
