@@ -112,7 +112,8 @@ public class TestUnit_Update : TestUnit
             msg = string.Empty;
             DateTime startTime = DateTime.Now;
             // Status is polled every 100 s for at most 180 s. If the time runs out without a final
-            // status, result stays true and the step goes on to wait for the reboot.
+            // status, result stays false and the step fails.
+            result = false;
             while ((DateTime.Now - startTime).TotalSeconds < 180)
             {
                 var statusR = lapiHelper.UpgradeStatus();
