@@ -168,7 +168,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
             ClickOldTime = DateTime.UtcNow;
 
             // The helper is given this particular picture box instance; replacing the box later
-            // does not update it.
+            // creates a new helper for the new box.
             fullScreenHelper = new FullScreenHelper(RealplayPictureBox, WindowsFormsHost);
             RealplayPictureBox.Click += RealplayPictureBox_Click;
             RealplayPictureBox.DoubleClick += RealplayPictureBox_DoubleClick;
@@ -397,8 +397,11 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
             // thread that owns the host.
             this.Dispatcher.Invoke(() =>
             {
-                // The old box is disposed together with its child labels; the labels are not moved
-                // to the new box.
+                // The labels are taken off the old box before it is disposed and moved to the new
+                // box.
+                RealplayPictureBox.Controls.Remove(label_Test);
+                RealplayPictureBox.Controls.Remove(label_Version);
+                RealplayPictureBox.Controls.Remove(label_Schedule);
                 RealplayPictureBox.Dispose();
                 RealplayPictureBox = new System.Windows.Forms.PictureBox()
                 {
@@ -406,11 +409,17 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                     BackColor = System.Drawing.Color.Black,
                     Dock = System.Windows.Forms.DockStyle.Fill
                 }; 
-                // Only Click is rewired. DoubleClick, KeyUp and MouseClick are not attached to the
-                // new box.
+                // Click, DoubleClick, KeyUp and MouseClick are attached to the new box.
                 RealplayPictureBox.Click += RealplayPictureBox_Click;
+                RealplayPictureBox.DoubleClick += RealplayPictureBox_DoubleClick;
+                RealplayPictureBox.KeyUp += RealplayPictureBox_KeyUp;
+                RealplayPictureBox.MouseClick += new System.Windows.Forms.MouseEventHandler(RealplayPictureBox_MouseClick);
+                RealplayPictureBox.Controls.Add(label_Test);
+                RealplayPictureBox.Controls.Add(label_Version);
+                RealplayPictureBox.Controls.Add(label_Schedule);
                 // Assigning the child is what makes the new box appear in the WPF tree.
                 WindowsFormsHost.Child = RealplayPictureBox;
+                fullScreenHelper = new FullScreenHelper(RealplayPictureBox, WindowsFormsHost);
             });
         }
 
