@@ -27,6 +27,7 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Functions
                             // Only the first process found is killed; any further instances keep
                             // running.
                             dhcpServer[0].Kill();
+                            dhcpServer[0].WaitForExit();
                         }
                     }
                     catch 
