@@ -137,6 +137,7 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio
                 AfterDisconnected();
                 resetFlag = false;
             }
+            resetFlag = false;
             if (IsRealPlay)
             {
                 int pingsuccess = 0;
