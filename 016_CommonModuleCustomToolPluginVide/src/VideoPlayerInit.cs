@@ -494,7 +494,10 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio
                 // swallowed so disposal always returns.
                 testFlag = false;
                 thread?.Abort();
-                task?.Dispose();
+                if (task != null && task.IsCompleted)
+                {
+                    task.Dispose();
+                }
                 // Every unit's player is aborted, whether or not a test was running.
                 Global.Instance.VideoControlModelList.ForEach(x => {
                     x.VideoPlayerBL.Abort();
