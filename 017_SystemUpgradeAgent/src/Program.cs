@@ -48,8 +48,15 @@ namespace SystemUpgradeAgent
                 if (pid != -1)
                 {                    
                     // GetProcessById throws rather than returning null when no such process
-                    // exists, which lands in the outer catch and skips the update.
-                    Process p = Process.GetProcessById(pid);
+                    // exists, so that case is treated as an already exited process.
+                    Process p = null;
+                    try
+                    {
+                        p = Process.GetProcessById(pid);
+                    }
+                    catch (ArgumentException)
+                    {
+                    }
                     if (p != null)
                     {
                         // The path must be read before Kill, since MainModule is unavailable once
