@@ -90,9 +90,9 @@ namespace Torrolor.VELNEVIO.PortWrapper
             // From here on _Path holds the full file name including ".log", not the directory it
             // held a moment earlier.
             _Path = _Path + fileName + ".log";
-            // OpenWrite opens an existing file without truncating it and starts at offset 0, so
-            // new text overwrites the old content from the start.
-            stream = System.IO.File.OpenWrite(_Path);
+            // Create truncates an existing file, so the log starts empty each time it is
+            // initialised.
+            stream = System.IO.File.Create(_Path);
             if (!string.IsNullOrEmpty(_header))
             {
                 // The header goes out without a line break, so the first line written after it is
