@@ -451,6 +451,11 @@ namespace Torrolor.VELNEVIO.PortWrapper
                 RecordRunLog("Function : OutPutText.\r\nPlatUI is null.");
                 return;
             }
+            if (m_Ptest.InvokeRequired)
+            {
+                m_Ptest.BeginInvoke(new Action<string>(m_Ptest.AppendText), strOutPut);
+                return;
+            }
 
             m_Ptest.AppendText(strOutPut);
 
@@ -619,7 +624,7 @@ namespace Torrolor.VELNEVIO.PortWrapper
                         strBuffer.Append(chRead, 0, iChar);
                     }//开始执行写文件              
                     RecordReceiveLog(strTemp, false);
-                    // AppendText is called from the port thread rather than the UI thread.
+                    // The text box update is marshalled to the UI thread by OutPutText.
                     OutPutText(strTemp);
                 }//while结束
             }
@@ -639,7 +644,13 @@ namespace Torrolor.VELNEVIO.PortWrapper
             {
                 this.RecordRunLog("serialPort_DataReceived\r\n" + ex.ToString() + ":" + ex.Message);
             }
-            resetEvent.Set();
+            try
+            {
+                resetEvent.Set();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
         }
 
         /// <summary>
