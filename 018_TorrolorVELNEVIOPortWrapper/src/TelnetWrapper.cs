@@ -434,6 +434,7 @@ namespace Torrolor.VELNEVIO.PortWrapper
                 catch (Exception e)
                 {
                     RecordRunLog("Function:WaitReply.\r\n" + e.ToString() + ":" + e.Message);
+                    return -1;
                 }
             }
         }
@@ -471,6 +472,11 @@ namespace Torrolor.VELNEVIO.PortWrapper
             if (m_Ptest == null)
             {
                 RecordRunLog("Function : OutPutText.\r\nPlatUI is null.");
+                return;
+            }
+            if (m_Ptest.InvokeRequired)
+            {
+                m_Ptest.BeginInvoke(new Action<string>(m_Ptest.AppendText), strOutPut);
                 return;
             }
             m_Ptest.AppendText(strOutPut);
@@ -532,7 +538,7 @@ namespace Torrolor.VELNEVIO.PortWrapper
                             strBuffer.Append(tmp1, 0, tt);
                         }
 
-                        // The text box is updated from this background thread, not the UI thread.
+                        // The text box update is marshalled to the UI thread by OutPutText.
                         OutPutText(strTemp);//同时打印到前台
 
                         RecordReceiveLog(strTemp, true);//记录此次交互细节
@@ -540,6 +546,11 @@ namespace Torrolor.VELNEVIO.PortWrapper
                         // Signalled only after the data is in strBuffer, so a woken waiter always
                         // sees the new text.
                         resetEvent.Set();
+                    }
+                    else if (_State == TelentState.Running)
+                    {
+                        // Zero bytes means the remote side closed the connection.
+                        _State = TelentState.Error;
                     }
                 }
 
