@@ -232,7 +232,14 @@ namespace Torrolor.LANVATRA.Common.Port
         {
             if (winformTextBox != null)
             {
-                winformTextBox.AppendText(str);
+                if (winformTextBox.InvokeRequired)
+                {
+                    winformTextBox.BeginInvoke(new Action(() => { winformTextBox.AppendText(str); }));
+                }
+                else
+                {
+                    winformTextBox.AppendText(str);
+                }
             }
 
             if (dispatcher != null && wpfTextBox != null)
