@@ -271,7 +271,17 @@ namespace Torrolor.LANVATRA.Common.Port
         /// <param name="str"></param>
         public void AppendText(string str)
         {
-            if (winformTextBox != null) { winformTextBox.AppendText(str); }
+            if (winformTextBox != null)
+            {
+                if (winformTextBox.InvokeRequired)
+                {
+                    winformTextBox.BeginInvoke(new System.Action(() => { winformTextBox.AppendText(str); }));
+                }
+                else
+                {
+                    winformTextBox.AppendText(str);
+                }
+            }
             if (dispatcher != null && wpfTextBox != null)
             {
                 dispatcher.BeginInvoke(new System.Action(() => { wpfTextBox.AppendText(str); }));
@@ -677,7 +687,13 @@ namespace Torrolor.LANVATRA.Common.Port
             }
             // The event is set after every invocation, even one that logged an exception, so a
             // waiter is woken and re-checks the buffer.
-            resetEvent.Set();
+            try
+            {
+                resetEvent.Set();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
         }
         /// <summary>
         /// 开启记录日志
