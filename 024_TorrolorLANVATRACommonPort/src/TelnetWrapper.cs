@@ -176,13 +176,23 @@ namespace Torrolor.LANVATRA.Common.Port
 		{
 			if (winformTextBox != null)
 			{
-				winformTextBox.AppendText(str);
+				if (winformTextBox.InvokeRequired)
+				{
+					winformTextBox.BeginInvoke(new Action(() =>
+					{
+						winformTextBox.AppendText(str);
+					}));
+				}
+				else
+				{
+					winformTextBox.AppendText(str);
+				}
 			}
 			if (dispatcher != null && wpfTextBox != null)
 			{
-				// WPF output is queued on the dispatcher and returns at once. WinForms output is
-				// appended directly on the calling thread, which during receiving is the
-				// background thread.
+				// WPF output is queued on the dispatcher and returns at once. WinForms output from
+				// a non-UI thread, such as the background receive thread, is queued on the
+				// control's own thread.
 				dispatcher.BeginInvoke(new Action(() =>
 				{
 					wpfTextBox.AppendText(str);
