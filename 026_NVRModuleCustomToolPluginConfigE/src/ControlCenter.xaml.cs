@@ -158,7 +158,7 @@ namespace NVRModuleCustomTool.Plugin.ConfigEditor
                         var result = Singleton<Global>.Instance.UserConfigModel.ConfigModelList.Where(x => x.Key.Equals(key)).FirstOrDefault();
                         // result is taken with FirstOrDefault. A file key that is not in the
                         // loaded profile gives null here.
-                        if(string.IsNullOrEmpty(result.Value) == false && result.IsEnable)
+                        if(result != null && string.IsNullOrEmpty(result.Value) == false && result.IsEnable)
                         {
                             // Stored file values are bare names. They are turned back into full
                             // paths inside the profile folder, so a later save copies them from
