@@ -469,7 +469,7 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.Functions
                         {
                             DeviceModel deviceModel = new DeviceModel(MagnetID, info.szDevAddr, info.dwDevPort, info.szDevName, info.szDevSerailNum, info.szDevMac.ToUpper(), info.szDevVersion);
                             deviceModel.Status = "在线";
-                            deviceModel.Id = GlobalInstance.DeviceList.Count + 1;
+                            deviceModel.Id = GlobalInstance.DeviceListNew.Count + 1;
                             deviceModel.TargetVersion = GlobalInstance.SoftWareVersion;
                             deviceModel.IsChecked = true;
 
