@@ -356,9 +356,9 @@ namespace NVRModuleCustomTool.Plugin.MergeTest.Model
             }
             else if (key == ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.ConfigEditor.InputForm.Zone"))
             {
-                // Display text is converted on write; anything not exactly 9 characters long
-                // becomes an empty string.
-                this.TimeZone = ConvertTimeZone(value);
+                // Display text is converted on write; text that is not exactly 9 characters long,
+                // such as the compact form that GetString returns, is stored as it is.
+                this.TimeZone = value.Length == 9 ? ConvertTimeZone(value) : value;
             }
             else if (key == ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.ConfigEditor.InputForm.AppDownloadUrl"))
             {
