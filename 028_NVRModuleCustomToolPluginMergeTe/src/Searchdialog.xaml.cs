@@ -252,10 +252,14 @@ namespace NVRModuleCustomTool.Plugin.MergeTest
                         OutputControl.OutputToRun(DateTime.Now.ToString("HH:mm:ss") + ":" + ResourceHelper.GetStringResource("NVRModuleCustomTool.Plugin.MergeTest.SearchingDeviceNowWaitting") + string.Format("{0}(s)", timeout), toggle ? OutputColorType.Command : OutputColorType.ConsoleFgColorChanged);
                         toggle = !toggle;
                     }
-                    // The search task returns "ok" on every normal path, including early exits
-                    // after a failed device check, so those also end with DialogResult true; any
+                    // The search task returns "ok" on every normal path and null on early exits
+                    // after a failed device check, which have already closed the dialog; any
                     // other string is an exception message.
-                    if (_task.Result.ToLower().Equals("ok"))
+                    if (_task.Result == null)
+                    {
+                        IsFinished = true;
+                    }
+                    else if (_task.Result.ToLower().Equals("ok"))
                     {
                         IsFinished = true;
                         Application.Current.Dispatcher.Invoke(() =>
