@@ -535,6 +535,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
                 // calls.
                 req.ProtocolVersion = HttpVersion.Version10;
                 req.Method = "DELETE";
+                req.Credentials = new NetworkCredential(_userName, _pwd);
 
                 // GetResponse throws a WebException for error HTTP statuses. That exception lands
                 // in the catch below, so those statuses end up as an error result rather than a
@@ -556,7 +557,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
                         result.SetData(resModel.Response.Data);
                     }
                     else
-                        result.SetData(resModel.Response.Data);
+                        result.SetError(resModel.Response.StatusString);
                 }
 
                 return result;
