@@ -510,9 +510,10 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
             IntPtr talkHandle = m_talkHandle;
             try
             {
-                if (m_talkHandle != IntPtr.Zero)
+                if (talkHandle == IntPtr.Zero)
                 {
-                    this.StopTalk();
+                    this.StartTwoWayAudio();
+                    talkHandle = m_talkHandle;
                 }
 
                 int hr = NETDEVSDK.NETDEV_OpenMic(talkHandle);
