@@ -30,7 +30,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
                 ResultModel<SubDeviceSwitch> postresult = SubDeviceSwitch();
                 if (!postresult.Result)
                 {
-                    result.SetData(postresult.Message);
+                    result.SetError(postresult.Message);
                     return result;
                 }
 
