@@ -184,7 +184,6 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
                 {
                     _outputmsg?.OutputMsgToDlg(response, ColorType.Red);
                     result.SetError(r.Response.StatusString);
-                    File.WriteAllText("Temp666", "r.Response.StatusString:" + r.Response.StatusString);
 
                 }
                 _outputmsg?.OutputMsgToDlg("*******************************************************************************", ColorType.Gray);
