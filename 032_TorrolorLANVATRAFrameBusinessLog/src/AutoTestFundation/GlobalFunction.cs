@@ -334,9 +334,9 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
                 {
                     System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        // Every unit is set to not hit-testable whatever value arrives in the
-                        // message.
-                        uutcontroler.TestUnits.ForEach(x => x.IsHitTestVisible = false);
+                        // Every unit is hit-testable only when the message does not ask for
+                        // read-only.
+                        uutcontroler.TestUnits.ForEach(x => x.IsHitTestVisible = !isredonly);
                     }));
                 }
             }
