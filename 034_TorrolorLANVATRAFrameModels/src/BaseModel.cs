@@ -58,8 +58,8 @@ namespace Torrolor.LANVATRA.Frame.Models
         {
             // 获取指定的主键列
             Dictionary<string, Type> targetDic = new Dictionary<string, Type>();
-            // A null or empty key list means every field in DataMap is a target. The target set is
-            // built but never read afterwards, so every field in the text is set either way.
+            // A null or empty key list means every field in DataMap is a target. Only fields in the
+            // target set are set from the text.
             if (itemKeys == null || itemKeys.Count==0)
                 targetDic = DataMap;
             else
@@ -80,12 +80,13 @@ namespace Torrolor.LANVATRA.Frame.Models
             // Remove(-1) is out of range.
             foreach (var item in stringPacker.Split(';'))
             {
-                // A value that contains ':' is cut at the first colon. A part with no ':' throws
-                // IndexOutOfRangeException.
-                var data = item.Split(':');
+                // A value that contains ':' keeps everything after the first colon. A part with no
+                // ':' throws IndexOutOfRangeException.
+                var data = item.Split(new char[] { ':' }, 2);
                 // Keys not found in DataMap are ignored by SetValue. Int or double text that does
                 // not parse leaves the field unchanged.
-                SetValue(data[0], data[1]);
+                if (targetDic.ContainsKey(data[0]))
+                    SetValue(data[0], data[1]);
             }
             // The primary key is rebuilt after all fields are set, so it reflects the new values.
             UpdatePrimaryKey();
@@ -107,7 +108,7 @@ namespace Torrolor.LANVATRA.Frame.Models
         /// <param name="unpacker">解包数据的来源数据Model</param>
         public void UnpackValue(BaseModel unpacker)
         {
-            // The list is ignored by the overload below, which always copies every key of the
+            // An empty list makes the overload below copy every key of the
             // source.
             UnpackValue(unpacker, new List<string>());
         }
@@ -119,9 +120,10 @@ namespace Torrolor.LANVATRA.Frame.Models
         /// <param name="itemKeys">指定解包的主键，如果没有指定则全部解包</param>
         public void UnpackValue(BaseModel unpacker, List<string> itemKeys)
         {
-            // Iterates the source's keys. A key that this model lacks is skipped in SetValue, and
+            // Iterates the given keys, or all of the source's keys when none are given. A key that
+            // this model lacks is skipped in SetValue, and
             // a null string value is not copied, so the old value stays.
-            foreach (var item in unpacker.DataMap.Keys)
+            foreach (var item in (itemKeys == null || itemKeys.Count == 0) ? unpacker.DataMap.Keys.ToList() : itemKeys)
             {
                 this.SetValue(item, unpacker.GetValue(item));
             }
@@ -177,7 +179,7 @@ namespace Torrolor.LANVATRA.Frame.Models
                     // 1.5 is written as "1,5".
                     strItem = GetDouble(item).ToString();
                 }
-                // A null string is written as an empty value. Values that contain ';' or ':' break
+                // A null string is written as an empty value. Values that contain ';' break
                 // unpacking later.
                 str += string.Format("{0}:{1};", item, strItem);
             }
