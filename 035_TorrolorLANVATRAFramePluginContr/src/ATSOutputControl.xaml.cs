@@ -242,10 +242,9 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                 {
                     sb[i] = '*';
                 }
-                // Replace swaps every copy of the matched text, not only this match, so a word
-                // that appears many times is masked on the first pass and the later matches find
-                // nothing left to change.
-                sbInput = sbInput.Replace(match.Value, sb.ToString());
+                // Replace is limited to this match's own span, and the masked text keeps the same
+                // length, so the positions of later matches stay valid.
+                sbInput = sbInput.Replace(match.Value, sb.ToString(), match.Index, match.Length);
             }
             return sbInput.ToString();
         }
