@@ -488,15 +488,15 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                             error = true;
                         }
 
-                        // Patterns apply only to String and Password rows. Regex.Match needs a
-                        // non-null Value, and matching is unanchored unless the pattern anchors
-                        // itself: "\d" passes "a1".
+                        // Patterns apply only to String and Password rows. A Value never set is
+                        // matched as empty text, and matching is unanchored unless the pattern
+                        // anchors itself: "\d" passes "a1".
                         if (!string.IsNullOrWhiteSpace(result.RegexStr)
                             && (result.ControlType == CommonInputWindowControlType.String
                             || result.ControlType == CommonInputWindowControlType.Password))
                         {
                             Regex regex = new Regex(result.RegexStr);
-                            if (!regex.Match(getResult.Value).Success)
+                            if (!regex.Match(getResult.Value ?? string.Empty).Success)
                             {
                                 getResult.Result = false;
                                 error = true;
@@ -572,7 +572,7 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                             || getResult.ControlType == CommonInputWindowControlType.Password))
                     {
                         Regex regex = new Regex(getResult.RegexStr);
-                        if (!regex.Match(getResult.Value).Success)
+                        if (!regex.Match(getResult.Value ?? string.Empty).Success)
                         {
                             getResult.Result = false;
                             hasError = true;
