@@ -254,7 +254,7 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                             // with the same state only update the counter and the color.
                             if (!PingStatus)
                             {
-                                PinStatusChanged?.BeginInvoke(this, true, null, null);
+                                RaisePinStatusChanged(true);
                             }
                             PingStatus = true;
                             // Counts consecutive successes and is reset to 0 on any failure, so a
@@ -266,7 +266,7 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                         {
                             if (PingStatus)
                             {
-                                PinStatusChanged?.BeginInvoke(this, false, null, null);
+                                RaisePinStatusChanged(false);
                             }
                             PingStatus = false;
                             PingSuccessCount = 0;
@@ -281,7 +281,7 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                     // failed ping.
                     if (PingStatus)
                     {
-                        PinStatusChanged?.BeginInvoke(this, false, null, null);
+                        RaisePinStatusChanged(false);
                     }
                     PingStatus = false;
                     PingSuccessCount = 0;
@@ -354,6 +354,17 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
             {
                 ModuleDesc = ip;
             }));
+        }
+
+        private void RaisePinStatusChanged(bool status)
+        {
+            var handler = PinStatusChanged;
+            if (handler == null)
+                return;
+            foreach (EventHandler<bool> h in handler.GetInvocationList())
+            {
+                h.BeginInvoke(this, status, null, null);
+            }
         }
     }
 }
