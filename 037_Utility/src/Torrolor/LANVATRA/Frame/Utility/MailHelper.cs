@@ -69,6 +69,8 @@ namespace Torrolor.LANVATRA.Frame.Utility
         /// <returns></returns>
         public bool PostNetEmail(MailEntity mails)
         {
+            MailMessage oMail = null;
+            SmtpClient oSMTP = null;
             try
             {
                 if (string.IsNullOrEmpty(FromPerson) || string.IsNullOrEmpty(Code) || string.IsNullOrEmpty(Host))
@@ -76,7 +78,7 @@ namespace Torrolor.LANVATRA.Frame.Utility
                     return false;
                 }
                 MailAddress from = new MailAddress(FromPerson);
-                MailMessage oMail = new MailMessage();
+                oMail = new MailMessage();
 
                 if (mails.RecipientArry == null)
                 {
@@ -117,7 +119,7 @@ namespace Torrolor.LANVATRA.Frame.Utility
                     var fileName = Path.GetFileName(filePath);
                     oMail.Attachments.Add(new Attachment(fileStream, fileName));
                 }
-                SmtpClient oSMTP = new SmtpClient();
+                oSMTP = new SmtpClient();
                 oSMTP.Port = Port;
                 oSMTP.UseDefaultCredentials = false;
                 oSMTP.EnableSsl = false;
@@ -132,6 +134,11 @@ namespace Torrolor.LANVATRA.Frame.Utility
             {
                 LoggerHelper?.Error(ee);
                 throw ee;
+            }
+            finally
+            {
+                oMail?.Dispose();
+                oSMTP?.Dispose();
             }
 
         }
