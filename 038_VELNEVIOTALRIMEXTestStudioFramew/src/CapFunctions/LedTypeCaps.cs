@@ -41,9 +41,9 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
             // Creates a new helper on every call, so each InitSource talks to the device at the
             // given ip afresh.
             _functionHelper = new CapabilityFunctionHelper(ip);
-            // The device answers a comma-separated list of codes; an empty answer yields one empty
-            // entry, which no case below matches.
-            _ledTypeCapabilities = _functionHelper.GetLedCapacity().Split(',').ToList();
+            // The device answers a comma-separated list of codes; empty entries are dropped, so an
+            // empty answer yields an empty list.
+            _ledTypeCapabilities = _functionHelper.GetLedCapacity().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             _lightMode = _functionHelper.GetLightMode();
 
             // Both lists must be filled after the helper has run, because InitLedTypeCapability
@@ -57,8 +57,9 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitLedTypeCapability()
         {
-            // LedTypeCapability is never cleared here, so calling InitSource twice appends
-            // duplicate entries; the lookups then return the first match.
+            // LedTypeCapability is cleared first, so calling InitSource again leaves only the
+            // entries of the latest device.
+            LedTypeCapability.Clear();
             for (int i = 0; i < _ledTypeCapabilities.Count; i++)
             {
                 switch (_ledTypeCapabilities[i])
@@ -113,8 +114,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         public bool CheckLedTypeById(int id)
         {
             // Checks the raw device codes, not LedTypeCapability; Convert.ToInt32 throws
-            // FormatException on a non-numeric or empty entry such as the one an empty device
-            // answer produces.
+            // FormatException on a non-numeric entry.
             foreach (var ledcap in _ledTypeCapabilities)
             {
                 if (Convert.ToInt32(ledcap) == id)
@@ -151,7 +151,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitDefaultLedModeCapability()
         {
-            // Cleared first, unlike LedTypeCapability, so repeated InitSource calls leave exactly
+            // Cleared first, like LedTypeCapability, so repeated InitSource calls leave exactly
             // these three entries.
             DefaultLedModeCapability.Clear();
             DefaultLedModeCapability.Add(new CabModel { Id = 6, Name = "双光模式" });
