@@ -81,7 +81,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         {
             foreach (var item in _meteringCapsCapabilities)
             {
-                if (Convert.ToInt32(item) == id + 1) return true;
+                int code;
+                if (int.TryParse(item, out code) && code == id + 1) return true;
             }
             return false;
         }
@@ -94,7 +95,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         {
             foreach (var item in _meteringCapsCapabilities)
             {
-                if (GetMeteringCapsNameById(Convert.ToInt32(item) - 1).Equals(name)) return true;
+                int code;
+                if (int.TryParse(item, out code) && GetMeteringCapsNameById(code - 1).Equals(name)) return true;
             }
             return false;
         }
