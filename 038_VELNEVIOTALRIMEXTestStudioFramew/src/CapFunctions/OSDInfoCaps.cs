@@ -43,8 +43,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         {
             // A new helper is made for the given ip on each call.
             _functionHelper = new CapabilityFunctionHelper(ip);
-            // An empty device answer splits into one empty entry that no case matches.
-            _oSDInfoTypeCaps = _functionHelper.GetOSDInfoType().Split(',').ToList();
+            // Empty entries are dropped, so an empty device answer yields an empty list.
+            _oSDInfoTypeCaps = _functionHelper.GetOSDInfoType().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 
             // The info type list must be built after _oSDInfoTypeCaps is set; the other two lists
             // are fixed.
@@ -132,8 +132,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// <returns>true：支持  false：不支持</returns>
         public bool CheckOSDInfoTypeCapsById(int id)
         {
-            // Checks the raw device codes; Convert.ToInt32 throws FormatException on an empty or
-            // non-numeric entry.
+            // Checks the raw device codes; Convert.ToInt32 throws FormatException on a non-numeric
+            // entry.
             foreach (var osdtype in _oSDInfoTypeCaps)
             {
                 if (Convert.ToInt32(osdtype) == id)
