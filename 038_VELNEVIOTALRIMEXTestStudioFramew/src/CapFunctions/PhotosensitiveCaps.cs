@@ -24,8 +24,9 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
             _photosensitiveCapabilities = _functionHelper.GetPhotosensitiveCapacity().Split(',').ToList();
             _photosensitive = _functionHelper.GetCurrentPhotosensitive();
 
-            // PhotosensitiveCapability is never cleared, so calling InitSource twice adds every
-            // mode again; lookups still return the first match.
+            // PhotosensitiveCapability is cleared first, so calling InitSource again replaces the
+            // modes with those of the current camera.
+            PhotosensitiveCapability.Clear();
             InitPhotosensitiveCapability();
         }
 
