@@ -69,11 +69,11 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
             ResultModel<object> result = new ResultModel<object>();
             try
             {
-                using (HttpClient client = new HttpClient())
+                string sUrl = string.Format("http://{0}/LAPI/V1.0/Demo/Equipment/DelAudioFile", _strIP);
+                using (HttpClient client = new HttpClient(new HttpClientHandler { Credentials = CreateAuthenticateValue(sUrl, _userName, _pwd) }))
                 {
-                    string sUrl = string.Format("http://{0}/LAPI/V1.0/Demo/Equipment/DelAudioFile", _strIP);
                     client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-                    // Unlike the other calls, this one sends no credentials, and .Result blocks
+                    // Like the other calls, this one sends credentials, and .Result blocks
                     // the calling thread until the reply arrives.
                     var response = client.DeleteAsync(sUrl).Result;
                     if (response.IsSuccessStatusCode)
