@@ -121,7 +121,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
         {
             try
             {
-                FileStream file = new FileStream(fileName, FileMode.Open);
+                FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 System.Security.Cryptography.MD5 md5 = new MD5CryptoServiceProvider();
                 byte[] retVal = md5.ComputeHash(file);
                 file.Close();
@@ -164,7 +164,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
             {
                 if (!Directory.Exists(targetdir))
                     Directory.CreateDirectory(targetdir);
-                if (sourceFile.Equals(targetdir + fileName))
+                if (Path.GetFullPath(sourceFile).Equals(Path.GetFullPath(Path.Combine(targetdir, fileName)), StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }
