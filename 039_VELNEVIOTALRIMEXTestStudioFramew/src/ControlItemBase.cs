@@ -105,7 +105,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model
             // 3 the order becomes [grid1, viewbox(Uid 0), grid2, grid3], and when count is 0 this
             // throws.
             Swap(1, 0);
-            ((IMessenger)Singleton<DataCenterContext>.Instance.TALRIMEXMessenger).Register<int>(this, string.Format("AutoSwitch", MagnetID),
+            ((IMessenger)Singleton<DataCenterContext>.Instance.TALRIMEXMessenger).Register<int>(this, string.Format("AutoSwitch{0}", MagnetID),
             (vm) =>
             {
                 AutoSwitchMove(vm);

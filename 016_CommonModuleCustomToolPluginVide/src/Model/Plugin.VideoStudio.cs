@@ -74,7 +74,7 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Model
                     if (Global.Instance.VideoControlModelSource.UUTID != UUTID)
                     {
                         LoggerHelper.DefaultLogger.Debug($"【视频切换】UUT{UUTID}码流启动，原【{Global.Instance.VideoControlModelSource.UUTID}】切换至UUT{UUTID}");
-                        Singleton<DataCenterContext>.Instance.TALRIMEXMessenger.Send(UUTID, string.Format("AutoSwitch", Singleton<DataContext>.Instance.FocusWindow));
+                        Singleton<DataCenterContext>.Instance.TALRIMEXMessenger.Send(UUTID, string.Format("AutoSwitch{0}", Singleton<DataContext>.Instance.FocusWindow));
                     }
                 }
             }
@@ -158,7 +158,7 @@ namespace CommonModuleCustomTool.Plugin.VideoStudio.Model
                 // number appended.
                 if (findNextUUT != -1)
                 {
-                    Singleton<DataCenterContext>.Instance.TALRIMEXMessenger.Send(findNextUUT + 1, string.Format("AutoSwitch", Singleton<DataContext>.Instance.FocusWindow));
+                    Singleton<DataCenterContext>.Instance.TALRIMEXMessenger.Send(findNextUUT + 1, string.Format("AutoSwitch{0}", Singleton<DataContext>.Instance.FocusWindow));
                     LoggerHelper.DefaultLogger.Debug(tmpLog + (findNextUUT + 1));
                 }
             });
