@@ -33,9 +33,9 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model
                 strBuilder.Append($"^{string.Format(networkBoardIPFormat, i)}$");
                 strBuilder.Append("|");
             }
-            // This drops the trailing '|', and when no other unit is in range the builder is empty
-            // and Substring throws.
-            ErrorRegex = strBuilder.ToString().Substring(0,strBuilder.Length-1);
+            // This drops the trailing '|'. When no other unit is in range the builder is empty
+            // and the regex matches nothing.
+            ErrorRegex = strBuilder.Length > 0 ? strBuilder.ToString().Substring(0,strBuilder.Length-1) : "(?!)";
         }
         public TestBoardIPData(int uutID, int maxCount) : this("192.168.{0}.12", "192.168.{0}.1", uutID, maxCount)
         {
