@@ -49,11 +49,11 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.UI
         }
 
         /// <summary>
-        /// Depends on MainGrid_Loaded having run; before that mainWindowsVM is null.
+        /// Does nothing until MainGrid_Loaded has run; before that mainWindowsVM is null.
         /// </summary>
         private void LayoutDocument_Closing(object sender, CancelEventArgs e)
         {
-            mainWindowsVM.SysInit?.GlobalFunction?.SysExit();
+            mainWindowsVM?.SysInit?.GlobalFunction?.SysExit();
         }
 
         /// <summary>
