@@ -48,12 +48,12 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.UI
         }
 
         /// <summary>
-        /// If the document closes before it has loaded, mainWindowsVM is still null and this
-        /// throws.
+        /// If the document closes before it has loaded, mainWindowsVM is still null and nothing
+        /// is shut down.
         /// </summary>
         private void LayoutDocument_Closing(object sender, CancelEventArgs e)
         {
-            mainWindowsVM.SysInit?.GlobalFunction?.SysExit();
+            mainWindowsVM?.SysInit?.GlobalFunction?.SysExit();
         }
 
         /// <summary>
