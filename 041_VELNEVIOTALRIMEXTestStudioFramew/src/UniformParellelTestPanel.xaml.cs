@@ -58,11 +58,20 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.UI
         {
             // children[0] is the anchorable declared in XAML that holds the grid box; units added
             // later come after it.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                this.Dispatcher.Invoke(new Action(() => UpdateTestResult(testResult)));
+                return;
+            }
             var children = TestUnitsLayout.Children;
             if (children == null)
                 return;
 
-            ScriptsUniformGridBox scriptsUniformGridBox = GetChildObject<ScriptsUniformGridBox>(children[0], "ScriptsListBox");
+            var holder = (children[0] as LayoutContent)?.Content as DependencyObject;
+            if (holder == null)
+                return;
+
+            ScriptsUniformGridBox scriptsUniformGridBox = GetChildObject<ScriptsUniformGridBox>(holder, "ScriptsListBox");
             if (scriptsUniformGridBox == null)
                 return;
 
@@ -100,12 +109,12 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.UI
 
 
         /// <summary>
-        /// Depends on MainGrid_Loaded having run; before that mainWindowsVM is null.
+        /// Does nothing until MainGrid_Loaded has run; before that mainWindowsVM is null.
         /// </summary>
         private void LayoutDocument_Closing(object sender, CancelEventArgs e)
         {
 
-            mainWindowsVM.SysInit?.GlobalFunction?.SysExit();
+            mainWindowsVM?.SysInit?.GlobalFunction?.SysExit();
         }
 
 
