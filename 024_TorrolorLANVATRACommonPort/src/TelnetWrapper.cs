@@ -157,6 +157,11 @@ namespace Torrolor.LANVATRA.Common.Port
 						// to re-test its pattern, or to notice that data is still flowing.
 						resetEvent.Set();
 					}
+					else if( _State == TelentState.Open )
+					{
+						// Zero bytes means the remote side closed the connection.
+						_State = TelentState.Error;
+					}
 				}
 			}
 			catch( Exception ex )
