@@ -635,7 +635,13 @@ namespace Torrolor.LANVATRA.Common.Port
             }
             // Signals after every receive event, even when it failed, so waiters check the buffer
             // again.
-            resetEvent.Set();
+            try
+            {
+                resetEvent.Set();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
         }
 
         public void StartPort()
