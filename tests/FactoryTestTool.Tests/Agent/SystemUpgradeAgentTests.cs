@@ -64,6 +64,22 @@ namespace FactoryTestTool.Tests.Agent
 		}
 
 		[Fact]
+		public void AnApplicationThatHasAlreadyExitedStillGetsItsFilesReplaced()
+		{
+			File.WriteAllText(Path.Combine(root, "x.dll.updateFile"), "new");
+			int pid;
+			using (var gone = Process.Start(new ProcessStartInfo("true") { UseShellExecute = false }))
+			{
+				gone.WaitForExit();
+				pid = gone.Id;
+			}
+
+			RunAgent(root, pid.ToString());
+
+			Assert.Equal("new", File.ReadAllText(Path.Combine(root, "x.dll")));
+		}
+
+		[Fact]
 		public void RefusesToRunWithoutARoot()
 		{
 			File.WriteAllText(Path.Combine(root, "x.dll.updateFile"), "new");
