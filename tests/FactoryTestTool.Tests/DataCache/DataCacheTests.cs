@@ -97,5 +97,27 @@ namespace FactoryTestTool.Tests.DataCache
 			Assert.Equal(0, saved.RESULT);
 			Assert.Equal("SN0001", saved.SERIAL_NUMBER);
 		}
+
+		[Fact]
+		public void AResultRowTheRecordDatabaseRefusesIsReported_ADuplicateIsSkipped()
+		{
+			string dbName = System.Guid.NewGuid().ToString() + ".db";
+			RecordDataManager.CreateTestRecordDB(dbName);
+			SQLiteConnection connection = RecordDataManager.ConnectToDatabase(dbName, null);
+			try
+			{
+				RecordDataManager.CreateTable(RecordDataManager.CreateTableSql("FT_RESULT3", new TFtResult3()), connection);
+				var step = new TFtResult3 { RESULT1_ID = "run", RESULT2_ID = "unit-1", RESULT3_ID = "step-1", RESULT3_NAME = "Read" };
+				RecordDataManager.InsertFTResult3(step, connection);
+				RecordDataManager.InsertFTResult3(step, connection);
+				// A record database whose FT_RESULT1 has other columns than the insert supplies.
+				RecordDataManager.CreateTable("CREATE TABLE FT_RESULT1 (RESULT1_ID TEXT PRIMARY KEY)", connection);
+				Assert.Throws<SQLiteException>(() => RecordDataManager.InsertFTResult1(new TFtResult1 { RESULT1_ID = "run" }, connection));
+			}
+			finally
+			{
+				RecordDataManager.CloseConnection(connection);
+			}
+		}
 	}
 }
