@@ -4,8 +4,8 @@
  * calls its Init makes (SetDllDirectory, LoadLibrary), built as libOdmISPFileEncrypt.so for Mono on Linux.
  * Not the vendor's cipher: files are turned into "ODMX" + the bytes XORed with a fixed key, and decrypted
  * back; a file without that header is copied unchanged. Passwords become the hex of the XORed bytes.
- * The callers pass GB2312 bytes of a .NET string without a terminating NUL, so the length is read from
- * the managed array header just before the data (Mono and .NET keep the element count there).
+ * The callers pass GB2312 bytes of a .NET string ending in a NUL; the read stops there, and at the
+ * length in the managed array header just before the data (Mono and .NET keep the element count there).
  */
 #include <dlfcn.h>
 #include <stdio.h>
@@ -89,12 +89,12 @@ void *MW_EncryptPassword(const unsigned char *plaintext, unsigned char *cipherte
 	size_t len = *(const size_t *)(plaintext - sizeof(size_t)), i;
 	static const char hex[] = "0123456789ABCDEF";
 	if (len > 250) len = 250;
-	for (i = 0; i < len; i++) {
+	for (i = 0; i < len && plaintext[i]; i++) {
 		unsigned char c = plaintext[i] ^ KEY[i % (sizeof KEY - 1)];
 		ciphertext[2 * i] = hex[c >> 4];
 		ciphertext[2 * i + 1] = hex[c & 15];
 	}
-	*ciphertextLen = (int)(2 * len);
+	*ciphertextLen = (int)(2 * i);
 	return (void *)1;
 }
 
