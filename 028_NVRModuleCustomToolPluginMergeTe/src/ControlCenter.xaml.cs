@@ -585,10 +585,11 @@ namespace NVRModuleCustomTool.Plugin.MergeTest
                         // ticked device to ping, up to 500 ms each, plus the 300 ms pause.
                         while (pingFlag)
                         {
-                            // DeviceList is enumerated on a worker thread. A search that clears or
-                            // refills the list during this loop changes the collection while it is
-                            // being enumerated.
-                            foreach (var item in GlobalInstance.DeviceList)
+                            // DeviceList is copied on the UI thread, where a search clears or
+                            // refills it, and the copy is enumerated here.
+                            List<DeviceModel> pingList = null;
+                            this.WPFDispatcherInvoke(() => { pingList = GlobalInstance.DeviceList.ToList(); });
+                            foreach (var item in pingList)
                             {
                                 if (item.IsChecked)
                                 {
