@@ -385,10 +385,12 @@ namespace NVRModuleCustomTool.Plugin.TestStudio
 					{
 						while (pingFlag)
 						{
-							// DeviceList is walked from the worker thread while the view can
-							// change IsChecked. The list is read again on every pass, so the next
-							// round picks up newly checked devices.
-							foreach (var item in GlobalInstance.DeviceList)
+							// DeviceList is copied on the UI thread, where a search clears or
+							// refills it, and the copy is enumerated here. The list is read again
+							// on every pass, so the next round picks up newly checked devices.
+							List<DeviceModel> pingList = null;
+							this.WPFDispatcherInvoke(() => { pingList = GlobalInstance.DeviceList.ToList(); });
+							foreach (var item in pingList)
 							{
 								// The ping result is ignored here. Only checked devices get a
 								// ping, with a 500 timeout each, so one pass can take up to 500
