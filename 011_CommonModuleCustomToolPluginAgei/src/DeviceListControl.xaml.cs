@@ -11,7 +11,7 @@ namespace CommonModuleCustomTool.Plugin.Ageing
     {
         /// <summary>
         /// Set from the header check box's Loaded event; stays null until the header has been
-        /// rendered, and Item_CheckedChanged dereferences it without a check.
+        /// rendered, and Item_CheckedChanged skips the header update until then.
         /// </summary>
         private CheckBox checkBoxAll;
         public DeviceListControl()
@@ -81,6 +81,7 @@ namespace CommonModuleCustomTool.Plugin.Ageing
             // so updating the header does not push its state back onto every row.
             this.Dispatcher.BeginInvoke(new System.Action(() =>
             {
+                if (checkBoxAll == null) return;
                 checkBoxAll.Checked -= CheckALL_Checked;
                 checkBoxAll.Unchecked -= CheckALL_Checked;
                 checkBoxAll.IsChecked = ischecked;
