@@ -76,6 +76,7 @@ namespace NVRModuleCustomTool.Plugin.MergeTest
             // row's change completes.
             Dispatcher.BeginInvoke(new Action(() =>
             {
+                if (checkBoxAll == null) return;
                 // Detach the header handlers while setting it, or this assignment would re-run
                 // select-all and overwrite every row with the computed value.
                 checkBoxAll.Checked -= CheckALL_Checked;
