@@ -69,6 +69,7 @@ namespace NVRModuleCustomTool.Plugin.TestStudio
             }
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
+                if (this.checkBoxAll == null) return;
                 // Detach the header handlers while setting its state; otherwise unticking one
                 // device would raise Unchecked, and CheckALL_Checked would then untick every
                 // device.
