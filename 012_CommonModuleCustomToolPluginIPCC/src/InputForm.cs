@@ -104,7 +104,8 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
 
             internal void ApplyAudioVisibility()
             {
-                Panel.audio.EnableCheckBoxVisibility = Visibility.Visible;
+                if (Panel.audio != null) Panel.audio.EnableCheckBoxVisibility = Visibility.Visible;
+                if (Panel.audio2 == null) return;
                 // The second audio checkbox is shown only when exactly three audio channels are
                 // reported; any other count, including 0 or 2, hides it.
                 if (audioNum == 3)
