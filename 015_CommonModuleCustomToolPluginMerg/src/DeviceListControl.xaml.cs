@@ -362,6 +362,10 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                     for (int i = 0; i < grid.Items.Count; i++)
                     {
                         var uut = (DataGrid.ItemContainerGenerator.ContainerFromIndex(i) as DataGridRow);
+                        if (uut == null)
+                        {
+                            continue;
+                        }
                         var testDev = uut.Item as UUTControler;
                         if (GlobalInstance.IPCControler == null)
                         {
