@@ -67,12 +67,19 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Dialog
                 return;
             }
 
-            // The model is written only after all four checks pass.
+            // The model is written only after all four checks pass and all four values fit an int.
+            int height, width, x, y;
+            if (!int.TryParse(this.txtHeight.Text, out height) || !int.TryParse(this.txtWidth.Text, out width) ||
+                !int.TryParse(this.txtX.Text, out x) || !int.TryParse(this.txtY.Text, out y))
+            {
+                MessageBox.Show("填写有错误, 请修改.");
+                return;
+            }
             this.DialogResult = DialogResult.OK;
-            LabelModel.Height = Convert.ToInt32(this.txtHeight.Text);
-            LabelModel.Width = Convert.ToInt32(this.txtWidth.Text);
-            LabelModel.X = Convert.ToInt32(this.txtX.Text);
-            LabelModel.Y = Convert.ToInt32(this.txtY.Text);
+            LabelModel.Height = height;
+            LabelModel.Width = width;
+            LabelModel.X = x;
+            LabelModel.Y = y;
             this.Close();
         }
 
