@@ -53,6 +53,9 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Dialog
             foreach (var input in inputs)
             {
                 result = LabelHelperInstance.Check_textBoxControlInfo(input.box, input.name.Text, input.regex);
+                // Every input with a pattern is a number; one past int range would make ApplyInputs throw.
+                if (result.Result && input.regex != "" && !int.TryParse(input.box.Text.Trim(), out _))
+                    result.SetError($"\"{input.name.Text}\"一栏， 填写有错误, 请修改.");
                 if (!result.Result)
                     break;
             }
