@@ -156,6 +156,23 @@ namespace FactoryTestTool.Tests.MergeTest
         }
 
         [Fact]
+        public void SizeDialogsTurnBackANumberPastIntRange()
+        {
+            string id = "size-" + Guid.NewGuid().ToString("N");
+            MergeStation.Create(id);
+            foreach (Form dialog in new Form[] { new Form_AddLine(id), new Form_ModifyLine(20, 1, "12", "44", id), new Form_AddImage(id) })
+                using (dialog)
+                {
+                    dialog.Show();
+                    if (dialog is Form_AddImage) Fill(dialog, "txtPath", "logo.png");
+                    Fill(dialog, "txtHeight", "99999999999");
+                    AnswerNextDialog(box => box.Close());
+                    Ok(dialog); Answered();
+                    Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
+                }
+        }
+
+        [Fact]
         public void DeviceLabelPageCarriesTheDeviceFieldsAndADecodableQrCode()
         {
             string id = "page-" + Guid.NewGuid().ToString("N");
