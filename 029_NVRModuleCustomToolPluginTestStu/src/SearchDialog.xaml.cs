@@ -262,9 +262,12 @@ namespace NVRModuleCustomTool.Plugin.TestStudio
                         OutputControl.OutputToRun(string.Format("{0}:正在搜索设备，请稍后......已耗时{1}秒", DateTime.Now.ToString("HH:mm:ss"), i), flag ? Torrolor.LANVATRA.Frame.Models.OutputColorType.Black : Torrolor.LANVATRA.Frame.Models.OutputColorType.Blue);
                         flag = !flag;
                     }
-                    // task.Result is null when the device check closed the dialog, so ToLower
-                    // throws here and the catch below logs and reports it.
-                    if (task.Result.ToLower().Equals("ok"))
+                    // task.Result is null when the device check has already closed the dialog.
+                    if (task.Result == null)
+                    {
+                        IsFinished = true;
+                    }
+                    else if (task.Result.ToLower().Equals("ok"))
                     {
                         IsFinished = true;
                         Application.Current.Dispatcher.Invoke(new Action(() =>
