@@ -184,6 +184,18 @@ namespace FactoryTestTool.Tests.NvrPlugins
         }
 
         [Fact]
+        public void MergeTest_ACopiedManuinfoModelKeepsItsTimeZone()
+        {
+            // Clone reads each field with GetString and writes it with SetString, as the data cache does.
+            // The strings are loaded as the login loads them, so the map's Zone2 key reads as the Zone key.
+            DataCache.ProgramRoot.Lay();
+            ApplicationHelper.LoadLanguage("zh-CN");
+            var model = new MT.Model.ManuinfoModel();
+            model.SetString(Res("NVRModuleCustomTool.Plugin.ConfigEditor.InputForm.Zone"), "GMT+05:30");
+            Assert.Equal("GMT+5.5", model.Clone<MT.Model.ManuinfoModel>().TimeZone);
+        }
+
+        [Fact]
         public void InitUnits_OnlyCustomisableSerialsReachTheDevice()
         {
             string allowedWhitelisted = "210235TMSJ0123456789";
