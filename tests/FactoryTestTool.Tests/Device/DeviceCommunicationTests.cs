@@ -85,6 +85,10 @@ namespace FactoryTestTool.Tests.Device
                 var direct = device.SetMediaAudioOutput(new MediaAudioOutput { Gain = 1 });
                 Assert.False(direct.Result);
                 Assert.Equal("Not Supported", direct.Message);
+
+                // A refused rule delete (sent with the login) and a refused read before a write.
+                Assert.Equal("Not Supported", device.DeleteTempRule(5).Message);
+                Assert.False(device.SetSubDeviceSwitch(1).Result);
             }
         }
 
