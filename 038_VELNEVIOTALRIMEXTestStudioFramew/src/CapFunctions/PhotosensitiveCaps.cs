@@ -21,7 +21,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
             // entries in PhotosensitiveCapability.
             _functionHelper = new CapabilityFunctionHelper(ip);
 
-            _photosensitiveCapabilities = _functionHelper.GetPhotosensitiveCapacity().Split(',').ToList();
+            _photosensitiveCapabilities = _functionHelper.GetPhotosensitiveCapacity().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             _photosensitive = _functionHelper.GetCurrentPhotosensitive();
 
             // PhotosensitiveCapability is cleared first, so calling InitSource again replaces the
@@ -83,8 +83,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         public bool CheckPhotosensitiveById(int id)
         {
             // Checks the raw codes from the camera, so an id the camera reports but the table does
-            // not name still returns true. Any non-numeric entry, including the single empty entry
-            // produced by an empty string, makes Convert.ToInt32 throw.
+            // not name still returns true. Empty entries are dropped in InitSource; any non-numeric
+            // entry makes Convert.ToInt32 throw.
             foreach (var item in _photosensitiveCapabilities)
             {
                 if (Convert.ToInt32(item) == id)
