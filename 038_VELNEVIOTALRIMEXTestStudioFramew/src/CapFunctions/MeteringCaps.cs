@@ -31,6 +31,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitMeteringCapsCapability()//测光
         {
+            MeteringCapsCapability.Clear();
             for (int i = 0; i < _meteringCapsCapabilities.Count; i++)
             {
                 switch (_meteringCapsCapabilities[i])
