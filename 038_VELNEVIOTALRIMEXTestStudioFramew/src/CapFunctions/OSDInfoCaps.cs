@@ -58,8 +58,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitOSDInfoTypeCapability()
         {
-            // OSDInfoTypeCapability is never cleared, so repeated InitSource calls append
-            // duplicates.
+            // Cleared first, so repeated InitSource calls append no duplicates.
+            OSDInfoTypeCapability.Clear();
             for (int i = 0; i < _oSDInfoTypeCaps.Count; i++)
             {
                 switch (_oSDInfoTypeCaps[i])
@@ -168,7 +168,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitOSDEnableCapability()
         {
-            // Not cleared before adding, so each InitSource call appends another 0 and 1 pair.
+            OSDEnableCapability.Clear();
             OSDEnableCapability.Add(new CabModel { Id = 0, Name = "关闭" });
             OSDEnableCapability.Add(new CabModel { Id = 1, Name = "开启" });
         }
@@ -237,7 +237,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitOSDAlginCapability()
         {
-            // Not cleared before adding, so repeated InitSource calls duplicate both entries.
+            OSDAlginCapability.Clear();
             OSDAlginCapability.Add(new CabModel { Id = 0, Name = "左对齐" });
             OSDAlginCapability.Add(new CabModel { Id = 1, Name = "右对齐" });
         }
