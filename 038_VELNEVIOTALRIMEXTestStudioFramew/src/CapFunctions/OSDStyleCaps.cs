@@ -6,8 +6,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
 {
     /// <summary>
     /// Holds the OSD text options a camera reports. Call InitSource once before any lookup; the
-    /// Check methods read the raw lists it fills and would throw on null before that. A second call
-    /// appends to the public lists again, so duplicates would appear.
+    /// Check methods read the raw lists it fills and would throw on null before that.
     /// </summary>
     public class OSDStyleCaps
     {
@@ -30,25 +29,25 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         private List<string> _oSDMarginCaps;
 
         /// <summary>
-        /// Each capability string is split on commas as it comes. An empty reply gives one empty
-        /// entry, which the Init switches skip. The Check methods instead pass every entry to
-        /// Convert.ToInt32, so an empty or non-numeric entry makes them throw a FormatException.
+        /// Each capability string is split on commas and empty entries are dropped. The Check
+        /// methods pass every entry to Convert.ToInt32, so a non-numeric entry makes them throw a
+        /// FormatException.
         /// </summary>
         public void InitSource(string ip)
         {
             _functionHelper = new CapabilityFunctionHelper(ip);
             // 获取配置OSD样式能力并转换
             // 0：背景 1:描边 2:空心 3:正常 
-            _oSDFontStyleCaps = _functionHelper.GetOSDFontStyle().Split(',').ToList();
+            _oSDFontStyleCaps = _functionHelper.GetOSDFontStyle().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 
             // 获取配置OSD大小能力并转换
             // 0=大，1=中，2=小，3=特大
-            _oSDFontSizeCaps = _functionHelper.GetOSDFontSize().Split(',').ToList();
+            _oSDFontSizeCaps = _functionHelper.GetOSDFontSize().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 
 
             // 获取配置OSD行间距能力并转换
             // 0=无，1=一个字符宽度，2=两个字符宽度
-            _oSDMarginCaps = _functionHelper.GetOSDMargin().Split(',').ToList();
+            _oSDMarginCaps = _functionHelper.GetOSDMargin().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 
             // These must run after the three raw lists are filled, since each Init method reads
             // its list. The date and time formats use no device data and are always filled the
@@ -72,6 +71,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitOSDStyleCapability() //OSD样式
         {
+            OSDFontStyleCapability.Clear();
             for (int i = 0; i < _oSDFontStyleCaps.Count; i++)
             {
                 switch (_oSDFontStyleCaps[i])
@@ -148,6 +148,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitOSDFontSizeCapability()//OSD大小
         {
+            OSDFontSizeCapability.Clear();
             for (int i = 0; i < _oSDFontSizeCaps.Count; i++)
             {
                 switch (_oSDFontSizeCaps[i])
@@ -216,6 +217,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitOSDMarginCapability()//OSD行间距
         {
+            OSDMarginCapability.Clear();
             for (int i = 0; i < _oSDMarginCaps.Count; i++)
             {
                 switch (_oSDMarginCaps[i])
@@ -285,7 +287,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitOSDDateFormatCapability()//OSD日期格式
         {
-
+            OSDDateFormatCapability.Clear();
             OSDDateFormatCapability.Add(new CabModel { Id = 0, Name = "yyyy-MM-dd" });
             OSDDateFormatCapability.Add(new CabModel { Id = 1, Name = "MM-dd-yyyy" });
             OSDDateFormatCapability.Add(new CabModel { Id = 2, Name = "yyyy年MM月dd日" });
@@ -341,7 +343,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitOSDTimeFormatCapability()//OSD时间格式
         {
-
+            OSDTimeFormatCapability.Clear();
             OSDTimeFormatCapability.Add(new CabModel { Id = 0, Name = "HH:mm:ss" });
             OSDTimeFormatCapability.Add(new CabModel { Id = 2, Name = "hh:mm:ss tt" });
 
