@@ -29,7 +29,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         {
             _functionHelper = new CapabilityFunctionHelper(ip);
             // 获取配置场景模式能力并转换
-            _sceneCapabilities = _functionHelper.GetImageSceneCapability().Split(',').ToList();
+            _sceneCapabilities = _functionHelper.GetImageSceneCapability().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             InitSceneCapability();
         }
 
@@ -40,8 +40,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         public void InitWithLicensePlateSource(string ip)
         {
             _functionHelper = new CapabilityFunctionHelper(ip);
-            _sceneCapabilities = _functionHelper.GetImageSceneCapability().Split(',').ToList();//场景模式能力
-            _licensePlateCapabilities = _functionHelper.GetLicencePlateModeCapacity().Split(',').ToList();//车牌模式能力
+            _sceneCapabilities = _functionHelper.GetImageSceneCapability().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();//场景模式能力
+            _licensePlateCapabilities = _functionHelper.GetLicencePlateModeCapacity().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();//车牌模式能力
 
             // The merged list is a field that lives on between calls, so it is cleared to stop an
             // earlier call's codes from carrying over.
@@ -54,8 +54,6 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
             // a shared code would be added twice to SceneWithLicensePlateCapability.
             _sceneWithLicensePlateCapabilities = (_sceneWithLicensePlateCapabilities.Distinct()).ToList();//将两个能力合并并去重             
 
-            // These two lists are appended to, not cleared, so calling this method again doubles
-            // their entries.
             InitSceneWithLicensePlateCapability();
             InitLicensePlateCapability();
         }
@@ -68,6 +66,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// </summary>
         private void InitSceneCapability()//场景模式
         {
+            SceneCapability.Clear();
             for (int i = 0; i < _sceneCapabilities.Count; i++)
             {
                 switch (_sceneCapabilities[i])
@@ -143,8 +142,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
         /// <returns></returns>
         public bool CheckSceneById(int id)//查找Caps能力是否存在
         {
-            // Reads the raw scene codes, so an unnamed code still counts as present, and an empty
-            // entry throws when converted.
+            // Reads the raw scene codes, so an unnamed code still counts as present.
             foreach (var item in _sceneCapabilities)
             {
                 if (Convert.ToInt32(item) == id) return true;
@@ -167,6 +165,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
 
         private void InitSceneWithLicensePlateCapability()//场景与车牌组合模式
         {
+            SceneWithLicensePlateCapability.Clear();
             for (int i = 0; i < _sceneWithLicensePlateCapabilities.Count; i++)
             {
                 switch (_sceneWithLicensePlateCapabilities[i])
@@ -265,6 +264,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
 
         private void InitLicensePlateCapability()//车牌模式
         {
+            LicensePlateCapability.Clear();
             for (int i = 0; i < _licensePlateCapabilities.Count; i++)
             {
                 switch (_licensePlateCapabilities[i])
