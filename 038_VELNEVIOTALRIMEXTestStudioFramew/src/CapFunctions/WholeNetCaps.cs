@@ -14,10 +14,6 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
 
         private List<string> _wholeNetCapsCapabilities;
 
-        /// <summary>
-        /// Each call adds both entries again, so calling it twice leaves duplicate ids and names in
-        /// the list.
-        /// </summary>
         public void InitSource(string ip)
         {
             _functionHelper = new CapabilityFunctionHelper(ip);
@@ -26,6 +22,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.CapFunctions
 
         private void InitWholeNetCapsCapability()
         {
+            WholeNetCapsCapability.Clear();
             WholeNetCapsCapability.Add(new CabModel { Id = 0, Name = "关闭" });
             WholeNetCapsCapability.Add(new CabModel { Id = 1, Name = "开启" });
         }
