@@ -1016,7 +1016,19 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
                         using (var reader = new StreamReader(data))
                         {
                             string sContent = reader.ReadToEnd();
-                            ResponseRoot<object> responsenModel = ObjectExtensions.JsonDeserializeObject<ResponseRoot<object>>(sContent);
+                            ResponseRoot<object> responsenModel = null;
+                            try
+                            {
+                                responsenModel = ObjectExtensions.JsonDeserializeObject<ResponseRoot<object>>(sContent);
+                            }
+                            catch (Newtonsoft.Json.JsonException)
+                            {
+                            }
+                            if (responsenModel == null)
+                            {
+                                result.SetError(ex.Message);
+                                return result;
+                            }
                             result.SetError("");
                             result.Data = responsenModel.Response.StatusCode;
                         }
@@ -1558,7 +1570,19 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
                         using (var reader = new StreamReader(data))
                         {
                             string sContent = reader.ReadToEnd();
-                            ResponseRoot<object> responsenModel = ObjectExtensions.JsonDeserializeObject<ResponseRoot<object>>(sContent);
+                            ResponseRoot<object> responsenModel = null;
+                            try
+                            {
+                                responsenModel = ObjectExtensions.JsonDeserializeObject<ResponseRoot<object>>(sContent);
+                            }
+                            catch (Newtonsoft.Json.JsonException)
+                            {
+                            }
+                            if (responsenModel == null)
+                            {
+                                result.SetError(ex.Message);
+                                return result;
+                            }
                             result.SetError("");
                             result.Data = responsenModel.Response.StatusCode;
                         }
