@@ -151,9 +151,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
 
             try
             {
-                HttpClient httpClient = new HttpClient();
-
                 string sUrl = string.Format("http://{0}/LAPI/V1.0/System/Private/CustomizeCfg", _strIP);
+                HttpClient httpClient = new HttpClient(new HttpClientHandler { Credentials = CreateAuthenticateValue(sUrl, this._userName, this._pwd) });
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 HttpResponseMessage response = httpClient.DeleteAsync(sUrl).Result;
@@ -1163,9 +1162,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
 
             try
             {
-                HttpClient httpClient = new HttpClient();
-
                 string sUrl = string.Format("http://{0}/LAPI/V1.0/System/AudioFile/{1}", _strIP, id);
+                HttpClient httpClient = new HttpClient(new HttpClientHandler { Credentials = CreateAuthenticateValue(sUrl, this._userName, this._pwd) });
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 HttpResponseMessage response = httpClient.DeleteAsync(sUrl).Result;
@@ -1203,9 +1201,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
 
             try
             {
-                HttpClient httpClient = new HttpClient();
-
                 string sUrl = string.Format("http://{0}/LAPI/V1.0/System/AudioFile", _strIP);
+                HttpClient httpClient = new HttpClient(new HttpClientHandler { Credentials = CreateAuthenticateValue(sUrl, this._userName, this._pwd) });
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 HttpResponseMessage response = httpClient.DeleteAsync(sUrl).Result;
@@ -1313,9 +1310,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
 
             try
             {
-                HttpClient httpClient = new HttpClient();
-
                 string sUrl = string.Format("http://{0}/LAPI/V1.0/Media/ImportFile", _strIP);
+                HttpClient httpClient = new HttpClient(new HttpClientHandler { Credentials = CreateAuthenticateValue(sUrl, this._userName, this._pwd) });
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 HttpResponseMessage response = httpClient.DeleteAsync(sUrl).Result;
@@ -1847,9 +1843,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
 
             try
             {
-                HttpClient httpClient = new HttpClient();
-
                 string sUrl = string.Format("http://{0}/LAPI/V1.0/System/IspImageFile", _strIP);
+                HttpClient httpClient = new HttpClient(new HttpClientHandler { Credentials = CreateAuthenticateValue(sUrl, this._userName, this._pwd) });
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 HttpResponseMessage response = httpClient.DeleteAsync(sUrl).Result;
