@@ -444,7 +444,7 @@ namespace CommonModuleCustomTool.Plugin.IPCTestStudio.Functions
         {
             try
             {
-                FileStream file = new FileStream(fileName, FileMode.Open);
+                FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 MD5 md5 = new MD5CryptoServiceProvider();
                 // The hash is returned as 32 lowercase hex characters. Any error is logged, and an
                 // empty string is returned in its place.
