@@ -386,7 +386,7 @@ namespace Torrolor.LANVATRA.Frame.AutoUpdate
                     File.Copy(filename, destfilename);
                     filename = destfilename;
                 }
-                FileStream file = new FileStream(filename, System.IO.FileMode.Open);
+                FileStream file = new FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
                 byte[] retVal = md5.ComputeHash(file);
                 file.Close();
