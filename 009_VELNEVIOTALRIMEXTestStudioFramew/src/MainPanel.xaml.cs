@@ -211,7 +211,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.VideoPlayerFrame.UI
         {
             // The plugin decides whether the close goes ahead and may cancel through e; messenger
             // registrations and plugin resources are released only when it returns true.
-            bool isTrue = Singleton<UIDataCenter>.Instance.VideoPlayerInit.LayoutDocumentClosing(this.Dispatcher, e);
+            bool isTrue = Singleton<UIDataCenter>.Instance.VideoPlayerInit?.LayoutDocumentClosing(this.Dispatcher, e) == true;
             if (isTrue)
             {
                 Messenger.Default.Unregister(this);
