@@ -106,6 +106,60 @@ namespace FactoryTestTool.Tests.TestStudio
         }
 
         [Fact]
+        public void CapabilityChecksOnAMissingCapabilityAreFalseAndARepeatedInitAddsNoDuplicates()
+        {
+            using (var camera = StartCamera("/LAPI/V1.0/System/Customized/Capabilities"))
+            {
+                // LED boards 2 and 3; no OSD info types and no metering modes.
+                Seed(camera, "/LAPI/V1.0/System/Customized/Capabilities", new { LedCapacity = "2,3" });
+                var led = new LedTypeCaps();
+                led.InitSource(camera.Address);
+                led.InitSource(camera.Address);
+                Assert.Equal(new[] { 2, 3 }, led.LedTypeCapability.ConvertAll(x => x.Id));
+
+                var osd = new OSDInfoCaps();
+                osd.InitSource(camera.Address);
+                Assert.False(osd.CheckOSDInfoTypeCapsById(2));
+                Assert.False(osd.CheckOSDInfoTypeCapsByName("时间"));
+                var metering = new MeteringCaps();
+                metering.InitSource(camera.Address);
+                Assert.False(metering.CheckMeteringCapsById(0));
+            }
+        }
+
+        [Fact]
+        public void DeleteCallsLogInLikeTheOtherCalls()
+        {
+            // Basic login: Mono's HttpClient fails on the Digest answer (invalid IL in its hash helper).
+            using (var camera = Loopback.StartCamera(User, Password, new JObject(), new[] { "/LAPI/V1.0/Demo/Equipment/DelAudioFile", "/LAPI/V1.0/System/Private/CustomizeCfg" }, "Basic"))
+            {
+                var audio = new ACSLapiHelper(camera.Address, User, Password).DeleteAudioFile();
+                Assert.True(audio.Result, audio.Message);
+                var config = new IPCLapiHelper(camera.Address, User, Password).DeleteConfigureFile();
+                Assert.True(config.Result, config.Message);
+            }
+        }
+
+        [Fact]
+        public void FileCopyIntoTheFolderTheFileIsInKeepsTheFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string file = Path.Combine(dir, "a.bin");
+                File.WriteAllText(file, "data");
+                // The folder is given without a trailing separator.
+                Assert.True(Singleton<CommonFunctionHelper>.Instance.FileCopy(file, dir));
+                Assert.Equal("data", File.ReadAllText(file));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void CapabilityReadFailureThrows()
         {
             using (var camera = StartCamera("/LAPI/V1.0/System/DeviceInfo"))
