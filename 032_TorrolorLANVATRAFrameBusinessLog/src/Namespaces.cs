@@ -1,4 +1,4 @@
-// Some files import these namespaces without taking any type from them (012 InputForm.7,
+// Some files import these namespaces without taking any type from them (012 InputForm.CaseInfoDetail,
 // 015 LabelHelper); each holds one internal placeholder so the namespace exists.
 namespace Torrolor.LANVATRA.Frame.BusinessLogic.PreProcessing
 {
