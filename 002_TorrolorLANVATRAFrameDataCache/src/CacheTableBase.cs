@@ -128,7 +128,7 @@ namespace Torrolor.LANVATRA.Frame.DataCache
                     {
                         //生成对象副本并更新
                         var tmpModel = msg.Clone<TModel>();
-                        (tmpModel as TModel).UnpackValue(msg);
+                        tmpModel.UnpackValue(msg);
                         //保存数据
                         tmpModel.UpdatePrimaryKey();
                         tmpModel.UpdateType = UpdateType.Inserted;

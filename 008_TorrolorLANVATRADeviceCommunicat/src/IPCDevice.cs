@@ -1141,15 +1141,15 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV1
                     System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof (IPCStructs.IMOS_MW_PTZ_ABSZOOM_S));
 
 
-            pstPtzZoom->fPtzZoomSpeed = (float) fPtzZoomSpeed;
-            pstPtzZoom->fPtzZoomNum = (float) fPtzZoomNum;
+            pstPtzZoom->fPtzZoomSpeed = fPtzZoomSpeed;
+            pstPtzZoom->fPtzZoomNum = fPtzZoomNum;
             var pstPtzPosition =
                 (IPCStructs.IMOS_MW_PTZ_ABSPOSITION_S*)
                     System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof (IPCStructs.IMOS_MW_PTZ_ABSPOSITION_S));
 
-            pstPtzPosition->fLatitude = (float) fLatitude;
-            pstPtzPosition->fLongitude = (float) fLongitude;
-            pstPtzPosition->fMoveSpeed = (float) fMoveSpeed;
+            pstPtzPosition->fLatitude = fLatitude;
+            pstPtzPosition->fLongitude = fLongitude;
+            pstPtzPosition->fMoveSpeed = fMoveSpeed;
 
             // Sends zoom and position together on channel 0.
             uint bu = IMOS_MW_PTZAbsoluteMove(pcUserID, 0, pstPtzZoom, pstPtzPosition);

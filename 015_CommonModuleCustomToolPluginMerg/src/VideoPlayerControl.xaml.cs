@@ -59,7 +59,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
             if (isMouseDown)//如果鼠标左键是按下状态才进行鼠标移动处理   
             {
                 //水平限制
-                int curLeft = la.Left + (int)(e.X - mouseOffset.X);
+                int curLeft = la.Left + (e.X - mouseOffset.X);
                 // Clamp so the label stays inside the picture box. Example: width 800, label 120,
                 // curLeft 700 becomes 680.
                 if (curLeft + la.Width > PictureBox.Width)
@@ -72,7 +72,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                 }
 
                 //垂直限制
-                int curTop = la.Top + (int)(e.Y - mouseOffset.Y);
+                int curTop = la.Top + (e.Y - mouseOffset.Y);
                 // Same clamp vertically. If the label is taller than the picture box, the result
                 // is negative and the top check does not run again.
                 if (curTop + la.Height > PictureBox.Height)

@@ -294,7 +294,7 @@ namespace Torrolor.LANVATRA.Common.Port
             }
             else
             {
-                this.m_SerialPort.BaudRate = (int)_portparam.BautRate;
+                this.m_SerialPort.BaudRate = _portparam.BautRate;
             }
 
             if (_portparam.ByteSize == 0)
@@ -303,7 +303,7 @@ namespace Torrolor.LANVATRA.Common.Port
             }
             else
             {
-                this.m_SerialPort.DataBits = (int)_portparam.ByteSize;
+                this.m_SerialPort.DataBits = _portparam.ByteSize;
             }
 
             //8192文件输出缓冲区字节大小

@@ -107,9 +107,9 @@ namespace NVRModuleCustomTool.Plugin.TestStudio
 
             // The port factories are handed to GlobalUnit as delegates, so shared code can open
             // serial and telnet ports through this panel's OutputControl.
-            this.GlobalFunction.CreateBitDataSerialDelgate = (Func<Torrolor.VELNEVIO.PortWrapper.PortParam, VELNEVIO.ATSProject.Common.Port.IDllATSPort>)this.OutputControl.CreateBitDataSerial;
-            this.GlobalFunction.CreateStringSerialDelgate = (Func<Torrolor.VELNEVIO.PortWrapper.PortParam, VELNEVIO.ATSProject.Common.Port.IDllATSPort>)this.OutputControl.CreateStringSerial;
-            this.GlobalFunction.CreateTelnelDelgate = (Func<string, int, string, VELNEVIO.ATSProject.Common.Port.IDllATSPort>)this.OutputControl.CreateTelnel;
+            this.GlobalFunction.CreateBitDataSerialDelgate = this.OutputControl.CreateBitDataSerial;
+            this.GlobalFunction.CreateStringSerialDelgate = this.OutputControl.CreateStringSerial;
+            this.GlobalFunction.CreateTelnelDelgate = this.OutputControl.CreateTelnel;
 
             this.OutputControl.ConfoundThePortString = true;
 

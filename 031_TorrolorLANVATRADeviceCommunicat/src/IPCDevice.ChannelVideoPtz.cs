@@ -97,7 +97,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
                 {
                     // The SDK reports success as 1; only then is the stored handle cleared, so a
                     // failed stop keeps the handle and a later call can retry it.
-                    nResult = NETDEVSDK.NETDEV_StopRealPlay((IntPtr)KeyValuePairs[url]);
+                    nResult = NETDEVSDK.NETDEV_StopRealPlay(KeyValuePairs[url]);
                     if (1 == nResult)
                         KeyValuePairs[url] = IntPtr.Zero;
                     else
@@ -464,7 +464,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
                 // on lookup and ends up in the catch block.
                 if (KeyValuePairs[url] != IntPtr.Zero)
                 {
-                    int nResult = NETDEVSDK.NETDEV_CapturePicture((IntPtr)KeyValuePairs[url], szFileName, emType);
+                    int nResult = NETDEVSDK.NETDEV_CapturePicture(KeyValuePairs[url], szFileName, emType);
                     // As with the stop call, 1 means success; any other value is turned into an
                     // error through NETDEV_GetLastError.
                     if (1 != nResult)

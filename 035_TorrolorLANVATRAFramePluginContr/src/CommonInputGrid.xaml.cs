@@ -506,7 +506,7 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                         // On failure, focus stays on the same control so the user can correct it.
                         if (error)
                         {
-                            (this.listControlName[i] as Control).Focus();
+                            this.listControlName[i].Focus();
                             return;
                         }
                         else
@@ -517,7 +517,7 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                             // validated instead.
                             if (i + 2 < this.listControlName.Count)
                             {
-                                (this.listControlName[i + 2] as Control).Focus();
+                                this.listControlName[i + 2].Focus();
                                 return;
                             }
 

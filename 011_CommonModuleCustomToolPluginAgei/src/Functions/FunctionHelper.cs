@@ -148,7 +148,7 @@ namespace CommonModuleCustomTool.Plugin.Ageing.Functions
                 if (!this.GlobalInstance.DeviceList.Select(x => x.IP).ToList().Contains(deviceInfo.szDevAddr) && deviceInfo.szDevSerailNum.Count() == 20)
                 {
                     //添加设备id
-                    DeviceModel deviceModel = new DeviceModel(deviceInfo.szDevAddr, (int)deviceInfo.dwDevPort, deviceInfo.szDevName, deviceInfo.szDevSerailNum, deviceInfo.szDevMac.ToUpper());
+                    DeviceModel deviceModel = new DeviceModel(deviceInfo.szDevAddr, deviceInfo.dwDevPort, deviceInfo.szDevName, deviceInfo.szDevSerailNum, deviceInfo.szDevMac.ToUpper());
                     // Ids are 1-based from the list size, so the third accepted device gets Id 3,
                     // which also serves as the "found so far" count in the log line.
                     deviceModel.Id = this.GlobalInstance.DeviceList.Count + 1;

@@ -183,8 +183,8 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
             // Is64BitProcess decides which variant is loaded.
             AlgoZipBase zipBase =
                 Environment.Is64BitProcess ?
-                (AlgoZipBase)new AlgoZipFunc64() :
-                (AlgoZipBase)new AlgoZipFunc32();
+                new AlgoZipFunc64() :
+                new AlgoZipFunc32();
 
             zipBase.Init();
             // The package is decrypted into the temp folder under its own file name and then
@@ -247,8 +247,8 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
             {
                 AlgoZipBase zipBase =
                 Environment.Is64BitProcess ?
-                (AlgoZipBase)new AlgoZipFunc64() :
-                (AlgoZipBase)new AlgoZipFunc32();
+                new AlgoZipFunc64() :
+                new AlgoZipFunc32();
 
                 zipBase.Init();
 

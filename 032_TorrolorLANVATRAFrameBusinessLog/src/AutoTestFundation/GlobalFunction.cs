@@ -528,7 +528,7 @@ namespace Torrolor.LANVATRA.Frame.BusinessLogic.AutoTestFundation
         /// </summary>
         /// <param name="uutId"></param>
         /// <returns></returns>
-        public UUTFunction GetUUTFunctionById(int uutId) => (UUTFunction)GetUUTControlerById(uutId);
+        public UUTFunction GetUUTFunctionById(int uutId) => GetUUTControlerById(uutId);
 
         /// <summary>
         /// 获取UUT的个数

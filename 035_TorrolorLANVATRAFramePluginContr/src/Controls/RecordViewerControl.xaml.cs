@@ -302,7 +302,7 @@ namespace Torrolor.LANVATRA.Frame.PluginControls.Controls
 
 		public static readonly DependencyProperty TASK_CODEProperty = DependencyProperty.Register("TASK_CODE", typeof(string), typeof(RecordViewerControl), new PropertyMetadata(string.Empty));
 
-		public static readonly DependencyProperty ResultControlProperty = DependencyProperty.Register("ResultControl", typeof(Control), typeof(RecordViewerControl), new PropertyMetadata((PropertyChangedCallback)null));
+		public static readonly DependencyProperty ResultControlProperty = DependencyProperty.Register("ResultControl", typeof(Control), typeof(RecordViewerControl), new PropertyMetadata(null));
 
 		private Result1Panel result1Panel = new Result1Panel();
 

@@ -82,7 +82,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
                 info = new FileInfo(fileName);
                 if (info != null && info.Exists)
                 {
-                    length = Math.Ceiling((double)((double)info.Length / 1024.0));
+                    length = Math.Ceiling((double)info.Length / 1024.0);
                 }
                 else
                 {

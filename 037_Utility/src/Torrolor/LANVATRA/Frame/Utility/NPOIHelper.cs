@@ -22,7 +22,7 @@ namespace Torrolor.LANVATRA.Frame.Utility
             {
                 using (var stream = File.OpenRead(path))
                 {
-                    workbook = IsXlsx(path) ? (IWorkbook)new XSSFWorkbook(stream) : new HSSFWorkbook(stream);
+                    workbook = IsXlsx(path) ? new XSSFWorkbook(stream) : new HSSFWorkbook(stream);
                 }
             }
             else
@@ -73,7 +73,7 @@ namespace Torrolor.LANVATRA.Frame.Utility
 
         private static IWorkbook CreateWorkbook(string path)
         {
-            return IsXlsx(path) ? (IWorkbook)new XSSFWorkbook() : new HSSFWorkbook();
+            return IsXlsx(path) ? new XSSFWorkbook() : new HSSFWorkbook();
         }
 
         private static void Save(IWorkbook workbook, string path)
