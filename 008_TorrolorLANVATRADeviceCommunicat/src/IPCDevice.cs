@@ -1317,8 +1317,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV1
             // holds, which is 0 after zeroing unless the device wrote it.
             IMOS_MW_EquipmentTestProcess(pcUserID, pstEquipmentMsg);
 
-            uint ResultNum = pstEquipmentMsg->ucMsgData;
-            return ResultNum;
+            return pstEquipmentMsg->ucMsgData;
         }
 
         #endregion

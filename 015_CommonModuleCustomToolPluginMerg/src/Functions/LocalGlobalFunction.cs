@@ -50,8 +50,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Functions
         public T GetUUTControlerById(int uutId)
         {
             CreateUUTControler(uutId);
-            T testUnit = this.UUTControlers.Where(x => x.UUTId == uutId).FirstOrDefault();
-            return testUnit;
+            return this.UUTControlers.Where(x => x.UUTId == uutId).FirstOrDefault();
         }
 
         public void RemoveControlerById(int uutId)

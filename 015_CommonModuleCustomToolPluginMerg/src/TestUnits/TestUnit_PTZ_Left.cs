@@ -38,8 +38,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
             {
                 // Must equal TestItem.PTZLeftTest and the TestBusiness TestName, since steps are
                 // matched by this text.
-                string _testname = "云台测试-向左";
-                return _testname;
+                return "云台测试-向左";
             }
         }
 
@@ -47,8 +46,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
         {
             get
             {
-                string _testdesc = "";
-                return _testdesc;
+                return "";
             }
         }
 

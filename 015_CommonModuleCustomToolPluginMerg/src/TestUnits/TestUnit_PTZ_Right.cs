@@ -38,8 +38,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
             {
                 // Must equal TestItem.PTZRightTest and the TestBusiness TestName, since steps are
                 // matched by this text.
-                string _testname = "云台测试-向右";
-                return _testname;
+                return "云台测试-向右";
             }
         }
 
@@ -47,8 +46,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.TestUnits
         {
             get
             {
-                string _testdesc = "";
-                return _testdesc;
+                return "";
             }
         }
 

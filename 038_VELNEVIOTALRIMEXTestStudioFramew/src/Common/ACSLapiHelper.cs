@@ -340,8 +340,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
                         using (MemoryStream mms = new MemoryStream())
                         {
                             stm.CopyTo(mms);
-                            string sreslut = Encoding.UTF8.GetString(mms.ToArray());
-                            return sreslut;
+                            return Encoding.UTF8.GetString(mms.ToArray());
                         }
                     }
                 }

@@ -45,8 +45,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
             {
                 throw new KernelException("程序集" + dllpath + "找不到Key为【" + key + "】的测试项");
             }
-            BaseTestUnit unit = test.Clone();
-            return unit;
+            return test.Clone();
         }
         public Tuple<bool, string, string, string> GetResolution(string fileName)
         {

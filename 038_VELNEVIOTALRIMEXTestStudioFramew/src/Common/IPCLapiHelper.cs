@@ -3032,8 +3032,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.BL.Common
                         using (MemoryStream msReadStream = new MemoryStream())
                         {
                             strResponseStream.CopyTo(msReadStream);
-                            string sContent = Encoding.UTF8.GetString(msReadStream.ToArray());
-                            return sContent;
+                            return Encoding.UTF8.GetString(msReadStream.ToArray());
                         }
                     }
                 }
