@@ -92,7 +92,7 @@ public partial class IPCDevice : IIPCDevice
 		_userName = userName;
 		_pwd = pwd;
 		ResultModel<string> resultModel = new ResultModel<string>();
-		int num = 80;
+		int port = 80;
 		try
 		{
 			// Any open preview and every URL-based stream are stopped, and the session is logged
@@ -112,41 +112,41 @@ public partial class IPCDevice : IIPCDevice
 			KeyValuePairs.Clear();
 			NETDEV_DEVICE_INFO_S deviceInfo = default(NETDEV_DEVICE_INFO_S);
 			// The port is fixed at 80 and passed as a short, as the SDK signature requires.
-			m_lpDevHandle = NETDEVSDK.NETDEV_Login(strIP, (short)num, userName, pwd, ref deviceInfo);
+			m_lpDevHandle = NETDEVSDK.NETDEV_Login(strIP, (short)port, userName, pwd, ref deviceInfo);
 			if (m_lpDevHandle == IntPtr.Zero)
 			{
 				resultModel.SetError(((ErrorInfo)NETDEVSDK.NETDEV_GetLastError()).ToString());
 			}
 			else
 			{
-				int num2 = 32;
-				IntPtr intPtr = default(IntPtr);
-				// The buffer holds 32 channel records, matching num2. num2 goes in as the capacity
+				int channelCount = 32;
+				IntPtr channelBuffer = default(IntPtr);
+				// The buffer holds 32 channel records, matching channelCount. channelCount goes in as the capacity
 				// and comes back as the number of records actually written.
-				intPtr = Marshal.AllocHGlobal(32 * Marshal.SizeOf(typeof(NETDEV_VIDEO_CHL_DETAIL_INFO_S)));
-				int num3 = NETDEVSDK.NETDEV_QueryVideoChlDetailList(m_lpDevHandle, ref num2, intPtr);
-				if (num3 == 1)
+				channelBuffer = Marshal.AllocHGlobal(32 * Marshal.SizeOf(typeof(NETDEV_VIDEO_CHL_DETAIL_INFO_S)));
+				int queryResult = NETDEVSDK.NETDEV_QueryVideoChlDetailList(m_lpDevHandle, ref channelCount, channelBuffer);
+				if (queryResult == 1)
 				{
-					for (int i = 0; i < num2; i++)
+					for (int i = 0; i < channelCount; i++)
 					{
 						IntPtr ptr = IntPtr.Zero;
 						// Each record is found by stepping SizeOf(record) * i bytes from the
 						// buffer start. The pointer width follows the process bitness, so with a
 						// record size of 100 bytes, record 3 starts at byte offset 300.
-						ptr = (NETDEVSDK.Is64Bit ? new IntPtr(intPtr.ToInt64() + Marshal.SizeOf(typeof(NETDEV_VIDEO_CHL_DETAIL_INFO_S)) * i) : new IntPtr(intPtr.ToInt32() + Marshal.SizeOf(typeof(NETDEV_VIDEO_CHL_DETAIL_INFO_S)) * i));
-						NETDEV_VIDEO_CHL_DETAIL_INFO_S nETDEV_VIDEO_CHL_DETAIL_INFO_S = (NETDEV_VIDEO_CHL_DETAIL_INFO_S)Marshal.PtrToStructure(ptr, typeof(NETDEV_VIDEO_CHL_DETAIL_INFO_S));
+						ptr = (NETDEVSDK.Is64Bit ? new IntPtr(channelBuffer.ToInt64() + Marshal.SizeOf(typeof(NETDEV_VIDEO_CHL_DETAIL_INFO_S)) * i) : new IntPtr(channelBuffer.ToInt32() + Marshal.SizeOf(typeof(NETDEV_VIDEO_CHL_DETAIL_INFO_S)) * i));
+						NETDEV_VIDEO_CHL_DETAIL_INFO_S channelInfo = (NETDEV_VIDEO_CHL_DETAIL_INFO_S)Marshal.PtrToStructure(ptr, typeof(NETDEV_VIDEO_CHL_DETAIL_INFO_S));
 						// Every record with status 1 overwrites the channel ID, so the last active
 						// channel in the list wins. If none is active, or the query fails,
 						// m_lChannelID keeps its previous value, which starts at 1.
-						if (nETDEV_VIDEO_CHL_DETAIL_INFO_S.enStatus == 1)
+						if (channelInfo.enStatus == 1)
 						{
-							m_lChannelID = nETDEV_VIDEO_CHL_DETAIL_INFO_S.dwChannelID;
+							m_lChannelID = channelInfo.dwChannelID;
 						}
 					}
 				}
 				// The buffer is freed whether or not the query succeeded. If anything between
 				// allocation and this line throws, the catch block returns without freeing it.
-				Marshal.FreeHGlobal(intPtr);
+				Marshal.FreeHGlobal(channelBuffer);
 				// The PTZ speed is reset to 5 on every successful login.
 				m_dwPtzSpeed = 5;
 				resultModel.SetData("");
@@ -203,7 +203,7 @@ public partial class IPCDevice : IIPCDevice
 	public ResultModel<string> Logout()
 	{
 		ResultModel<string> resultModel = new ResultModel<string>();
-		int num = 0;
+		int nResult = 0;
 		try
 		{
 			// With no session, this returns an error instead of calling the SDK.
@@ -212,8 +212,8 @@ public partial class IPCDevice : IIPCDevice
 				resultModel.SetError("空指针");
 				return resultModel;
 			}
-			num = NETDEVSDK.NETDEV_Logout(m_lpDevHandle);
-			if (1 != num)
+			nResult = NETDEVSDK.NETDEV_Logout(m_lpDevHandle);
+			if (1 != nResult)
 			{
 				resultModel.SetError(((ErrorInfo)NETDEVSDK.NETDEV_GetLastError()).ToString());
 			}
@@ -299,8 +299,8 @@ public partial class IPCDevice : IIPCDevice
 					// The decode callback can only be attached once a real-play handle exists. If
 					// attaching fails, the preview is left running but the result reports an
 					// error.
-					int num = NETDEVSDK.NETDEV_SetPlayDecodeVideoCB(m_lpRealHandle, callBack, 1, (IntPtr)0);
-					if (1 != num)
+					int nResult = NETDEVSDK.NETDEV_SetPlayDecodeVideoCB(m_lpRealHandle, callBack, 1, (IntPtr)0);
+					if (1 != nResult)
 					{
 						resultModel.SetError(((ErrorInfo)NETDEVSDK.NETDEV_GetLastError()).ToString());
 						return resultModel;
@@ -327,8 +327,8 @@ public partial class IPCDevice : IIPCDevice
 			// With no preview running, the result comes back with neither data nor an error set.
 			if (m_lpRealHandle != IntPtr.Zero)
 			{
-				int num = NETDEVSDK.NETDEV_SetPictureFluency(m_lpRealHandle, dwFluency);
-				if (1 != num)
+				int nResult = NETDEVSDK.NETDEV_SetPictureFluency(m_lpRealHandle, dwFluency);
+				if (1 != nResult)
 				{
 					resultModel.SetError(((ErrorInfo)NETDEVSDK.NETDEV_GetLastError()).ToString());
 				}
@@ -361,8 +361,8 @@ public partial class IPCDevice : IIPCDevice
 			// an error.
 			if (m_lpRealHandle != IntPtr.Zero)
 			{
-				int num = NETDEVSDK.NETDEV_CapturePicture(m_lpRealHandle, buffer, dwPicFormat);
-				if (1 != num)
+				int nResult = NETDEVSDK.NETDEV_CapturePicture(m_lpRealHandle, buffer, dwPicFormat);
+				if (1 != nResult)
 				{
 					resultModel.SetError(((ErrorInfo)NETDEVSDK.NETDEV_GetLastError()).ToString());
 				}
@@ -395,13 +395,13 @@ public partial class IPCDevice : IIPCDevice
 		ResultModel<string> resultModel = new ResultModel<string>();
 		try
 		{
-			int num = 0;
+			int nResult = 0;
 			// Having no preview counts as success. The handle is cleared only when the SDK
 			// confirms the stop, so a failed stop can be retried.
 			if (m_lpRealHandle != IntPtr.Zero)
 			{
-				num = NETDEVSDK.NETDEV_StopRealPlay(m_lpRealHandle);
-				if (1 == num)
+				nResult = NETDEVSDK.NETDEV_StopRealPlay(m_lpRealHandle);
+				if (1 == nResult)
 				{
 					m_lpRealHandle = IntPtr.Zero;
 				}
@@ -430,8 +430,8 @@ public partial class IPCDevice : IIPCDevice
 		{
 			// The current preview handle is passed even when it is zero, and the SDK's return code
 			// decides the result.
-			int num = NETDEVSDK.NETDEV_OpenSound(m_lpRealHandle);
-			if (1 != num)
+			int nResult = NETDEVSDK.NETDEV_OpenSound(m_lpRealHandle);
+			if (1 != nResult)
 			{
 				resultModel.SetError(((ErrorInfo)NETDEVSDK.NETDEV_GetLastError()).ToString());
 			}
@@ -455,8 +455,8 @@ public partial class IPCDevice : IIPCDevice
 		ResultModel<string> resultModel = new ResultModel<string>();
 		try
 		{
-			int num = NETDEVSDK.NETDEV_CloseSound(m_lpRealHandle);
-			if (1 != num)
+			int nResult = NETDEVSDK.NETDEV_CloseSound(m_lpRealHandle);
+			if (1 != nResult)
 			{
 				resultModel.SetError(((ErrorInfo)NETDEVSDK.NETDEV_GetLastError()).ToString());
 			}
