@@ -22,7 +22,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
         /// </summary>
         private sealed class FormState
         {
-            public DeviceConnectContext ispPanel;
+            public DeviceConnectContext connectContext;
             public List<CommonInputResult> resultList;
             public IPCLapiHelper lapiHelper;
             public CapabilityFunctionHelper capabilityFunctionHelper;

@@ -37,7 +37,7 @@ namespace CommonModuleCustomTool.Plugin.IPCConfigEditor
                     // One FormState carries all values read from the device, so that callbacks
                     // queued later on the dispatcher find the data they need.
                     FormState formState = new FormState();
-                    formState.ispPanel = this;
+                    formState.connectContext = this;
                     // The ping waits 500 ms. If it fails, the method returns before IsConnected is
                     // set and before any device call. The finally block still runs, so the page
                     // leaves its loading state.
