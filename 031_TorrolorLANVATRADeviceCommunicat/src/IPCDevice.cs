@@ -673,7 +673,7 @@ public partial class IPCDevice : IIPCDevice
 		string text = string.Empty;
 		string content = string.Empty;
 		ResultModel<OSDContentInfo> osdInfo;
-		OSDContentInfo Service;
+		OSDContentInfo osdContent;
 		string url;
 		string JsonstrData;
 		try
@@ -687,20 +687,20 @@ public partial class IPCDevice : IIPCDevice
 				resultModel.SetError(osdInfo.Message);
 				return resultModel;
 			}
-			Service = osdInfo.Data;
-			if (Service == null)
+			osdContent = osdInfo.Data;
+			if (osdContent == null)
 			{
 				resultModel.SetError("OSDContentInfo对象为null");
 				return resultModel;
 			}
 			// A null ContentList throws here, and the catch block turns that into an error result.
-			Service.ContentList.ForEach(delegate(ContentList x)
+			osdContent.ContentList.ForEach(delegate(ContentList x)
 			{
 				x.Enabled = 0;
 			});
 			_outputmsg?.OutputMsgToDlg("*******************************************************************************", ColorType.Gray);
 			url = $"http://{_strIP}/LAPI/V1.0/Channels/{0}/Media/OSDs/Contents";
-			JsonstrData = Service.ToJson();
+			JsonstrData = osdContent.ToJson();
 			text = WebApiFunc.Request(url, _userName, _pwd, "PUT", JsonstrData, contentType, out content, _outputmsg);
 			// An empty response is reported together with whatever detail the request wrote to
 			// content.
