@@ -137,10 +137,12 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
         public DelegateCommand StartDelegateCommand
         {
             // Each read returns a new command; the step body runs under TestUnitLock so only one
-            // step per station starts at a time.
+            // step per station starts at a time. It waits for the lock on a worker: the UI thread
+            // waiting there would deadlock with StartTestByIndex4ManualToAuto, whose task invokes
+            // the dispatcher while the lock is held.
             get
             {
-                return new DelegateCommand(() =>
+                return new DelegateCommand(() => System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     lock (GlobalInstance.TestUnitLock)
                     {
@@ -257,7 +259,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                     }
 
 
-                }, () =>
+                }), () =>
                {
                    // The button can be pressed only while no test from it is running.
                    return !this.TestingFlag;
