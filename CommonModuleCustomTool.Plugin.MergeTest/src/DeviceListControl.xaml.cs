@@ -400,10 +400,15 @@ namespace CommonModuleCustomTool.Plugin.MergeTest
                _uut_Select.Remarks.Equals("升级后重启") ||
                _uut_Select.Remarks.Equals("测试中..."))
                 {
+                    MessageBoxResult result = MessageBoxResult.Cancel;
                     this.WPFDispatcherInvoke(() =>
                     {
-                        MessageLightDialog.ShowTip($"当前设备{_uut_Select.Remarks},请确认是否需要移除", "提示", MessageBoxButton.OKCancel, false, null);
+                        result = MessageLightDialog.ShowTip($"当前设备{_uut_Select.Remarks},请确认是否需要移除", "提示", MessageBoxButton.OKCancel, false, null);
                     });
+                    if (result != MessageBoxResult.OK)
+                    {
+                        return;
+                    }
                 }
                 this.WPFDispatcherInvoke(() =>
                 {
