@@ -118,9 +118,12 @@ namespace CommonModuleCustomTool.Plugin.Ageing.Functions
                     new CommonInputWindowModel("异常时间（低于平均时间几分钟）", CommonInputWindowControlType.ComboBox,"30",strintList,true),
                 };
                 commonInputDialog.InitSource(dataModel, true);                
-                // The dialog result is ignored and the values are not copied into Global, so this
-                // returns true even on cancel.
-                commonInputDialog.ShowDialog();
+                if (commonInputDialog.ShowDialog() != true)
+                {
+                    return new Tuple<bool, string>(false, null);
+                }
+                GlobalInstance.PCIP = commonInputDialog.ResultList.Where(x => x.Key.Equals("计算机IP")).FirstOrDefault().Value;
+                GlobalInstance.ExceptionTime = commonInputDialog.ResultList.Where(x => x.Key.Equals("异常时间（低于平均时间几分钟）")).FirstOrDefault().Value;
                 return new Tuple<bool, string>(true, string.Empty);
             }
             catch (Exception ex)

@@ -86,7 +86,7 @@ namespace CommonModuleCustomTool.Plugin.Ageing.Functions
         /// </summary>
         public bool IsImportCustomFile { get; set; } = false;
         /// <summary>
-        /// Not written by FunctionHelper.ConfigDialog; stays null unless set elsewhere.
+        /// Set by FunctionHelper.ConfigDialog on OK and by the start/search commands from the saved config.
         /// </summary>
         public string ExceptionTime { get; set; } 
 
