@@ -122,7 +122,7 @@ namespace Torrolor.LANVATRA.Frame.Utility
                 oSMTP = new SmtpClient();
                 oSMTP.Port = Port;
                 oSMTP.UseDefaultCredentials = false;
-                oSMTP.EnableSsl = false;
+                oSMTP.EnableSsl = true;
                 var crd = new System.Net.NetworkCredential(FromPerson, Code);
                 oSMTP.Credentials = crd.GetCredential(Host, Port, "NTLM");
                 oSMTP.DeliveryMethod = SmtpDeliveryMethod.Network;
