@@ -195,7 +195,7 @@ namespace Torrolor.LANVATRA.Frame.AutoUpdate
                     {
                         string folderUrl = GetFolderUrl(item);
                         folderName = Path.Combine(SystemBinUrl, TEMPFOLDERNAME) + (string.IsNullOrEmpty(folderUrl) ? "" : folderUrl);
-                        string filename = Path.Combine(SystemBinUrl, item.FileFullName);
+                        string filename = Path.Combine(folderName, item.FileName);
                         if (File.Exists(filename))//如果temp目录下存在同名文件，先删除掉，保证下载无误
                         {
                             File.Delete(filename);
@@ -208,6 +208,8 @@ namespace Torrolor.LANVATRA.Frame.AutoUpdate
                         {
                             downloadFileList.Remove(item);
                         }
+                        //与其他文件一样经MD5校验后再替换
+                        shouldReplaceList.Add(item);
                         DownloadFileCompleted?.Invoke(this, EventArgs.Empty);
                     }
                 }

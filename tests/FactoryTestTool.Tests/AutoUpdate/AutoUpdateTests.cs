@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -91,6 +92,30 @@ namespace FactoryTestTool.Tests.AutoUpdate
 			var refused = Assert.Throws<KernelException>(() => management.StartDownload());
 			Assert.Contains("MD5", refused.Message);
 			Assert.False(File.Exists(Path.Combine(program, "Torrolor.LANVATRA", "Changed.dll.updateFile")));
+		}
+
+		[Fact]
+		public void TheUpgradeAgentIsStagedOnlyOnceItsMd5Matches()
+		{
+			string agent = Path.Combine("Torrolor.LANVATRA", "SystemUpgradeAgent.exe");
+			File.WriteAllText(Path.Combine(published, agent), "new agent");
+			File.WriteAllText(Path.Combine(program, agent), "old agent");
+			XDocument document = GetXml();
+			XElement element = document.Root.Elements("file").Single(x => x.Attribute("path").Value.EndsWith("SystemUpgradeAgent.exe"));
+			string md5 = element.Attribute("md5").Value;
+			element.Attribute("md5").Value = new string('0', 32);
+
+			var management = new AutoUpdateManagement(string.Empty, "127.0.0.1", port.ToString());
+			management.Init(document);
+			management.CheckUpdateFiles(new List<string> { "Changed.dll" });
+			Assert.Contains("MD5", Assert.Throws<KernelException>(() => management.StartDownload()).Message);
+			Assert.Equal("old agent", File.ReadAllText(Path.Combine(program, agent)));
+
+			element.Attribute("md5").Value = md5;
+			management.Init(document);
+			management.CheckUpdateFiles(new List<string> { "Changed.dll" });
+			Assert.True(management.StartDownload());
+			Assert.Equal("new agent", File.ReadAllText(Path.Combine(program, agent) + ".updateFile"));
 		}
 	}
 
