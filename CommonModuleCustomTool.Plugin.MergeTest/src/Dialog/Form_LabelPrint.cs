@@ -938,25 +938,32 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Dialog
                         Value = label.Text.ToString()
                     });
 
+                    // A reloaded fixed label takes over its designer field, so the show boxes and
+                    // the font size box act on it and not on the removed designer label.
                     switch (label.Name)
                     {
                         case "lblDeviceName":
+                            this.lblDeviceName = label;
                             this.ShowDeviceName.Checked = true;
                             break;
 
                         case "lblSN":
+                            this.lblSN = label;
                             this.ShowSN.Checked = true;
                             break;
 
                         case "lblMAC":
+                            this.lblMAC = label;
                             this.ShowMAC.Checked = true;
                             break;
 
                         case "lblActiveCode":
+                            this.lblActiveCode = label;
                             this.ShowActiveCode.Checked = true;
                             break;
 
                         case "lblDate":
+                            this.lblDate = label;
                             this.ShowDate.Checked = true;
                             break;
                     }
@@ -977,6 +984,9 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Dialog
                     image.BackgroundImageLayout = ImageLayout.Stretch;
                     ImageEvent(image);
                     LabelEditPanel.Controls.Add(image);
+                    // The reloaded QR box likewise takes over pb_QRCode for the QR size box.
+                    if (image.Name.Equals("pb_QRCode"))
+                        this.pb_QRCode = image;
                     this.GlobalInstance.LabelModelTemp.Add(new LabelModel(ControlType.Image)
                     {
                         Key = image.Name,
