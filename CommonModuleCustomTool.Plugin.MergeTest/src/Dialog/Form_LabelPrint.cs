@@ -1095,7 +1095,7 @@ namespace CommonModuleCustomTool.Plugin.MergeTest.Dialog
         /// <param name="e"></param>
         private void BasicInfoFontSize_TextChanged(object sender, EventArgs e)
         {
-            if (System.Text.RegularExpressions.Regex.IsMatch(this.BasicInfoFontSize.Text, @"^-?[1-9]\d*$|^0$"))
+            if (System.Text.RegularExpressions.Regex.IsMatch(this.BasicInfoFontSize.Text, @"^[1-9]\d*$"))
             {
                 // There is no upper clamp here. The same size goes to all five fixed info labels,
                 // and each keeps its own font name.

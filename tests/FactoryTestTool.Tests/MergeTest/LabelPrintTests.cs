@@ -141,13 +141,14 @@ namespace FactoryTestTool.Tests.MergeTest
                 Assert.Contains(panel.Controls.OfType<PictureBox>(), p => p.Name == "pb_QRCode");
                 Assert.Contains(panel.Controls.OfType<Label>(), l => l.Name == "lblSN");
                 Assert.True(Field<CheckBox>(form, "ShowSN").Checked);
-                // The show, QR size and font size boxes act on the reloaded controls.
+                // The show, QR size and font size boxes act on the reloaded controls; a font size of 0 is passed over.
                 var sn = panel.Controls.OfType<Label>().Single(l => l.Name == "lblSN");
                 Field<CheckBox>(form, "ShowSN").Checked = false;
                 Assert.False(sn.Visible);
                 Field<TextBox>(form, "QRCodeSize").Text = "20";
                 Assert.Equal((int)helper.MillimetersToPixelsWidth(panel, 20), panel.Controls.OfType<PictureBox>().Single(p => p.Name == "pb_QRCode").Width);
                 Field<TextBox>(form, "BasicInfoFontSize").Text = "12";
+                Field<TextBox>(form, "BasicInfoFontSize").Text = "0";
                 Assert.Equal(12f, sn.Font.Size);
 
                 // Saved again after loading, the line is still a line.
