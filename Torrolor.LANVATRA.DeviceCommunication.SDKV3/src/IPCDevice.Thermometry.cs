@@ -340,7 +340,7 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
             {
                 WebRequestModel<ThermometryCalibrationFailPoint> info = new WebRequestModel<ThermometryCalibrationFailPoint>(_strIP, _userName, _pwd, _output.OutputMsgToDlg, _uutId);
                 info.ContentType = contentType;
-                info.URL = "/LAPI/V1.0/PACS/Test/ThermometryEmissivity";
+                info.URL = "/LAPI/V1.0/PACS/Test/CalibrationFailPoint";
                 info.Data = thermometryCalibrationFailPoint;
                 RES = info.WebRequestPut();
                 return RES;

@@ -105,5 +105,17 @@ namespace FactoryTestTool.Tests.Device
                 Assert.Equal(string.Empty, serial);
             }
         }
+
+        [Fact]
+        public void FailPointLeavesTheEmissivityAlone()
+        {
+            using (var camera = StartCamera("Digest", "/LAPI/V1.0/PACS/Test/ThermometryEmissivity", "/LAPI/V1.0/PACS/Test/CalibrationFailPoint"))
+            {
+                IIPCDevice device = Connect(camera);
+                Assert.True(device.SetEmissivityInfo(new ThermometryEmissivityMode { Emissivity = 0.95 }).Result);
+                Assert.True(device.SetCalibrationFailPoint(new ThermometryCalibrationFailPoint { Num = 1, FailList = "3,4" }).Result);
+                Assert.Equal(0.95, device.GetEmissivityInfo().Data.Emissivity);
+            }
+        }
     }
 }
