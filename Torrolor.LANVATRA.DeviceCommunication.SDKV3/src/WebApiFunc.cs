@@ -127,7 +127,8 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
                             break;
                     }
 
-                    WriteByteToFile(recvData, savePath);
+                    if (!WriteByteToFile(recvData, savePath))
+                        return new Tuple<bool, string>(false, "WriteByteToFile:" + savePath);
                 }
             }
             catch (WebException ex)
@@ -152,12 +153,11 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
         public static Image GetImageByBytes(byte[] bytes)
         {
             Image image = null;
-            // 获取图片
-            using (MemoryStream stream = new MemoryStream(bytes))
-            {
-                stream.Write(bytes, 0, bytes.Length);
-                image = Image.FromStream(stream, true);
-            }
+            // 获取图片（图片使用期间流须保持打开，故不释放）
+            MemoryStream stream = new MemoryStream(bytes);
+            stream.Write(bytes, 0, bytes.Length);
+            stream.Position = 0;
+            image = Image.FromStream(stream, true);
             return image;
         }
 

@@ -1,3 +1,4 @@
+using System.IO;
 using CameraStandIn;
 using Newtonsoft.Json.Linq;
 using Torrolor.LANVATRA.DeviceCommunication.API;
@@ -115,6 +116,17 @@ namespace FactoryTestTool.Tests.Device
                 Assert.True(device.SetEmissivityInfo(new ThermometryEmissivityMode { Emissivity = 0.95 }).Result);
                 Assert.True(device.SetCalibrationFailPoint(new ThermometryCalibrationFailPoint { Num = 1, FailList = "3,4" }).Result);
                 Assert.Equal(0.95, device.GetEmissivityInfo().Data.Emissivity);
+            }
+        }
+
+        [Fact]
+        public void SnapshotThatCannotBeSavedFails()
+        {
+            using (var camera = StartCamera("Digest", "/LAPI/V1.0/Channels/{n}/Media/Video/Streams/0/Snapshot"))
+            {
+                string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "snap.jpg");
+                var result = Connect(camera).MultiSnapShot(new MultiviewSnapShotInputModel { ChannelsID = 1, savePath = path });
+                Assert.False(result.Result);
             }
         }
     }
