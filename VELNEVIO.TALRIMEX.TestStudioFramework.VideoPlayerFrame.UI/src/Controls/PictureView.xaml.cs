@@ -122,7 +122,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.VideoPlayerFrame.UI.Controls
         {
             // The file is read fully into memory and closed before decoding, so it is not held
             // open while shown.
-            BinaryReader photobr = new BinaryReader(File.Open(imagePath, FileMode.Open));
+            BinaryReader photobr = new BinaryReader(File.Open(imagePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
             FileInfo pfileinfo = new FileInfo(imagePath);
             // The length is cast to int, so a file over 2 GB does not fit.
             byte[] photobyte = photobr.ReadBytes((int)pfileinfo.Length);
@@ -132,6 +132,8 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.VideoPlayerFrame.UI.Controls
             bmp.BeginInit();
             bmp.StreamSource = new MemoryStream(photobyte);
             bmp.EndInit();
+            // Frozen, so the UI thread may use it when this runs on a background thread.
+            bmp.Freeze();
 
             SetImageSource(bmp);
         }
