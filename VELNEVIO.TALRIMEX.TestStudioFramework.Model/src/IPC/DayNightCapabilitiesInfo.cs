@@ -20,7 +20,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC
         /// <summary>
         /// 昼夜模式列表(1：自动，2：彩色，3：黑白，4：定时)
         /// </summary>
-        public Array[] DayNightModeList { set; get; }
+        public int[] DayNightModeList { set; get; }
 
         /// <summary>
         /// 支持灵敏度配置

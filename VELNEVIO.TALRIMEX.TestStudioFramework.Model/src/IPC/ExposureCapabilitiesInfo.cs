@@ -20,7 +20,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC
         /// <summary>
         /// 曝光模式列表(0：自动，1：手动)
         /// </summary>
-        public Array[] ExposureModeList { set; get; }
+        public int[] ExposureModeList { set; get; }
 
         /// <summary>
         /// 支持光圈配置
@@ -65,7 +65,7 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC
         /// <summary>
         /// 测光模式列表(1：中心，2：平均，3：全图，4：自定义)
         /// </summary>
-        public Array[] MeteringModeList { set; get; }
+        public int[] MeteringModeList { set; get; }
 
         /// <summary>
         /// 快门定时快门配置

@@ -40,6 +40,6 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC
         /// <summary>
         /// 慢速快门时间.范围列表(1：禁用，2：1/25秒，3：1/12秒,4：1/6秒,5：1/3秒,6：1/2秒,7：1秒,8：2秒,9：3秒,10：4秒)
         /// </summary>
-        public Array[] SlowShutterTimeRangeList { set; get; }
+        public int[] SlowShutterTimeRangeList { set; get; }
     }
 }

@@ -20,6 +20,6 @@ namespace VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC
         /// <summary>
         /// 宽动态模式列表(1：全局，2：局部)
         /// </summary>
-        public Array[] WideDynamicModeList { set; get; }
+        public int[] WideDynamicModeList { set; get; }
     }
 }

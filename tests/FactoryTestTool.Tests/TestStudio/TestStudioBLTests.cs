@@ -228,5 +228,14 @@ namespace FactoryTestTool.Tests.TestStudio
                 Assert.False(nvr.FactoryReset(new FactoryResetInfo { Mode = 1 }).Result);
             }
         }
+
+        [Fact]
+        public void ExposureCapabilityReplyFillsItsModeLists()
+        {
+            var caps = "{\"ExposureModeList\":[0,1],\"MeteringModeList\":[1,4],\"DayNight\":{\"DayNightModeList\":[1,2,3]},\"WideDynamic\":{\"WideDynamicModeList\":[2]},\"Shutter\":{\"SlowShutterTimeRangeList\":[1,7]}}"
+                .JsonDeserialize<VELNEVIO.TALRIMEX.TestStudioFramework.Model.IPC.ExposureCapabilitiesInfo>();
+            Assert.Equal("[1,2,3]", caps.DayNight.DayNightModeList.ToJson());
+            Assert.Equal("[1,7]", caps.Shutter.SlowShutterTimeRangeList.ToJson());
+        }
     }
 }
