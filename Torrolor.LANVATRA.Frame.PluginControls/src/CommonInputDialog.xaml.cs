@@ -556,7 +556,7 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                             var reg = new System.Text.RegularExpressions.Regex(item.RegexStr);
                             // Match succeeds on a partial match unless the pattern is anchored:
                             // "\d+" accepts "a1". The regex is built again on every check.
-                            if (!reg.Match(resultItem.Value).Success)
+                            if (!reg.Match(resultItem.Value ?? string.Empty).Success)
                             {
                                 resultItem.Result = false;
                                 isError = true;
@@ -616,7 +616,7 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
                     x.ControlType == CommonInputWindowControlType.InputBoxForPasswordBox))
                 {
                     var reg = new System.Text.RegularExpressions.Regex(x.RegexStr);
-                    if (!reg.Match(item.Value).Success)
+                    if (!reg.Match(item.Value ?? string.Empty).Success)
                     {
                         item.Result = false;
                         hasError = true;
