@@ -29,6 +29,14 @@ namespace Torrolor.LANVATRA.Frame.PluginControls
             this.DataContext = this;
             this.UutItemControlModel = uutItemControlModel;
             InitSource(uutItemControlModel);
+            // The ping loop stops when the panel leaves the window (removed, replaced or its
+            // document closed or hidden) and starts again when the panel is shown again.
+            Unloaded += (sender, e) => pingTimerThread.Stop();
+            Loaded += (sender, e) =>
+            {
+                if (PingVisibility == Visibility.Visible)
+                    pingTimerThread.Start();
+            };
         }
 
         /// <summary>

@@ -92,6 +92,24 @@ namespace FactoryTestTool.Tests.ParallelHost
             }
         }
 
+        [Fact]
+        public void TheUnitPanelsPingLoopRunsAgainWhenThePanelIsShownWhileItsLastPingIsStillGoing()
+        {
+            // UUTControlPanel stops its ping TimerThread on Unloaded and starts it on Loaded.
+            var entered = new SemaphoreSlim(0);
+            var ping = new ManualResetEventSlim(false);
+            var timer = new TimerThread(50, () => { entered.Release(); ping.Wait(); }, ApartmentState.STA);
+            timer.Start();
+            Assert.True(entered.Wait(5000));
+
+            timer.Stop();
+            timer.Start();
+            ping.Set();
+
+            Assert.True(entered.Wait(5000) && entered.Wait(5000), "the ping loop did not start again");
+            timer.Stop();
+        }
+
         /// <summary>The UUT panel's run button, until the run has ended.</summary>
         private static TestResult Run(UUTFunction uut)
         {

@@ -11,7 +11,7 @@ namespace Torrolor.LANVATRA.Frame.Utility
         private readonly int interval;
         private readonly Action action;
         private readonly ApartmentState apartmentState;
-        private readonly ManualResetEvent stopEvent = new ManualResetEvent(false);
+        private ManualResetEvent stopEvent = new ManualResetEvent(false);
         private Thread thread;
 
         public TimerThread(int interval, Action action, ApartmentState apartmentState)
@@ -27,16 +27,17 @@ namespace Torrolor.LANVATRA.Frame.Utility
         public bool IsRunning => thread != null && thread.IsAlive;
 
         /// <summary>
-        /// 启动（已在运行时不重复启动）
+        /// 启动（已在运行时不重复启动；已 Stop 但本次动作未完时另起新线程）
         /// </summary>
         public void Start()
         {
-            if (IsRunning)
+            if (IsRunning && !stopEvent.WaitOne(0))
             {
                 return;
             }
-            stopEvent.Reset();
-            thread = new Thread(Run) { IsBackground = true };
+            stopEvent = new ManualResetEvent(false);
+            ManualResetEvent myStop = stopEvent;
+            thread = new Thread(() => Run(myStop)) { IsBackground = true };
             thread.SetApartmentState(apartmentState);
             thread.Start();
         }
@@ -49,7 +50,7 @@ namespace Torrolor.LANVATRA.Frame.Utility
             stopEvent.Set();
         }
 
-        private void Run()
+        private void Run(ManualResetEvent myStop)
         {
             do
             {
@@ -62,7 +63,7 @@ namespace Torrolor.LANVATRA.Frame.Utility
                     LoggerHelper.DefaultLogger.Error(ex);
                 }
             }
-            while (!stopEvent.WaitOne(interval));
+            while (!myStop.WaitOne(interval));
         }
     }
 }
