@@ -14,7 +14,7 @@ namespace FactoryTestTool.Tests.Utility
     public class MailHelperTests
     {
         [Fact]
-        public void PostEmails_asks_for_TLS_before_it_logs_in_or_sends()
+        public void PostEmailsAsksForTlsBeforeItLogsInOrSends()
         {
             var listener = new TcpListener(IPAddress.Loopback, 25);
             listener.Start();
