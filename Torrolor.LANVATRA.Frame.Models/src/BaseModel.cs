@@ -275,7 +275,7 @@ namespace Torrolor.LANVATRA.Frame.Models
         public TModel Clone<TModel>() where TModel :BaseModel,new()
         {
             // Only fields present in both models and typed by this model's DataMap are copied.
-            // PrimaryKey is not recomputed on the new instance.
+            // PrimaryKey is rebuilt on the new instance after the copy.
             var result = new TModel() { UpdateType = this.UpdateType };
             TModel cloneResult = result;
             foreach (var item in DataMap.Keys)
@@ -300,6 +300,7 @@ namespace Torrolor.LANVATRA.Frame.Models
                     }
                 }
             }
+            cloneResult.UpdatePrimaryKey();
             return cloneResult;
         }
 

@@ -96,6 +96,8 @@ namespace FactoryTestTool.Tests.DataCache
 			TFtResult1 saved = RecordDataManager.GetTableValue<TFtResult1>().Single(x => x.RESULT1_ID == runId);
 			Assert.Equal(0, saved.RESULT);
 			Assert.Equal("SN0001", saved.SERIAL_NUMBER);
+			// The cache hands on copies of its rows: a copy keeps the row's key.
+			Assert.Equal(saved.PrimaryKey, saved.Clone<TFtResult1>().PrimaryKey);
 		}
 
 		[Fact]
