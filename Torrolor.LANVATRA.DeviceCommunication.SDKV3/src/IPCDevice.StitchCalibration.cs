@@ -527,8 +527,10 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
                 Root<string> root = responseData.JsonDeserializeObject<Root<string>>();
                 root = responseData.JsonDeserializeObject<Root<string>>();
                 // A StatusCode of 0 means the device accepted the file. Otherwise the device's
-                // StatusString is the error.
-                if (root.Response.StatusCode == 0)
+                // StatusString is the error; with no reply, PostRequest's message is.
+                if (root == null)
+                    result.SetError(statusString);
+                else if (root.Response.StatusCode == 0)
                 {
                     result.SetData(root.Response.Data);
                    

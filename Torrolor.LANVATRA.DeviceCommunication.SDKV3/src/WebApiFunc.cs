@@ -229,64 +229,64 @@ namespace Torrolor.LANVATRA.DeviceCommunication.SDKV3
         public static string PostRequest(string sUrl, string user, string pwd, string path,out string sMessage)
         {
             sMessage = string.Empty;
-            // The hex tick count makes the boundary differ on each call. The resulting body is
-            // "--B\r\n", the part headers, a blank line, the file bytes, "\r\n" and finally
-            // "--B--\r\n".
-            string boundary = "----WebKitFormBoundary" + DateTime.Now.Ticks.ToString("x");
-            var request = (HttpWebRequest)WebRequest.Create(sUrl);
-            request.Credentials = CreateAuthenticateValue(sUrl, user, pwd);
-            request.Method = "POST";
-            request.ContentType = "multipart/form-data; boundary=" + boundary;
-            
-            using (MemoryStream memStream = new MemoryStream())
-            {
-                string name = Path.GetFileName(path);
-
-                // 写key
-                byte[] beginBoundary = Encoding.ASCII.GetBytes("--" + boundary + "\r\n");
-                byte[] key = Encoding.ASCII.GetBytes("\r\n");
-                // The file name is encoded as UTF-8, while the boundary lines are ASCII.
-                string keyTemplate = "Content-Disposition:form-data; name=\"{0}\";filename=\"{1}\"\r\nContent-Type:{2}\r\n\r\n";
-                memStream.Write(beginBoundary, 0, beginBoundary.Length);
-                string formItem = string.Format(keyTemplate, "file", name, "application/octet-stream");
-                byte[] formItemBytes = Encoding.UTF8.GetBytes(formItem);
-                memStream.Write(formItemBytes, 0, formItemBytes.Length);
-
-                // 写value
-                byte[] bytes = new byte[4096];
-                int readLen = 0;
-
-                using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read))
-                {
-                    // Copies in 4096-byte chunks until Read returns 0 at end of file; only readLen
-                    // bytes of each chunk are valid.
-                    while ((readLen = fileStream.Read(bytes, 0, bytes.Length)) != 0)
-                    {
-                        memStream.Write(bytes, 0, readLen);
-                    }
-                }
-
-                // This CRLF ends the file data. Without it the closing boundary would not start on
-                // its own line.
-                memStream.Write(key, 0, key.Length);
-
-                // 写结束标志
-                byte[] endBoundaryBytes = Encoding.UTF8.GetBytes("--" + boundary + "--\r\n");
-                memStream.Write(endBoundaryBytes, 0, endBoundaryBytes.Length);
-
-                // 获取Request输入流
-                request.ContentLength = memStream.Length;
-                Stream requestStream = request.GetRequestStream();
-                // 写MEMORY流到请求输入流
-                memStream.Position = 0;
-                memStream.CopyTo(requestStream);
-                memStream.Close();
-                requestStream.Close();
-            }
-            
-            // 获取返回响应数据
             try
             {
+                // The hex tick count makes the boundary differ on each call. The resulting body is
+                // "--B\r\n", the part headers, a blank line, the file bytes, "\r\n" and finally
+                // "--B--\r\n".
+                string boundary = "----WebKitFormBoundary" + DateTime.Now.Ticks.ToString("x");
+                var request = (HttpWebRequest)WebRequest.Create(sUrl);
+                request.Credentials = CreateAuthenticateValue(sUrl, user, pwd);
+                request.Method = "POST";
+                request.ContentType = "multipart/form-data; boundary=" + boundary;
+            
+                using (MemoryStream memStream = new MemoryStream())
+                {
+                    string name = Path.GetFileName(path);
+
+                    // 写key
+                    byte[] beginBoundary = Encoding.ASCII.GetBytes("--" + boundary + "\r\n");
+                    byte[] key = Encoding.ASCII.GetBytes("\r\n");
+                    // The file name is encoded as UTF-8, while the boundary lines are ASCII.
+                    string keyTemplate = "Content-Disposition:form-data; name=\"{0}\";filename=\"{1}\"\r\nContent-Type:{2}\r\n\r\n";
+                    memStream.Write(beginBoundary, 0, beginBoundary.Length);
+                    string formItem = string.Format(keyTemplate, "file", name, "application/octet-stream");
+                    byte[] formItemBytes = Encoding.UTF8.GetBytes(formItem);
+                    memStream.Write(formItemBytes, 0, formItemBytes.Length);
+
+                    // 写value
+                    byte[] bytes = new byte[4096];
+                    int readLen = 0;
+
+                    using (FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read))
+                    {
+                        // Copies in 4096-byte chunks until Read returns 0 at end of file; only readLen
+                        // bytes of each chunk are valid.
+                        while ((readLen = fileStream.Read(bytes, 0, bytes.Length)) != 0)
+                        {
+                            memStream.Write(bytes, 0, readLen);
+                        }
+                    }
+
+                    // This CRLF ends the file data. Without it the closing boundary would not start on
+                    // its own line.
+                    memStream.Write(key, 0, key.Length);
+
+                    // 写结束标志
+                    byte[] endBoundaryBytes = Encoding.UTF8.GetBytes("--" + boundary + "--\r\n");
+                    memStream.Write(endBoundaryBytes, 0, endBoundaryBytes.Length);
+
+                    // 获取Request输入流
+                    request.ContentLength = memStream.Length;
+                    Stream requestStream = request.GetRequestStream();
+                    // 写MEMORY流到请求输入流
+                    memStream.Position = 0;
+                    memStream.CopyTo(requestStream);
+                    memStream.Close();
+                    requestStream.Close();
+                }
+            
+                // 获取返回响应数据
                 // GetResponse throws WebException for error status codes, so a device rejection
                 // comes back as an empty string with sMessage set.
                 var response = (HttpWebResponse)request.GetResponse();

@@ -129,5 +129,21 @@ namespace FactoryTestTool.Tests.Device
                 Assert.False(result.Result);
             }
         }
+
+        [Fact]
+        public void UploadOfAMissingFileFailsWithItsReason()
+        {
+            using (var camera = StartCamera("Digest", CameraPaths))
+            {
+                string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                string message;
+                Assert.Equal(string.Empty, Torrolor.LANVATRA.DeviceCommunication.SDKV3.WebApiFunc.PostRequest("http://" + camera.Address + "/LAPI/V1.0/System/AudioFile", "admin", "cam-pass", path, out message));
+                Assert.Contains(Path.GetFileName(path), message);
+
+                var result = Connect(camera).ImportConfigurationFile(path);
+                Assert.False(result.Result);
+                Assert.Contains(Path.GetFileName(path), result.Message);
+            }
+        }
     }
 }
